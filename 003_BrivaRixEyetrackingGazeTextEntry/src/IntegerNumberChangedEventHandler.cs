@@ -1,0 +1,7 @@
+namespace BrivaRix.Eyetracking.GazeTextEntry
+{
+    /// <summary>
+    /// Handler for IIntegerNumberEntry.NumberChanged.
+    /// </summary>
+    public delegate void IntegerNumberChangedEventHandler(object sender, IntegerNumberChangedEventArgs e);
+}
