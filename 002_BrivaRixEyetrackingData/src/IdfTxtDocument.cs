@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using QuariLix.StringDouble;
+using QuariLix;
 
 namespace BrivaRix.Eyetracking.Data
 {

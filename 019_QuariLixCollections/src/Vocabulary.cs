@@ -3,18 +3,6 @@ using System.Linq;
 
 namespace QuariLix.Collections
 {
-    /// <summary>
-    /// To use if inheritance is needed
-    /// </summary>
-    public interface IVocabularyEntry
-    {
-        string Word { get; }
-        double Rating { get; }
-    }
-}
-
-namespace QuariLix.Collections
-{
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -31,6 +19,7 @@ namespace QuariLix.Collections
         #region Private Fields
 
         private SortedDictionary<string, VocabularyEntry> items = new SortedDictionary<string, VocabularyEntry>();
+        private BcmWordFinder bcm;
 
         #endregion
 
@@ -65,6 +54,7 @@ namespace QuariLix.Collections
             if (!items.Keys.Contains(entry.Word))
             {
                 items.Add(entry.Word, entry);
+                bcm = null;
             }
             else
             {
@@ -83,6 +73,7 @@ namespace QuariLix.Collections
             if (!items.Keys.Contains(word))
             {
                 items.Add(word, new VocabularyEntry(word) { Frequency = 1, FrequencyUser = 0 });
+                bcm = null;
             }
             else
             {
@@ -129,6 +120,7 @@ namespace QuariLix.Collections
 
         public bool Remove(string word)
         {
+            bcm = null;
             return items.Remove(word);
         }
 
@@ -245,8 +237,7 @@ namespace QuariLix.Collections
         }
 
         /// <summary>
-        /// Returns null for a blank pattern. Results are in descending rating order except for the
-        /// Levenshtein branch.
+        /// Returns null for a blank pattern. Results are in descending rating order.
         /// </summary>
         private IVocabularyEntry[] getOrderedEntrySuggestions(string pattern, SearchMethod searchMethod = SearchMethod.StartsWith, bool usingSupervowel = false, LevenshteinSearchingSettings levensteinSettings = null)
         {
@@ -291,11 +282,14 @@ namespace QuariLix.Collections
                                          Word = pair.Key.Word,
                                          Rating = levensteinSettings.RatingAlgorithm(pair.Key.Rating, pair.Value)
                                      } into levensteinEntry
-                                     orderby levensteinEntry.Rating
+                                     orderby levensteinEntry.Rating descending
                                      select levensteinEntry;
                     break;
                 case SearchMethod.BCM:
-                    throw new NotImplementedException("BCM is not implemented");
+                    if (bcm == null)
+                        bcm = new BcmWordFinder(this.items.Keys);
+                    orderedEntries = bcm.Find(pattern).Where(this.items.ContainsKey).Select(word => this.items[word]).OrderByDescending((entry) => entry.Rating);
+                    break;
             }
 
             return orderedEntries.ToArray();
@@ -349,16 +343,16 @@ namespace QuariLix.Collections
             if (useCapitalisation)
             {
                 TextHelper.Capitalisation pathernCapitalisation = TextHelper.DetectCapitalisation(pattern);
-                if (pathernCapitalisation == TextHelper.Capitalisation.Fisrt || pathernCapitalisation == TextHelper.Capitalisation.All)
+                if (pathernCapitalisation == TextHelper.Capitalisation.OnlyFirstUpper || pathernCapitalisation == TextHelper.Capitalisation.UpperCase)
                 {                    
                     for (int i = 0; i < words.Length; i++)
                     {
                         switch (pathernCapitalisation)
                         {
-                            case TextHelper.Capitalisation.Fisrt:
+                            case TextHelper.Capitalisation.OnlyFirstUpper:
                                 words[i] = words[i].ToFirstUpper();
                                 break;
-                            case TextHelper.Capitalisation.All:
+                            case TextHelper.Capitalisation.UpperCase:
                                 words[i] = words[i].ToUpper();
                                 break;
                         } 

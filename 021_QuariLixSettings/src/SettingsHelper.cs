@@ -1,0 +1,17 @@
+using System;
+using System.IO;
+
+namespace QuariLix.Settings
+{
+    public static class SettingsHelper
+    {
+        /// <summary>
+        /// The folder of a settings profile, under the program's folder; a null or empty profile
+        /// name gives the folder of the default profile
+        /// </summary>
+        public static string GetSettingsSubdirectory(string profileName)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings", string.IsNullOrEmpty(profileName) ? "Default" : profileName);
+        }
+    }
+}
