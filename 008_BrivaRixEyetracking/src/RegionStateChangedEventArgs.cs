@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+
+namespace BrivaRix.Eyetracking
+{
+    /// <summary>
+    /// Arguments of a gaze region's state change
+    /// </summary>
+    public class RegionStateChangedEventArgs : EventArgs
+    {
+        /// <param name="regionId"></param>
+        /// <param name="control">The region's control, or null for a region given by a shape only</param>
+        /// <param name="gazePosition">The gaze position in screen pixels</param>
+        /// <param name="regionCenter">The centre of the region in screen pixels</param>
+        public RegionStateChangedEventArgs(int regionId, Control control, System.Drawing.Point gazePosition, System.Drawing.Point regionCenter)
+        {
+            RegionId = regionId;
+            Control = control;
+            GazePosition = gazePosition;
+            RegionCenter = regionCenter;
+        }
+
+        public int RegionId { get; private set; }
+        public Control Control { get; private set; }
+        public System.Drawing.Point GazePosition { get; private set; }
+        public System.Drawing.Point RegionCenter { get; private set; }
+    }
+}
