@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {
-  public class BitmapHelper
+  public static class BitmapHelper
   {
     static void ChangeBitmapColor2(Bitmap bmp, Color color)
     {
@@ -25,7 +25,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
       }
     }
 
-    public static void ChangeBitmapColor(Bitmap bmp, Color color)
+    public static void ChangeBitmapColor(this Bitmap bmp, Color color)
     {
       Color source = Color.Magenta;
 

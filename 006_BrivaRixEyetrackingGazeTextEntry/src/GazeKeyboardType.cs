@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using QuariLix.Settings;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 using BrivaRix.Eyetracking.GazeControlsManager;
 using BrivaRix.Eyetracking.GazeTextEntry.GazeTextEditor;
     

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using BrivaRix.Eyetracking.GazeRuntimeAnalysis;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 using QuariLix.Settings;
 using System.Globalization;
 using System.Windows.Forms;
@@ -69,7 +69,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     
                     PreferFixationOverDwellTime = false,
 
-                    VocabularySearchMethod = SearchMethod.BinarySearch,
+                    VocabularySearchMethod = SearchMethod.StartsWith,
 
                     LevenshteinSearchingSettings = LevenshteinSearchingSettings.Default,
 
@@ -103,8 +103,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 s.KeyboardSettings.HardwareKeyboardEnabled = false;
 
                 s.QwertyKeyboardAdditionalSettings.ShowButtonProgressBars = true;
-                s.QwertyKeyboardAdditionalSettings.ButtonsLayout = ButtonsLayout.GetButtonsLayout(ButtonsLayoutType.DesktopLayout3);
-                s.QwertyKeyboardAdditionalSettings.SuggestionsPosition = ButtonsKeyboardSettings.SuggestionsPanelPosition.Top;
+                s.QwertyKeyboardAdditionalSettings.ButtonsLayout = ButtonsLayout.GetButtonsLayout(ButtonsLayoutType.QwertyPolish);
+                s.QwertyKeyboardAdditionalSettings.SuggestionsPosition = ButtonsKeyboardSettings.SuggestionsPanelPosition.Above;
 
                 // Fixation detection uses PDM here, with a maximum dispersion of 50 on each axis
                 // and at least 20 samples per fixation.
@@ -114,16 +114,16 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 s.EventsRuntimeAnalysisSettings.PDM_MinimalFixationNumberOfSamples = 20;
 
                 s.MolecularKeyboardAdditionalSettings.ShowButtonProgressBars = true;
-                s.MolecularKeyboardAdditionalSettings.ButtonsLayout = ButtonsLayout.GetButtonsLayout(ButtonsLayoutType.DesktopLayout3);
-                s.MolecularKeyboardAdditionalSettings.SuggestionsPosition = ButtonsKeyboardSettings.SuggestionsPanelPosition.Top;
+                s.MolecularKeyboardAdditionalSettings.ButtonsLayout = ButtonsLayout.GetButtonsLayout(ButtonsLayoutType.QwertyPolish);
+                s.MolecularKeyboardAdditionalSettings.SuggestionsPosition = ButtonsKeyboardSettings.SuggestionsPanelPosition.Above;
 
                 s.QuickWritingKeyboardAdditionaldSettings.NumberOfFields = 6;
                 s.QuickWritingKeyboardAdditionaldSettings.NumberOfOuterFields = 12;
                 s.QuickWritingKeyboardAdditionaldSettings.RelativeSizeOfInnerCircle = 0.35f;
 
                 s.BlobKeyboardAdditionalSettings.ShowButtonProgressBars = true;
-                s.BlobKeyboardAdditionalSettings.ButtonsLayout = ButtonsLayout.GetButtonsLayout(ButtonsLayoutType.DesktopLayout3);
-                s.BlobKeyboardAdditionalSettings.SuggestionsPosition = ButtonsKeyboardSettings.SuggestionsPanelPosition.Top;
+                s.BlobKeyboardAdditionalSettings.ButtonsLayout = ButtonsLayout.GetButtonsLayout(ButtonsLayoutType.QwertyPolish);
+                s.BlobKeyboardAdditionalSettings.SuggestionsPosition = ButtonsKeyboardSettings.SuggestionsPanelPosition.Above;
 
                 return s;
             }

@@ -9,9 +9,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
   /// Flat button that draws itself completely, including a pressed frame, a small corner label and
   /// a dwell progress line.
   /// </summary>
-  public class FlatButton : Button, IControlWithProgressBar
+  public class FlatButton : System.Windows.Forms.Button, IControlWithProgressBar
   {
-    public enum ContentType { Text, Image };
+    public enum ContentType { Text, Image, Drawing };
 
     public FlatButton()
     {

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 using System.Drawing;
 using BrivaRix.Eyetracking;
 using BrivaRix.Core.Extensions;
@@ -126,7 +126,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 // and as the distance for snapping and forces.
                 accumulationButtonRadii = area.Height / 5;
                 Rectangle acumButtonRectangle = new Rectangle(area.Left + area.Width / 2 - accumulationButtonRadii/2, area.Top + area.Height / 2 - accumulationButtonRadii / 2, accumulationButtonRadii, accumulationButtonRadii);
-                accumulationButtonRegion = new ButtonRegion(accumulationButton, acumButtonRectangle, AdditionalSettings.RoundButtons ? ButtonShape.Oval : ButtonShape.Rectangle);
+                accumulationButtonRegion = new ButtonRegion(accumulationButton, acumButtonRectangle, AdditionalSettings.RoundButtons ? ButtonShape.Ellipse : ButtonShape.Rectangle);
             }
 
             base.defineRegions();
@@ -239,7 +239,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             base.drawKeyboard(g);
 
             // Drawn last so the zone sits on top of any disks that overlap it.
-            drawButton(g, accumulationButtonRegion, false, AdditionalSettings.RoundButtons ? ButtonShape.Oval : ButtonShape.Rectangle);
+            drawButton(g, accumulationButtonRegion, false, AdditionalSettings.RoundButtons ? ButtonShape.Ellipse : ButtonShape.Rectangle);
         }
 
         private class AccumulationButton : Button

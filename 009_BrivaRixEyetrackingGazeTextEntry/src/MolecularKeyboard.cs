@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 
 using BrivaRix.Eyetracking;
 using System.Drawing;

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using BrivaRix.Eyetracking;
 using BrivaRix.Geometry;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 using Point = BrivaRix.Geometry.Point;
 using Rectangle = System.Drawing.Rectangle;
 

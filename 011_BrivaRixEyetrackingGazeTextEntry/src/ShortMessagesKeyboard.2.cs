@@ -774,7 +774,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             {
                 // In AtTheEnd mode only reaching a leaf is spoken. The check runs after
                 // currentRegion is set, so it tests the new region.
-                if (AdditionalSettings.VoiceFeedbackLevel == ShortMessagesKeyboardSettings._VoiceFeedbackLevel.AfterEachRegionChange ||
+                if (AdditionalSettings.VoiceFeedbackLevel == ShortMessagesKeyboardSettings._VoiceFeedbackLevel.AtEveryStep ||
                     (isResetAndCloseRegionsVisible() && AdditionalSettings.VoiceFeedbackLevel == ShortMessagesKeyboardSettings._VoiceFeedbackLevel.AtTheEnd))
                 {
                     Speaker.Speak(visibleText);

@@ -3,7 +3,6 @@ using System.Drawing;
 using BrivaRix.Geometry;
 using BrivaRix.Controls.WindowsForms;
 using System.Windows.Forms;
-using BrivaRix.Eyetracking.GazeSmoothingFilter;
 using BrivaRix.GazeControlsManager;
 using BrivaRix.Core;
 using BrivaRix.Eyetracking.Eyetracker;

@@ -1,7 +1,7 @@
 using System;
 using BrivaRix.Geometry;
 using QuariLix.Collections;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 using QuariLix.Tools;
 using QuariLix.Text;
 
@@ -71,7 +71,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             this.state.Shift = false;
             this.state.Alt = false;
 
-            if (this.VoiceFeedback) this.Speaker.Speak(word);
+            if (this.VoiceFeedback) Speaker.Speak(word);
         }
 
         public void UseBestWordSuggestion()

@@ -11,7 +11,7 @@ using System.Timers;
 
 using Point = System.Drawing.Point; // this conflicts with BrivaRix.Geometry.Point
 using Rectangle = System.Drawing.Rectangle; // this conflicts with BrivaRix.Geometry.Rectangle
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using BrivaRix.Geometry.WindowsForms;
 using BrivaRix.Geometry;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

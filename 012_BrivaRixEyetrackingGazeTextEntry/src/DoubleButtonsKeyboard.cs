@@ -1,7 +1,7 @@
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {
     using BrivaRix.Geometry.WindowsForms;
-    using QuariLix.Collections.Vocabulary;
+    using static QuariLix.Collections.Vocabulary;
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;

@@ -9,7 +9,7 @@ using BrivaRix.Geometry.WindowsForms;
 using BrivaRix.Core;
 
 using System.Windows.Forms;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

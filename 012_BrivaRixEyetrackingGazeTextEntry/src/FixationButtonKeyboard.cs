@@ -1,5 +1,5 @@
 using BrivaRix.Eyetracking.GazeRuntimeAnalysis;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -2,13 +2,15 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 {
     using BrivaRix.Geometry;
     using BrivaRix.Geometry.WindowsForms;
-    using QuariLix.Collections.Vocabulary;
+    using static QuariLix.Collections.Vocabulary;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using System.Linq;
     using System.Windows.Forms;
+    using PointF = System.Drawing.PointF;
+    using Rectangle = System.Drawing.Rectangle;
 
     /// <summary>
     /// Additional settings for the keyboard.

@@ -1,5 +1,5 @@
 using BrivaRix.Eyetracking;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 { 

@@ -1,6 +1,6 @@
 using BrivaRix.Eyetracking;
 using BrivaRix.Geometry.WindowsForms;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -118,7 +118,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             if (firstStepRegionsManager != null) firstStepRegionsManager.Dispose();
             firstStepRegionsManager = null;
 
-            int numberOfButtons = additionalSettings.NumberOfFirstStepButtons;
+            int numberOfButtons = (int)additionalSettings.NumberOfFirstStepButtons;
             // With an odd NumberOfFirstStepButtons, numberOfButtons / 2 below drops a column, so
             // the two-row grid holds one button fewer than counted here.
             int numberOfLetterButtons = numberOfButtons - 1;//one button is for space and control keys

@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using QuariLix.Collections.Vocabulary;
+using static QuariLix.Collections.Vocabulary;
 using BrivaRix.Geometry;
 using QuariLix.Text;
 namespace BrivaRix.Eyetracking.GazeTextEntry

@@ -356,26 +356,26 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         #endregion
 
         private Panel panel;
-        private Button btnSuggestion;
-        private Button btnVowel;
-        private Button btnUseDefaultColors;
-        private Button btnOK;
-        private Button btnUseDarkColors;
-        private Button btnDefault;
+        private System.Windows.Forms.Button btnSuggestion;
+        private System.Windows.Forms.Button btnVowel;
+        private System.Windows.Forms.Button btnUseDefaultColors;
+        private System.Windows.Forms.Button btnOK;
+        private System.Windows.Forms.Button btnUseDarkColors;
+        private System.Windows.Forms.Button btnDefault;
         private _ColorPanel cpBackground;
         private _ColorPanel cpDefaultLetter;
         private _ColorPanel cpDefaultBackground;
         private _ColorPanel cpVowelBackground;
         private _ColorPanel cpVowelLetter;
-        private Button btnReaction;
-        private Button btnActivated;
+        private System.Windows.Forms.Button btnReaction;
+        private System.Windows.Forms.Button btnActivated;
         private _ColorPanel cpActivatedBackground;
         private _ColorPanel cpActivatedLetter;
         private _ColorPanel cpReactionBackground;
         private _ColorPanel cpReactionLetter;
         private _ColorPanel cpSuggestionBackground;
         private _ColorPanel cpSuggestionLetter;
-        private Button btnCancel;
+        private System.Windows.Forms.Button btnCancel;
         private _ColorPanel cpInactiveLetter;
     }
 }

@@ -12,7 +12,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             private set;
         }
 
-        private Button[] buttons = new Button[5];
+        private System.Windows.Forms.Button[] buttons = new System.Windows.Forms.Button[5];
 
         public GazeKeyboardColorsSettingsForm(GazeKeyboardSettings settings = null)
         {

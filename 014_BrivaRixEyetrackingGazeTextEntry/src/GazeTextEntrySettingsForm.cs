@@ -51,9 +51,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             switch (i)
             {
                 case 0:
-                    return useSupervowel ? ButtonsLayoutType.QwertyEnglish_Supervowel : ButtonsLayoutType.QwertyEnglish;
+                    return useSupervowel ? ButtonsLayoutType.QwertySupervowel : ButtonsLayoutType.Qwerty;
                 case 1:
-                    return useSupervowel ? ButtonsLayoutType.QwertyPolish_Supervowel : ButtonsLayoutType.QwertyPolish;
+                    return useSupervowel ? ButtonsLayoutType.QwertyPolishSupervowel : ButtonsLayoutType.QwertyPolish;
                 case 2:
                     return ButtonsLayoutType.Alphabetic;
                 case 3:
@@ -63,7 +63,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 case 5:
                     return ButtonsLayoutType.Workman;
                 default:
-                    return useSupervowel ? ButtonsLayoutType.QwertyEnglish_Supervowel : ButtonsLayoutType.QwertyEnglish;
+                    return useSupervowel ? ButtonsLayoutType.QwertySupervowel : ButtonsLayoutType.Qwerty;
             }
         }
 
@@ -75,11 +75,11 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         {
             switch (buttonsLayoutType)
             {
-                case ButtonsLayoutType.QwertyEnglish:
-                case ButtonsLayoutType.QwertyEnglish_Supervowel:
+                case ButtonsLayoutType.Qwerty:
+                case ButtonsLayoutType.QwertySupervowel:
                     return 0;
                 case ButtonsLayoutType.QwertyPolish:
-                case ButtonsLayoutType.QwertyPolish_Supervowel:
+                case ButtonsLayoutType.QwertyPolishSupervowel:
                     return 1;
                 case ButtonsLayoutType.Alphabetic:
                     return 2;
@@ -131,31 +131,31 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     cbKeyboardType.SelectedIndex = 1;
                     break;
 
-                case GazeKeyboardType.Quickwriting:
+                case GazeKeyboardType.QuickWriting:
                     cbKeyboardType.SelectedIndex = 2;
                     break;
 
-                case GazeKeyboardType.Eyewrite:
+                case GazeKeyboardType.EyeWrite:
                     cbKeyboardType.SelectedIndex = 3;
                     break;
 
-                case GazeKeyboardType.EyewriteMod:
+                case GazeKeyboardType.Molecular:
                     cbKeyboardType.SelectedIndex = 4;
                     break;
 
-                case GazeKeyboardType.EyewriteModMod:
+                case GazeKeyboardType.Blob:
                     cbKeyboardType.SelectedIndex = 5;
                     break;
 
-                case GazeKeyboardType.Molecular:
+                case GazeKeyboardType.TwoStep:
                     cbKeyboardType.SelectedIndex = 6;
                     break;
 
-                case GazeKeyboardType.Metropolis:
+                case GazeKeyboardType.ShortMessages:
                     cbKeyboardType.SelectedIndex = 7;
                     break;
 
-                case GazeKeyboardType.Blob:
+                case GazeKeyboardType.Circle:
                     cbKeyboardType.SelectedIndex = 8;
                     break;
 
@@ -207,25 +207,25 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     Settings.KeyboardType = GazeKeyboardType.DoubleQwerty;
                     break;
                 case 2:
-                    Settings.KeyboardType = GazeKeyboardType.Quickwriting;
+                    Settings.KeyboardType = GazeKeyboardType.QuickWriting;
                     break;
                 case 3:
-                    Settings.KeyboardType = GazeKeyboardType.Eyewrite;
+                    Settings.KeyboardType = GazeKeyboardType.EyeWrite;
                     break;
                 case 4:
-                    Settings.KeyboardType = GazeKeyboardType.EyewriteMod;
-                    break;
-                case 5:
-                    Settings.KeyboardType = GazeKeyboardType.EyewriteModMod;
-                    break;
-                case 6:
                     Settings.KeyboardType = GazeKeyboardType.Molecular;
                     break;
+                case 5:
+                    Settings.KeyboardType = GazeKeyboardType.Blob;
+                    break;
+                case 6:
+                    Settings.KeyboardType = GazeKeyboardType.TwoStep;
+                    break;
                 case 7:
-                    Settings.KeyboardType = GazeKeyboardType.Metropolis;
+                    Settings.KeyboardType = GazeKeyboardType.ShortMessages;
                     break;
                 case 8:
-                    Settings.KeyboardType = GazeKeyboardType.Blob;
+                    Settings.KeyboardType = GazeKeyboardType.Circle;
                     break;
             }
 
@@ -246,7 +246,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             {
                 ((ko as ButtonsKeyboardSettings)).ButtonsLayout = ButtonsLayout.GetButtonsLayout(getButtonsLayoutType(this.cbButtonsLayout.SelectedIndex, Settings.KeyboardSettings.UseSupervowel));
                 ButtonsKeyboardSettings bs = ko as ButtonsKeyboardSettings;
-                (ko as ButtonsKeyboardSettings).SuggestionsPosition = cbSuggestionsBelowKeyboard.Checked ? ButtonsKeyboardSettings.SuggestionsPanelPosition.Below : ButtonsKeyboardSettings.SuggestionsPanelPosition.Left;
+                (ko as ButtonsKeyboardSettings).SuggestionsPosition = cbSuggestionsBelowKeyboard.Checked ? ButtonsKeyboardSettings.SuggestionsPanelPosition.Below : ButtonsKeyboardSettings.SuggestionsPanelPosition.Above;
                 bs.ShowButtonProgressBars = cbShowButtonsProgressBars.Checked;
                 bs.RoundButtons = cbRoundButtons.Checked;
             }

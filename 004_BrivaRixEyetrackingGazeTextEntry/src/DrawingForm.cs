@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace BrivaRix.Eyetracking.GazeTextEntry
+{
+    /// <summary>
+    /// The gaze keyboard window, painted by GazeKeyboardManager. It is borderless and maximized on
+    /// the screen its Left and Top point at, so its client coordinates are screen coordinates for
+    /// the gaze regions, and double-buffered against flicker.
+    /// </summary>
+    public class DrawingForm : Form
+    {
+        public DrawingForm()
+        {
+            FormBorderStyle = FormBorderStyle.None;
+            WindowState = FormWindowState.Maximized;
+            DoubleBuffered = true;
+        }
+    }
+}
