@@ -1,0 +1,209 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BrivaRix.Eyetracking.GazeTextEntry;
+using QuariLix.Collections;
+using Xunit;
+
+namespace GazeYouTubePlayer.Tests
+{
+    public class TextEntrySettingsTests : IDisposable
+    {
+        readonly string profile = "test-" + Guid.NewGuid().ToString("N");
+
+        public void Dispose()
+        {
+            string directory = GazeTextEntrySettings.GetSettingsDirectory(profile);
+            if (Directory.Exists(directory)) Directory.Delete(directory, true);
+        }
+
+        static T Find<T>(Control form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Runs the action on the dialog of type T once it is shown (modal dialogs block the caller).
+        /// </summary>
+        static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null) return;
+                timer.Dispose();
+                action(dialog);
+            };
+            timer.Start();
+        }
+
+        static GazeTextEntrySettingsForm showSettingsForm(GazeTextEntrySettings settings, GazeTextEditorSettings editorSettings = null)
+        {
+            var form = new GazeTextEntrySettingsForm(settings, editorSettings ?? GazeTextEditorSettings.Default, "profile", false);
+            form.Show();
+            return form;
+        }
+
+        [Fact]
+        public void SettingsFormShowsTheSettingsAndOkGivesBackTheEdits()
+        {
+            var settings = GazeTextEntrySettings.Default;
+            settings.KeyboardType = GazeKeyboardType.Blob;
+            settings.VocabularySearchMethod = Vocabulary.SearchMethod.Contains;
+            settings.QwertyKeyboardAdditionalSettings.SuggestionsPosition = ButtonsKeyboardSettings.SuggestionsPanelPosition.Below;
+            using (var form = showSettingsForm(settings))
+            {
+                Assert.Equal(5, Find<ComboBox>(form, "cbKeyboardType").SelectedIndex);
+                Assert.Equal(1, Find<ComboBox>(form, "cbSearchMethod").SelectedIndex);
+
+                Find<ComboBox>(form, "cbKeyboardType").SelectedIndex = 0;
+                Find<ComboBox>(form, "cbButtonsLayout").SelectedIndex = 1;
+                Find<CheckBox>(form, "cbUseSupervowel").Checked = true;
+                Find<CheckBox>(form, "cbSuggestionsBelowKeyboard").Checked = false;
+                Find<NumericUpDown>(form, "nudNumberOfFixedLetters").Value = 3;
+                Find<System.Windows.Forms.Button>(form, "btnOK").PerformClick();
+
+                Assert.Equal(GazeKeyboardType.Qwerty, form.Settings.KeyboardType);
+                Assert.Equal(3, form.Settings.LevenshteinSearchingSettings.NumberOfFixedLetters);
+                Assert.Equal(ButtonsLayoutType.QwertyPolishSupervowel, form.Settings.QwertyKeyboardAdditionalSettings.ButtonsLayout.ButtonsLayoutType);
+                Assert.Equal(ButtonsKeyboardSettings.SuggestionsPanelPosition.Above, form.Settings.QwertyKeyboardAdditionalSettings.SuggestionsPosition);
+            }
+        }
+
+        [Fact]
+        public void EditsInTheColoursEditorAndAdditionalDialogsComeBack()
+        {
+            using (var form = showSettingsForm(GazeTextEntrySettings.Default))
+            {
+                WhenShown<GazeKeyboardColorsSettingsForm>(dialog =>
+                {
+                    Find<_ColorPanel>(dialog, "cpBackground").Color = Color.Red;
+                    Find<System.Windows.Forms.Button>(dialog, "btnOK").PerformClick();
+                });
+                Find<System.Windows.Forms.Button>(form, "btnKeyboardColors").PerformClick();
+                Assert.Equal(Color.Red.ToArgb(), form.Settings.KeyboardSettings.BackgroundColor.ToArgb());
+
+                WhenShown<GazeTextEditorSettingsForm>(dialog =>
+                {
+                    dialog.Controls.OfType<NumericUpDown>().Single().Value = 2500;
+                    dialog.AcceptButton.PerformClick();
+                });
+                Find<System.Windows.Forms.Button>(form, "btnEditorSettings").PerformClick();
+                Assert.Equal(TimeSpan.FromMilliseconds(2500), form.EditorSettings.DwellTime);
+
+                WhenShown<AdditionalKeyboardSettingsForm>(dialog =>
+                {
+                    var page = dialog.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Single(p => p.Text == "TwoStep");
+                    var members = (ICustomTypeDescriptor)page.Controls.OfType<PropertyGrid>().Single().SelectedObject;
+                    members.GetProperties()["NumberOfFirstStepButtons"].SetValue(members, TwoStepKeyboardSettings._NumberOfFirstStepButtons.Four);
+                    dialog.AcceptButton.PerformClick();
+                });
+                Find<System.Windows.Forms.Button>(form, "btnAdditionalKeyboardSettings").PerformClick();
+                Assert.Equal(TwoStepKeyboardSettings._NumberOfFirstStepButtons.Four, form.Settings.TwoStepKeyboardAdditionalSettings.NumberOfFirstStepButtons);
+            }
+        }
+
+        [Theory]
+        [InlineData(GazeKeyboardType.Qwerty)]
+        [InlineData(GazeKeyboardType.DoubleQwerty)]
+        [InlineData(GazeKeyboardType.QuickWriting)]
+        [InlineData(GazeKeyboardType.EyeWrite)]
+        [InlineData(GazeKeyboardType.TwoStep)]
+        [InlineData(GazeKeyboardType.Molecular)]
+        [InlineData(GazeKeyboardType.Blob)]
+        [InlineData(GazeKeyboardType.Circle)]
+        [InlineData(GazeKeyboardType.ShortMessages)]
+        public void SettingsFormKeepsEveryKeyboardTypeThroughOk(GazeKeyboardType type)
+        {
+            var settings = GazeTextEntrySettings.Default;
+            settings.KeyboardType = type;
+            using (var form = showSettingsForm(settings))
+            {
+                Find<System.Windows.Forms.Button>(form, "btnOK").PerformClick();
+                Assert.Equal(type, form.Settings.KeyboardType);
+            }
+        }
+
+        [Fact]
+        public void SettingsRoundTripEveryGroupThroughTheProfileFiles()
+        {
+            var settings = GazeTextEntrySettings.Experiment;
+            settings.KeyboardType = GazeKeyboardType.Circle;
+            settings.KeyboardSettings.BaseFont = new Font(FontFamily.GenericSerif, 17);
+            settings.DoubleQwertyKeyboardAdditionalSettings.NumberOfSuggestions = 2;
+            settings.EyeWriteKeyboardAdditionalSettings.ButtonVisibleSize = 77;
+            settings.TwoStepKeyboardAdditionalSettings.RelativeSpacing = 0.125;
+            settings.ShortMessagesKeyboardAdditionalSettings.MessageBackgroundColor = Color.Teal;
+            settings.CircleKeyboardAdditionalSettings.NumberOfNeighbours = 9;
+            settings.LevenshteinSearchingSettings.ThresholdLevensteinDistance = 3;
+            settings.BlobKeyboardAdditionalSettings.AcumulationLetterColor = Color.Olive;
+            settings.Save(profile);
+            var editor = new GazeTextEditorSettings { TextColor = Color.Navy, Font = new Font(FontFamily.GenericMonospace, 21) };
+            editor.Save(profile);
+            var apps = GazeTextEntryAppsSettings.Default;
+            apps.SetDarkColors();
+            apps.Save(profile);
+
+            var loaded = GazeTextEntrySettings.Load(profile);
+            Assert.Equal(GazeKeyboardType.Circle, loaded.KeyboardType);
+            Assert.True(loaded.UseVoiceFeedback);
+            Assert.Equal(17, loaded.KeyboardSettings.BaseFont.Size);
+            Assert.Equal(settings.KeyboardSettings.BackgroundColor.ToArgb(), loaded.KeyboardSettings.BackgroundColor.ToArgb());
+            Assert.Equal(ButtonsLayoutType.QwertyPolish, loaded.QwertyKeyboardAdditionalSettings.ButtonsLayout.ButtonsLayoutType);
+            Assert.Equal(2, loaded.DoubleQwertyKeyboardAdditionalSettings.NumberOfSuggestions);
+            Assert.Equal(12, loaded.QuickWritingKeyboardAdditionaldSettings.NumberOfOuterFields);
+            Assert.Equal(77, loaded.EyeWriteKeyboardAdditionalSettings.ButtonVisibleSize);
+            Assert.True(loaded.MolecularKeyboardAdditionalSettings.ShowButtonProgressBars);
+            Assert.Equal(Color.Olive.ToArgb(), loaded.BlobKeyboardAdditionalSettings.AcumulationLetterColor.ToArgb());
+            Assert.Equal(0.125, loaded.TwoStepKeyboardAdditionalSettings.RelativeSpacing);
+            Assert.Equal(Color.Teal.ToArgb(), loaded.ShortMessagesKeyboardAdditionalSettings.MessageBackgroundColor.ToArgb());
+            Assert.Equal(9, loaded.CircleKeyboardAdditionalSettings.NumberOfNeighbours);
+            Assert.Equal(3, loaded.LevenshteinSearchingSettings.ThresholdLevensteinDistance);
+
+            var loadedEditor = GazeTextEntrySettingsHelper.LoadGazeTextEditorSettings(profile);
+            Assert.Equal(Color.Navy.ToArgb(), loadedEditor.TextColor.ToArgb());
+            Assert.Equal(21, loadedEditor.Font.Size);
+            Assert.Equal(Color.Lime.ToArgb(), GazeTextEntrySettingsHelper.LoadGazeTextEntryAppsSettings(profile).WindowForegroundColor.ToArgb());
+        }
+
+        [Fact]
+        public void LoadGivesNullWhenAGroupFileIsMissingOrBroken()
+        {
+            GazeTextEntrySettings.Default.Save(profile);
+            File.WriteAllText(GazeTextEntrySettings.GetSettingsFilePath(GazeTextEntrySettings.CircleKeyboardAdditionalSettingsName, profile), "broken");
+            Assert.Null(GazeTextEntrySettings.Load(profile));
+            File.Delete(GazeTextEntrySettings.GetSettingsFilePath(GazeTextEntrySettings.CircleKeyboardAdditionalSettingsName, profile));
+            Assert.Null(GazeTextEntrySettings.Load(profile));
+            Assert.Null(GazeTextEntrySettingsHelper.LoadGazeTextEditorSettings(profile));
+        }
+
+        [Fact]
+        public void ChangeBitmapColorRecoloursOnlyMagentaAndKeepsItsAlpha()
+        {
+            var bitmap = new Bitmap(2, 1);
+            bitmap.SetPixel(0, 0, Color.FromArgb(128, Color.Magenta));
+            bitmap.SetPixel(1, 0, Color.Blue);
+            bitmap.ChangeBitmapColor(Color.Lime);
+            Assert.Equal(Color.FromArgb(128, Color.Lime).ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(1, 0).ToArgb());
+        }
+
+        [Fact]
+        public void ResourcesHoldEveryBitmapTheKeyboardsDraw()
+        {
+            var resources = typeof(GazeKeyboardManager).Assembly.GetType("BrivaRix.Eyetracking.GazeTextEntry.Properties.Resources");
+            foreach (var name in new[] { "Close", "Close_Reaction", "Colors", "Colors_Reaction", "Copy", "Copy_Reaction", "Edit", "Edit_Inactive", "Edit_Reaction" })
+                Assert.NotNull(resources.GetProperty(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
+            // EyeWrite recolours its bitmaps' magenta ink.
+            foreach (var name in new[] { "Accept", "Alt", "Back", "CapsLock2", "Dot", "Shift2", "Space" })
+            {
+                var bitmap = (Bitmap)resources.GetProperty(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+                Assert.Equal(Color.Magenta.ToArgb(), bitmap.GetPixel(bitmap.Width / 2, bitmap.Height / 2).ToArgb());
+            }
+        }
+    }
+}
