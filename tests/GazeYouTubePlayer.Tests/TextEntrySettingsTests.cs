@@ -25,10 +25,13 @@ namespace GazeYouTubePlayer.Tests
             return (T)form.Controls.Find(name, true).Single();
         }
 
+        Exception dialogFailure;
+
         /// <summary>
-        /// Runs the action on the dialog of type T once it is shown (modal dialogs block the caller).
+        /// Runs the action on the dialog of type T once it is shown (modal dialogs block the caller);
+        /// a failure closes the dialog and is thrown by click.
         /// </summary>
-        static void WhenShown<T>(Action<T> action) where T : Form
+        void whenShown<T>(Action<T> action) where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -36,9 +39,16 @@ namespace GazeYouTubePlayer.Tests
                 var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
                 if (dialog == null) return;
                 timer.Dispose();
-                action(dialog);
+                try { action(dialog); }
+                catch (Exception ex) { dialogFailure = ex; dialog.Close(); }
             };
             timer.Start();
+        }
+
+        void click(Control form, string buttonName)
+        {
+            Find<System.Windows.Forms.Button>(form, buttonName).PerformClick();
+            if (dialogFailure != null) throw dialogFailure;
         }
 
         static GazeTextEntrySettingsForm showSettingsForm(GazeTextEntrySettings settings, GazeTextEditorSettings editorSettings = null)
@@ -65,7 +75,7 @@ namespace GazeYouTubePlayer.Tests
                 Find<CheckBox>(form, "cbUseSupervowel").Checked = true;
                 Find<CheckBox>(form, "cbSuggestionsBelowKeyboard").Checked = false;
                 Find<NumericUpDown>(form, "nudNumberOfFixedLetters").Value = 3;
-                Find<System.Windows.Forms.Button>(form, "btnOK").PerformClick();
+                click(form, "btnOK");
 
                 Assert.Equal(GazeKeyboardType.Qwerty, form.Settings.KeyboardType);
                 Assert.Equal(3, form.Settings.LevenshteinSearchingSettings.NumberOfFixedLetters);
@@ -79,30 +89,30 @@ namespace GazeYouTubePlayer.Tests
         {
             using (var form = showSettingsForm(GazeTextEntrySettings.Default))
             {
-                WhenShown<GazeKeyboardColorsSettingsForm>(dialog =>
+                whenShown<GazeKeyboardColorsSettingsForm>(dialog =>
                 {
                     Find<_ColorPanel>(dialog, "cpBackground").Color = Color.Red;
-                    Find<System.Windows.Forms.Button>(dialog, "btnOK").PerformClick();
+                    click(dialog, "btnOK");
                 });
-                Find<System.Windows.Forms.Button>(form, "btnKeyboardColors").PerformClick();
+                click(form, "btnKeyboardColors");
                 Assert.Equal(Color.Red.ToArgb(), form.Settings.KeyboardSettings.BackgroundColor.ToArgb());
 
-                WhenShown<GazeTextEditorSettingsForm>(dialog =>
+                whenShown<GazeTextEditorSettingsForm>(dialog =>
                 {
                     dialog.Controls.OfType<NumericUpDown>().Single().Value = 2500;
                     dialog.AcceptButton.PerformClick();
                 });
-                Find<System.Windows.Forms.Button>(form, "btnEditorSettings").PerformClick();
+                click(form, "btnEditorSettings");
                 Assert.Equal(TimeSpan.FromMilliseconds(2500), form.EditorSettings.DwellTime);
 
-                WhenShown<AdditionalKeyboardSettingsForm>(dialog =>
+                whenShown<AdditionalKeyboardSettingsForm>(dialog =>
                 {
                     var page = dialog.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Single(p => p.Text == "TwoStep");
                     var members = (ICustomTypeDescriptor)page.Controls.OfType<PropertyGrid>().Single().SelectedObject;
                     members.GetProperties()["NumberOfFirstStepButtons"].SetValue(members, TwoStepKeyboardSettings._NumberOfFirstStepButtons.Four);
                     dialog.AcceptButton.PerformClick();
                 });
-                Find<System.Windows.Forms.Button>(form, "btnAdditionalKeyboardSettings").PerformClick();
+                click(form, "btnAdditionalKeyboardSettings");
                 Assert.Equal(TwoStepKeyboardSettings._NumberOfFirstStepButtons.Four, form.Settings.TwoStepKeyboardAdditionalSettings.NumberOfFirstStepButtons);
             }
         }
@@ -123,7 +133,7 @@ namespace GazeYouTubePlayer.Tests
             settings.KeyboardType = type;
             using (var form = showSettingsForm(settings))
             {
-                Find<System.Windows.Forms.Button>(form, "btnOK").PerformClick();
+                click(form, "btnOK");
                 Assert.Equal(type, form.Settings.KeyboardType);
             }
         }
