@@ -1,3 +1,5 @@
+using System;
+
 namespace BrivaRix.Eyetracking
 {
     /// <summary>
@@ -5,9 +7,23 @@ namespace BrivaRix.Eyetracking
     /// </summary>
     public class EyetrackerConnectionSettings
     {
-        public string ClientIp { get; set; }
-        public int ClientPort { get; set; }
-        public string ServerIp { get; set; }
-        public int ServerPort { get; set; }
+        private string clientIp, serverIp;
+        private int clientPort, serverPort;
+
+        public string ClientIp { get { return clientIp; } set { clientIp = value; onChanged(); } }
+        public int ClientPort { get { return clientPort; } set { clientPort = value; onChanged(); } }
+        public string ServerIp { get { return serverIp; } set { serverIp = value; onChanged(); } }
+        public int ServerPort { get { return serverPort; } set { serverPort = value; onChanged(); } }
+
+        /// <summary>
+        /// Lets the settings panel show values set in code
+        /// </summary>
+        internal event Action Changed;
+
+        private void onChanged()
+        {
+            if (Changed != null)
+                Changed();
+        }
     }
 }
