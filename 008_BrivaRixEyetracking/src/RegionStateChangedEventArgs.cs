@@ -10,8 +10,8 @@ namespace BrivaRix.Eyetracking
     {
         /// <param name="regionId"></param>
         /// <param name="control">The region's control, or null for a region given by a shape only</param>
-        /// <param name="gazePosition">The gaze position in screen pixels</param>
-        /// <param name="regionCenter">The centre of the region in screen pixels</param>
+        /// <param name="gazePosition">The gaze position in the region's coordinates (screen pixels, or the client coordinates of the container or of the control's parent)</param>
+        /// <param name="regionCenter">The centre of the region, in the same coordinates</param>
         public RegionStateChangedEventArgs(int regionId, Control control, System.Drawing.Point gazePosition, System.Drawing.Point regionCenter)
         {
             RegionId = regionId;
