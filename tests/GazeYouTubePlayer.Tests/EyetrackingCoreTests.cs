@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BrivaRix.Eyetracking;
+using BrivaRix.Eyetracking.EyetrackerControls;
+using Xunit;
+using PointF = BrivaRix.Geometry.PointF;
+
+namespace GazeYouTubePlayer.Tests
+{
+    /// <summary>
+    /// Pumps the WinForms message loop, where the trackers' and managers' timers tick
+    /// </summary>
+    static class Gui
+    {
+        public static void PumpUntil(Func<bool> done, int timeoutMiliseconds)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < timeoutMiliseconds)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        public static void Pump(int miliseconds)
+        {
+            PumpUntil(() => false, miliseconds);
+        }
+    }
+
+    public class EyetrackingCoreTests
+    {
+        [Fact]
+        public void MouseTrackerFollowsPointerWithOffsetsAndHeldButtonClosesItsEye()
+        {
+            using (var form = new Form { StartPosition = FormStartPosition.Manual, Location = System.Drawing.Point.Empty, Size = new System.Drawing.Size(300, 300) })
+            {
+                form.Show();
+                var pointer = form.PointToScreen(new System.Drawing.Point(100, 100));
+                Cursor.Position = pointer;
+                var tracker = new ImitationEyetracker(true, false) { LeftEyeOffset = new PointF(5, 0), RightEyeOffset = new PointF(0, 7) };
+                EyeDataSample updated = null;
+                tracker.AveragedEyeDataUpdated += sample => updated = sample;
+                string message = "";
+                Assert.True(tracker.Connect(new EyetrackerConnectionSettings(), ref message));
+                Gui.PumpUntil(() => updated != null, 2000);
+
+                Assert.Equal(new PointF(pointer.X + 5, pointer.Y), tracker.LeftEyeData.PositionF);
+                Assert.Equal(new PointF(pointer.X, pointer.Y + 7), tracker.RightEyeData.PositionF);
+                Assert.Equal(new PointF(pointer.X, pointer.Y), updated.PositionF);
+
+                // A real held button over the form: Mono tracks the buttons only over its own windows.
+                xdotool("mousedown 1");
+                try
+                {
+                    Gui.PumpUntil(() => !tracker.LeftEyeDetected, 2000);
+                    Assert.False(tracker.LeftEyeDetected);
+                    Assert.True(tracker.RightEyeDetected);
+                }
+                finally
+                {
+                    xdotool("mouseup 1");
+                }
+                Gui.PumpUntil(() => tracker.LeftEyeDetected, 2000);
+                Assert.True(tracker.LeftEyeDetected);
+                tracker.Disconnect(ref message);
+            }
+        }
+
+        private static void xdotool(string arguments)
+        {
+            using (var process = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }))
+                process.WaitForExit();
+        }
+
+        [Fact]
+        public void SmoothingFilterAveragesEachSampleOncePerEyeSide()
+        {
+            var filter = new GazeSmoothingFilter(SmoothingType.SimpleMoving, 2);
+            var first = new EyeDataSample(new PointF(0, 0), EyeSide.Left);
+            var second = new EyeDataSample(new PointF(10, 20), EyeSide.Left);
+            filter.Filter(first);
+            Assert.Equal(new PointF(5, 10), filter.Filter(second));
+            // Another consumer reading the same sample does not count it twice.
+            Assert.Equal(new PointF(5, 10), filter.Filter(second));
+            Assert.Equal(new PointF(100, 100), filter.Filter(new EyeDataSample(new PointF(100, 100), EyeSide.Right)));
+            Assert.Equal(new PointF(20, 30), filter.Filter(new EyeDataSample(new PointF(30, 40), EyeSide.Left)));
+
+            var none = new GazeSmoothingFilter(SmoothingType.None, 10);
+            none.Filter(first);
+            Assert.Equal(second.PositionF, none.Filter(second));
+        }
+
+        [Fact]
+        public void ConnectionPanelShowsAndEditsTypeAddressesAndPorts()
+        {
+            using (var panel = new EyetrackerConnectionSettingsPanel())
+            {
+                // As the designer and readSettings set them: through the getter.
+                panel.EyetrackerConnectionSettings.ClientIp = "127.0.0.1";
+                panel.EyetrackerConnectionSettings.ServerPort = 4444;
+                panel.EyetrackerType = EyetrackerType.TheEyeTribe;
+                var type = (ComboBox)panel.Controls["cbEyetrackerType"];
+                Assert.Equal("127.0.0.1", panel.Controls["tbClientIp"].Text);
+                Assert.Equal(4444, ((NumericUpDown)panel.Controls["nudServerPort"]).Value);
+                Assert.Equal("The Eye Tribe", type.SelectedItem);
+
+                panel.Controls["tbServerIp"].Text = "192.0.2.7";
+                ((NumericUpDown)panel.Controls["nudClientPort"]).Value = 5555;
+                type.SelectedIndex = 1;
+                Assert.Equal("192.0.2.7", panel.EyetrackerConnectionSettings.ServerIp);
+                Assert.Equal(5555, panel.EyetrackerConnectionSettings.ClientPort);
+                Assert.Equal(EyetrackerType.SMI, panel.EyetrackerType);
+            }
+        }
+
+        [Fact]
+        public void RecordingDeviceSavesSamplesWithTheirStimulusToAGazeSheet()
+        {
+            string path = Path.GetTempFileName();
+            var device = new SimpleGazeDataRecordingDevice();
+            string message = "";
+            device.AddSample(new EyeDataSample(new PointF(1, 1), EyeSide.Averaged));
+            device.BeginDataRecording(ref message);
+            device.AddStimuli("video", "video.html");
+            device.AddSample(new EyeDataSample(new PointF(12.5f, 40), EyeSide.Averaged));
+            device.EndDataRecording(ref message);
+            Assert.True(device.SaveData(path, "subject", "session", ref message));
+
+            string[] lines = File.ReadAllLines(path);
+            File.Delete(path);
+            Assert.Contains("## Subject:\tsubject", lines);
+            string[] row = Assert.Single(lines, line => !line.StartsWith("#")).Split('\t');
+            Assert.Equal(new[] { "SMP", "12.5", "40", "video", Path.GetFullPath("video.html") }, new[] { row[1], row[3], row[4], row[5], row[6] });
+        }
+    }
+}
