@@ -552,6 +552,7 @@ namespace BrivaRix.Eyetracking.Data
       // per second, so 2.0 s gives index 500.
       double samplesPerSecond = this.Samples.Count / seconds_All;
       int recordIndex = (int)Math.Floor(seconds * samplesPerSecond); // rounded to int
+      recordIndex = Math.Max(1, Math.Min(this.Samples.Count - 2, recordIndex)); // so that both neighbours below exist
       // the above value can be not exactly the one we are looking for as the samples may differ one to another in the frequency
       // thus we have to scan the surrounding samples, going left and right to see what are t values there
 

@@ -144,8 +144,8 @@ namespace QuariLix.Collections
 
             byte[] szrubka = System.Text.Encoding.ASCII.GetBytes(pattern);
             
-            for (Int32 i = 1; i < szrubka.Length - 1; i++)
-                SzukPole[i] = (szrubka[i] << 8) + szrubka[i + 1];
+            for (Int32 i = 1; i < szrubka.Length; i++)
+                SzukPole[i] = (szrubka[i - 1] << 8) + szrubka[i];
 
             // An exchange sort over slots 1..IleP that leaves them in ascending order.
             for (Int32 i = 1; i <= IleP; i++)
