@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
@@ -14,6 +15,15 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             FormBorderStyle = FormBorderStyle.None;
             WindowState = FormWindowState.Maximized;
             DoubleBuffered = true;
+        }
+
+        /// <summary>
+        /// Covers its screen also where maximizing needs a window manager (X11 without one).
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            Bounds = Screen.FromControl(this).Bounds;
+            base.OnLoad(e);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using BrivaRix.Geometry.WindowsForms;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {
@@ -9,7 +8,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
     /// its buttons: move the cursor, delete the letter or word before it, OK. EditedText holds the
     /// text as it is when the editor closes.
     /// </summary>
-    public class EditorForm : Form
+    public class EditorForm : DrawingForm
     {
         private int cursor;
         private Label lbText = new Label();
@@ -22,8 +21,6 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         {
             EditedText = text;
             cursor = text.Length;
-            FormBorderStyle = FormBorderStyle.None;
-            WindowState = FormWindowState.Maximized;
             BackColor = settings.BackgroundColor;
             lbText.Font = settings.Font;
             lbText.ForeColor = settings.TextColor;
@@ -86,11 +83,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             int width = (ClientSize.Width - (buttons.Length + 1) * margin) / buttons.Length;
             int height = ClientSize.Height / 3 - margin;
             lbText.SetBounds(margin, margin, ClientSize.Width - 2 * margin, ClientSize.Height - height - 3 * margin);
+            // The gaze regions follow the buttons' bounds.
             for (int i = 0; i < buttons.Length; i++)
-            {
                 buttons[i].SetBounds(margin + i * (width + margin), lbText.Bottom + margin, width, height);
-                regionManager.UpdateRegion(buttons[i], buttons[i].Bounds.ToBrivaRixRectangle());
-            }
         }
     }
 }
