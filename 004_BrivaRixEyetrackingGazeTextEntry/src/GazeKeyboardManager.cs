@@ -131,6 +131,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             this.hideSystemCursor = hideSystemCursor;
             if (hideSystemCursor) Cursor.Hide();
 
+            // The keyboard is drawn from the start, also for a control that never gets the focus.
+            this.keyboard.KeyboardVisible = true;
             keyboardWindow.Show();
             // The fade-in blocks the constructor on the calling thread. With a target opacity of
             // 0.9 it takes about 90 steps of 0.01, at 3 ms or more each, so roughly 270 ms.
@@ -158,7 +160,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 lbExperimentString = new Label();
                 lbExperimentString.Left = 100;
                 lbExperimentString.Top = 90;
-                lbExperimentString.Height = 30;
+                // 30 px are less than a line of the 20 pt font, which Mono then leaves undrawn.
+                lbExperimentString.Height = 35;
                 // This leaves a 100 px margin on both sides. For an 800 px window the label is 600
                 // px wide.
                 lbExperimentString.Width = keyboardWindow.Width - 2*lbExperimentString.Left;
@@ -246,6 +249,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     // restarted, so every task gets a fresh countdown.
                     bw.RunWorkerCompleted += (sender, e) =>
                     {
+                        // The countdown ends with the keyboard window.
+                        if (this.keyboard == null) return;
                         pbExperimentTime.Value = pbExperimentTime.Maximum;
                         // A timeout advances to the next task in the same way as a correct entry.
                         switchToNextTask(3000);
@@ -337,6 +342,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                             var dlg = new KeyboardColorsDialog(keyboard.Settings,
                                 keyboard.Settings.DefaultLetterColor, keyboard.Settings.BackgroundColor);
                             dlg.ShowDialog();
+                            keyboardWindow.BackColor = keyboard.Settings.BackgroundColor;
                             keyboardWindow.Refresh();
                             this.keyboard.Enabled = true;
                         }
@@ -578,6 +584,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 Thread.Sleep(100);
                 saveGazeData();
             }
+
+            // The corner regions end with the window (their actions use it and the keyboard).
+            if (cornerSpecialRegionManager != null) cornerSpecialRegionManager.Dispose();
 
             // After this point keyboard is null, so the Paint, focus and TextChanged handlers
             // become no-ops.
