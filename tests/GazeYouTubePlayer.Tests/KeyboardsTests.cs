@@ -1,0 +1,312 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BrivaRix.Eyetracking;
+using BrivaRix.Eyetracking.GazeTextEntry;
+using QuariLix.Collections;
+using Xunit;
+
+namespace GazeYouTubePlayer.Tests
+{
+    /// <summary>
+    /// Gaze keyboards made by CreateGazeKeyboard and shown by GazeKeyboardManager, as the player's search
+    /// button does; the mouse tracker's gaze is the pointer, which the tests move
+    /// </summary>
+    public class KeyboardsTests
+    {
+        internal static GazeTextEntrySettings Settings(GazeKeyboardType type, GazeTextEntrySettings settings = null)
+        {
+            var s = settings ?? GazeTextEntrySettings.Default;
+            s.KeyboardType = type;
+            s.UseVoiceFeedback = false;
+            s.TimerIntervalMiliseconds = 30;
+            s.KeyboardSettings.Eyetracker = new ImitationEyetracker(false, false);
+            s.KeyboardSettings.DwellTime = TimeSpan.FromMilliseconds(300);
+            s.KeyboardSettings.InitialInactivityTime = TimeSpan.FromMilliseconds(50);
+            s.KeyboardSettings.SuggestionsEnabled = true;
+            return s;
+        }
+
+        /// <summary>
+        /// Opens the keyboard for a new text box, runs the body and closes the keyboard; returns the text box's text
+        /// </summary>
+        internal static string Open(GazeTextEntrySettings settings, Action<IGazeKeyboard, Form> body, ExperimentSettings experiment = null)
+        {
+            Cursor.Position = new Point(20, Screen.PrimaryScreen.Bounds.Height / 2);
+            var keyboard = GazeTextEntrySettings.CreateGazeKeyboard(settings);
+            var target = new TextBox();
+            var manager = new GazeKeyboardManager(target, "Text", keyboard, Screen.PrimaryScreen, true, false, false, true, GazeTextEditorSettings.Default, experiment);
+            bool closed = false;
+            manager.KeyboardClosed += (s, e) => closed = !GazeKeyboardManager.Running;
+            var window = Application.OpenForms.OfType<DrawingForm>().Single();
+            try
+            {
+                window.Refresh();
+                Gui.Pump(100);
+                body(keyboard, window);
+            }
+            finally
+            {
+                if (!closed) window.Close();
+                Gui.PumpUntil(() => closed, 2000);
+            }
+            Assert.True(closed);
+            Assert.Equal(target.Text, manager.EnteredText ?? "");
+            return target.Text;
+        }
+
+        internal static void LookUntil(Point gaze, Func<bool> done, int timeoutMiliseconds = 3000)
+        {
+            Cursor.Position = gaze;
+            Gui.PumpUntil(done, timeoutMiliseconds);
+        }
+
+        static void look(int x, int y, int miliseconds)
+        {
+            LookUntil(new Point(x, y), () => false, miliseconds);
+        }
+
+        /// <summary>
+        /// The keyboards' area: the window less 100 px at the sides and the bottom and 150 px at the top
+        /// </summary>
+        static Rectangle keys(Form window)
+        {
+            return new Rectangle(100, 150, window.ClientSize.Width - 200, window.ClientSize.Height - 200);
+        }
+
+        /// <summary>
+        /// The centre of a button of a row of equal buttons, spaced by a tenth of a button
+        /// </summary>
+        static Point cell(Rectangle r, int row, int rows, int column, int columns)
+        {
+            return new Point(r.Left + (int)(r.Width * (column * 1.1 + 0.5) / (columns * 1.1 - 0.1)),
+                r.Top + (int)(r.Height * (row * 1.1 + 0.5) / (rows * 1.1 - 0.1)));
+        }
+
+        Exception dialogFailure;
+
+        /// <summary>
+        /// Clicks the buttons of the dialog of type T once it is shown (modally, from a gaze region)
+        /// </summary>
+        void whenShown<T>(params string[] buttonTexts) where T : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null) return;
+                timer.Dispose();
+                try
+                {
+                    foreach (var text in buttonTexts)
+                        dialog.Controls.OfType<FlatButton>().Single(b => b.Text == text).PerformClick();
+                }
+                catch (Exception ex) { dialogFailure = ex; dialog.Close(); }
+            };
+            timer.Start();
+        }
+
+        [Fact]
+        public void KeyboardWindowMirrorsTheTextAndItsCornersCopyRecolourAndClose()
+        {
+            Color gazeDot = Color.Empty, emptySuggestion = Color.Empty;
+            string text = Open(Settings(GazeKeyboardType.Qwerty), (keyboard, window) =>
+            {
+                keyboard.Text = "kot";
+                int width = window.ClientSize.Width, height = window.ClientSize.Height;
+                // the corners react after the manager's inactive second and a dwell of 3 s
+                look(10, height - 10, 5000);
+                Assert.Equal("kot", Clipboard.GetText());
+
+                look(width / 2, 100, 100);
+                using (var bitmap = new Bitmap(width, height))
+                {
+                    window.DrawToBitmap(bitmap, window.ClientRectangle);
+                    gazeDot = bitmap.GetPixel(width / 2, 100);
+                    Point lastSuggestion = cell(keys(window), 0, 6, 5, 6);
+                    emptySuggestion = bitmap.GetPixel(lastSuggestion.X, lastSuggestion.Y);
+                }
+
+                whenShown<KeyboardColorsDialog>("Dark colors", "OK");
+                LookUntil(new Point(width - 10, height - 10), () => window.BackColor == Color.Black, 6000);
+                Assert.Null(dialogFailure);
+                Assert.Equal(Color.Black, window.BackColor);
+
+                LookUntil(new Point(width - 10, 10), () => !GazeKeyboardManager.Running, 6000);
+            });
+            Assert.Equal("kot", text);
+            // the closed keyboard's corners act no more (its copy corner would fail without its keyboard)
+            look(10, Screen.PrimaryScreen.Bounds.Height - 10, 3500);
+            Assert.Equal(Color.Navy.ToArgb(), gazeDot.ToArgb());
+            Assert.Equal(Color.White.ToArgb(), emptySuggestion.ToArgb());
+        }
+
+        [Fact]
+        public void EditorFromTheCornerGivesTheEditedTextBack()
+        {
+            string text = Open(Settings(GazeKeyboardType.Qwerty), (keyboard, window) =>
+            {
+                keyboard.Text = "kot";
+                whenShown<EditorForm>("Delete letter", "OK");
+                LookUntil(new Point(10, 10), () => keyboard.Text == "ko", 6000);
+                Assert.Null(dialogFailure);
+            });
+            Assert.Equal("ko", text);
+        }
+
+        [Fact]
+        public void QwertyTypesByDwellTimeAndByFixation()
+        {
+            foreach (bool fixation in new[] { false, true })
+            {
+                var settings = Settings(GazeKeyboardType.Qwerty);
+                settings.PreferFixationOverDwellTime = fixation;
+                string text = Open(settings, (keyboard, window) =>
+                {
+                    Assert.IsType(fixation ? typeof(FixationButtonKeyboard) : typeof(DwellTimeButtonKeyboard), keyboard);
+                    LookUntil(cell(keys(window), 3, 6, 7, 10), () => keyboard.Text == "k");
+                    LookUntil(cell(keys(window), 2, 6, 8, 10), () => keyboard.Text == "ko");
+                    LookUntil(cell(keys(window), 2, 6, 4, 10), () => keyboard.Text == "kot");
+                });
+                Assert.Equal("kot", text);
+            }
+        }
+
+        [Fact]
+        public void SuggestionsOfEachSearchMethodAreChosenByGaze()
+        {
+            var cases = new[]
+            {
+                Tuple.Create(Vocabulary.SearchMethod.StartsWith, "ot", "otwieram"),
+                Tuple.Create(Vocabulary.SearchMethod.Contains, "ot", "kot"),
+                Tuple.Create(Vocabulary.SearchMethod.LevensteinDistance, "ot", "oko"),
+                Tuple.Create(Vocabulary.SearchMethod.BCM, "ktr", "komputer"),
+            };
+            foreach (var c in cases)
+            {
+                var settings = Settings(GazeKeyboardType.Qwerty);
+                settings.VocabularySearchMethod = c.Item1;
+                string text = Open(settings, (keyboard, window) =>
+                {
+                    keyboard.Text = "a " + c.Item2;
+                    Assert.Equal(c.Item3, ((ITextEntryWithSuggestions)keyboard).SuggestedWords[0]);
+                    LookUntil(cell(keys(window), 0, 6, 0, 6), () => keyboard.Text != "a " + c.Item2);
+                });
+                Assert.Equal("a " + c.Item3 + " ", text);
+            }
+        }
+
+        [Fact]
+        public void DoubleQwertyTypesTheKeysTheGazePassesThrough()
+        {
+            string text = Open(Settings(GazeKeyboardType.DoubleQwerty), (keyboard, window) =>
+            {
+                // the lower of the two keyboards, six rows (suggestions below), passed from the gap above a key to the gap below it
+                Rectangle r = keys(window);
+                int bandHeight = (int)(r.Height * (1 - 0.1) / 2), bandTop = r.Top + bandHeight + (int)(0.1 * r.Height), y = r.Top + r.Height / 2;
+                double rowHeight = bandHeight / 6.5;
+                Action<int, int> pass = (row, column) =>
+                {
+                    // to the gap above the key along the margin and the gaps
+                    int x = cell(r, 0, 1, column, 10).X, top = bandTop + (int)(row * 1.1 * rowHeight);
+                    look(50, y, 300);
+                    look(50, top - 3, 300);
+                    look(x, top - 3, 400);
+                    for (y = top - 3; y < top + (int)rowHeight + 2; y += 5)
+                        look(x, y, 20);
+                    y = top + (int)rowHeight + 2;
+                    look(x, y, 300);
+                };
+                pass(2, 7);
+                pass(1, 8);
+                Assert.Equal("ko", keyboard.Text);
+            });
+            Assert.Equal("ko", text);
+        }
+
+        [Fact]
+        public void QuickWritingTypesTheLetterLeftTowardsAndReturnedFrom()
+        {
+            string text = Open(Settings(GazeKeyboardType.QuickWriting), (keyboard, window) =>
+            {
+                // n lies at the bottom of the letter ring, a at its top: leaving the centre there puts them into the fields below and above it
+                Rectangle r = keys(window);
+                Point centre = new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+                int field = (int)(0.7 * r.Height / 2);
+                foreach (var letter in new[] { Tuple.Create(field, "n"), Tuple.Create(-field, "na") })
+                {
+                    look(centre.X, centre.Y, 300);
+                    look(centre.X, centre.Y + letter.Item1, 300);
+                    LookUntil(centre, () => keyboard.Text == letter.Item2);
+                }
+            });
+            Assert.Equal("na", text);
+        }
+
+        [Fact]
+        public void TwoStepTypesALetterOfTheGroupChosenFirst()
+        {
+            string text = Open(Settings(GazeKeyboardType.TwoStep), (keyboard, window) =>
+            {
+                // the first step's buttons, four in a row under the suggestions; MNOP's centre lies on O in the
+                // second step, QRST's on T
+                Rectangle r = keys(window);
+                int spacing = (int)(r.Height * 0.075), suggestions = (int)(0.3 * r.Height);
+                int width = (r.Width - 3 * spacing) / 4, height = (r.Height - suggestions - spacing) / 2;
+                LookUntil(new Point(r.Left + 3 * (width + spacing) + width / 2, r.Top + suggestions + height / 2), () => keyboard.Text == "O");
+                LookUntil(new Point(r.Left + width / 2, r.Top + suggestions + height + spacing + height / 2), () => keyboard.Text == "OT");
+            });
+            Assert.Equal("OT", text);
+        }
+    }
+
+    [Collection("Current directory")]
+    public class TextEntryExperimentTests : TempDirectoryTest
+    {
+        [Fact]
+        public void ExperimentTasksComeFromTheVocabularyAndAreLoggedWithScreenshotsAndGazeData()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vocabulary.voc"), Path.Combine(Dir, "vocabulary.voc"));
+            string previous = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Dir;
+            var settings = KeyboardsTests.Settings(GazeKeyboardType.Qwerty, GazeTextEntrySettings.Experiment);
+            string message = "";
+            settings.KeyboardSettings.Eyetracker.Connect(new EyetrackerConnectionSettings(), ref message);
+            try
+            {
+                var experiment = new ExperimentSettings(ExperimentSettings.ExperimentType.WritingPerformance, 2)
+                {
+                    SubjectName = "anna", SaveGazeDataLocally = true, TimeLimit = TimeSpan.FromSeconds(1)
+                };
+                var words = new Prompter().Vocabulary.Words;
+                Assert.All(experiment.Tasks, task => Assert.Equal(3, task.Split(' ').Intersect(words).Count()));
+
+                KeyboardsTests.Open(settings, (keyboard, window) =>
+                {
+                    Assert.Equal(experiment.Tasks[0], window.Controls.OfType<Label>().Single(l => l.Visible).Text);
+                    keyboard.Text = "x";
+                    // the first task runs out of time
+                    Gui.PumpUntil(() => experiment.CurrentTaskIndex == 1, 6000);
+                    Assert.Equal(experiment.Tasks[1], window.Controls.OfType<Label>().Single(l => l.Visible).Text);
+                    // the last task done, the window closes
+                    keyboard.Text = experiment.Tasks[1].ToUpper() + " ";
+                }, experiment);
+
+                var log = File.ReadAllLines(Directory.GetFiles(Dir, "GazeKeyboardsExperiment anna *.csv").Single());
+                Assert.Contains("#ExperimentType: WritingPerformance", log);
+                Assert.Contains(log, line => line.EndsWith("; " + experiment.Tasks[0] + "; x; 1; 0"));
+                Assert.Contains(log, line => line.StartsWith("#Zmiana zadania") && line.EndsWith("task indeks: 1"));
+                Assert.Contains(log, line => line.EndsWith("; " + experiment.Tasks[1] + "; " + experiment.Tasks[1].ToUpper() + " ; " + (experiment.Tasks[1].Length + 1) + "; 1"));
+                Assert.True(Directory.GetFiles(Dir, "GazeKeyboardExperiment anna *.png").Length >= 3);
+                Assert.DoesNotContain("## Number of Samples:\t0", File.ReadAllLines(Directory.GetFiles(Dir, "GazeData_anna_*.txt").Single()));
+            }
+            finally
+            {
+                settings.KeyboardSettings.Eyetracker.Disconnect(ref message);
+                Environment.CurrentDirectory = previous;
+            }
+        }
+    }
+}
