@@ -155,6 +155,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             this.relatedVideoPanel4.TabIndex = 15;
             this.relatedVideoPanel4.VideoAuthor = "Author";
             this.relatedVideoPanel4.VideoName = "Title";
+            this.relatedVideoPanel4.Click += new System.EventHandler(this.relatedVideoPanel4_Click);
             // 
             // relatedVideoPanel3
             // 

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Management;
 using Google.Apis.YouTube.v3.Data;
 using System.Globalization;
-using BrivaRix.Eyetracking.YouTube.Log4Test;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -319,7 +318,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         protected void play()
         {
             // The before entry is written even when the early return below skips the after entry.
-            logAdd(Log.AcionType.playAct, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.Play, 0, 0, getStateDescription());
             Action<string, Label> changeLabel = changeLabelTemporary;
             int state = playbackManager.GetPlayerState();
             // Playing is skipped when the state is already 1, which isVideoPlayed also counts as
@@ -336,12 +335,12 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 changeLabelTemporary("Play", lbVideoTitle);
             }
-            logAdd(Log.AcionType.playAct, 0, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.Play, 0, Log.ActionStage.End, getStateDescription());
         }
 
         protected void pause()
         {
-            logAdd(Log.AcionType.pauseAct, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.Pause, 0, 0, getStateDescription());
             Action<string, Label> changeLabel = changeLabelTemporary;
             int state = playbackManager.GetPlayerState();
             // Pause is skipped for states 0 and 2. State 0 is what isVideoEnded treats as ended.
@@ -357,7 +356,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 changeLabelTemporary("Pause", lbVideoTitle);
             }
 
-            logAdd(Log.AcionType.pauseAct, 0, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.Pause, 0, Log.ActionStage.End, getStateDescription());
         }
 
         protected void playPause()
@@ -405,7 +404,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         //range: 0-100
         protected void setVolume(int newValue)
         {
-            logAdd(Log.AcionType.setVolumeAct, newValue, 0, getStateDescription());
+            logAdd(Log.AcionType.SetVolume, newValue, 0, getStateDescription());
 
             Action<double, double, string> _showProgressBarAndLabel = showProgressBarAndLabel;
             // GetVolume is marshalled to the UI thread because this method is also called from the
@@ -437,7 +436,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 showProgressBarAndLabel(100, newValue, "Volume:");
             }
 
-            logAdd(Log.AcionType.setVolumeAct, newValue, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.SetVolume, newValue, Log.ActionStage.End, getStateDescription());
         }
 
         private void setExperimentInitialVolume()
@@ -460,7 +459,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 currentVolume = playbackManager.GetVolume();
             }
 
-            logAdd(Log.AcionType.volumeUpAct, currentVolume + volumeStep, 0, getStateDescription());
+            logAdd(Log.AcionType.VolumeUp, currentVolume + volumeStep, 0, getStateDescription());
             playbackManager.VolumeUpAPI(volumeStep);
 
             if (this.InvokeRequired)
@@ -473,7 +472,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 showProgressBarAndLabel(100, currentVolume + volumeStep <= 100 ? currentVolume + volumeStep : currentVolume, "Volume:");
             }
-            logAdd(Log.AcionType.volumeUpAct, currentVolume + volumeStep, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.VolumeUp, currentVolume + volumeStep, Log.ActionStage.End, getStateDescription());
         }
 
         protected virtual void volumeDown()
@@ -491,7 +490,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 currentVolume = playbackManager.GetVolume();
             }
 
-            logAdd(Log.AcionType.volumeDownAct, currentVolume - volumeStep, 0, getStateDescription());
+            logAdd(Log.AcionType.VolumeDown, currentVolume - volumeStep, 0, getStateDescription());
             playbackManager.VolumeDownAPI(volumeStep);
 
             if (this.InvokeRequired)
@@ -504,7 +503,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 showProgressBarAndLabel(100, currentVolume - volumeStep >= 0 ? currentVolume - volumeStep : currentVolume, "Volume:");
             }
-            logAdd(Log.AcionType.volumeDownAct, currentVolume - volumeStep, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.VolumeDown, currentVolume - volumeStep, Log.ActionStage.End, getStateDescription());
         }
         #endregion
 
@@ -538,7 +537,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
         protected virtual void rewind(double timePercents = 10) //podaję w % czasu filmu
         {
-            logAdd(Log.AcionType.rewindAct, timePercents, 0, getStateDescription());
+            logAdd(Log.AcionType.Rewind, timePercents, 0, getStateDescription());
             double currentTime, duration;
             getCurrentTimeAndDuration(out currentTime, out duration);
 
@@ -564,12 +563,12 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 showProgressBarAndLabel(duration, currentTime - 10 >= 0 ? currentTime - 10 : currentTime, "Time:");
             }
 
-            logAdd(Log.AcionType.rewindAct, timePercents, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.Rewind, timePercents, Log.ActionStage.End, getStateDescription());
         }
 
         protected virtual void fastforward(double timePercent = 10) //podaję w % czasu filmu
         {
-            logAdd(Log.AcionType.fastforwardAct, timePercent, 0, getStateDescription());
+            logAdd(Log.AcionType.FastForward, timePercent, 0, getStateDescription());
             double currentTime, duration;
             getCurrentTimeAndDuration(out currentTime, out duration);
             Action<double, double, string> _showProgressBarAndLabel = showProgressBarAndLabel;
@@ -588,12 +587,12 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 showProgressBarAndLabel(duration, currentTime + 10 <= duration ? currentTime + 10 : currentTime, "Time:");
             }
-            logAdd(Log.AcionType.fastforwardAct, timePercent, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.FastForward, timePercent, Log.ActionStage.End, getStateDescription());
         }
 
         protected void setPlaybackTime(double timePercent)
         {
-            logAdd(Log.AcionType.setPlaybackTimeAct, timePercent, 0, getStateDescription());
+            logAdd(Log.AcionType.SetPlaybackTime, timePercent, 0, getStateDescription());
             double currentTime, duration;
             getCurrentTimeAndDuration(out currentTime, out duration);
             // The current position is expressed as a percentage so the difference can be passed as
@@ -609,7 +608,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 rewind(currentTimePercent - timePercent);
             }
-            logAdd(Log.AcionType.setPlaybackTimeAct, timePercent, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.SetPlaybackTime, timePercent, Log.ActionStage.End, getStateDescription());
         }
 
         #endregion
@@ -621,7 +620,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         /// </summary>
         protected bool setBrightnessLevel(int levelIndex)
         {
-            logAdd(Log.AcionType.setBrightnessAct, levelIndex, 0, getStateDescription());
+            logAdd(Log.AcionType.SetBrightness, levelIndex, 0, getStateDescription());
             if (!brightness.SupportForBrightnessControl) return false;
 
             Action<double, double, string> _showProgressBarAndLabel = showProgressBarAndLabel;
@@ -640,7 +639,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 showProgressBarAndLabel(maximumLevelIndex, levelIndex, "Brightness:");
             }
-            logAdd(Log.AcionType.setBrightnessAct, levelIndex, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.SetBrightness, levelIndex, Log.ActionStage.End, getStateDescription());
             return brightness.SupportForBrightnessControl;
         }
 
@@ -665,7 +664,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             // The index is clamped at 0 here and used only for the bar. The level change itself is
             // left to BrightnessDown.
             currentLevelIndex = currentLevelIndex - 1 >= 0 ? currentLevelIndex - 1 : currentLevelIndex;
-            logAdd(Log.AcionType.brightnessDownAct, currentLevelIndex - 1, 0, getStateDescription());
+            logAdd(Log.AcionType.BrightnessDown, currentLevelIndex - 1, 0, getStateDescription());
             brightness.BrightnessDown();
 
             if (this.InvokeRequired)
@@ -677,7 +676,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 showProgressBarAndLabel(maximumLevelIndex, currentLevelIndex, "Brightness:");
             }
 
-            logAdd(Log.AcionType.brightnessDownAct, currentLevelIndex - 1, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.BrightnessDown, currentLevelIndex - 1, Log.ActionStage.End, getStateDescription());
             return brightness.SupportForBrightnessControl;
         }
 
@@ -691,7 +690,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             int currentLevelIndex = brightness.GetLevelIndexFromBrightness(currentBrightness);
             // The index is clamped at the top level here and used only for the bar.
             currentLevelIndex = (currentLevelIndex + 1 <= maximumLevelIndex) ? currentLevelIndex + 1 : currentLevelIndex;
-            logAdd(Log.AcionType.brightnessUpAct, currentLevelIndex + 1, 0, getStateDescription());
+            logAdd(Log.AcionType.BrightnessUp, currentLevelIndex + 1, 0, getStateDescription());
 
 
             brightness.BrightnessUp();
@@ -703,7 +702,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 showProgressBarAndLabel(maximumLevelIndex, currentLevelIndex, "Brightness:");
             }
-            logAdd(Log.AcionType.brightnessUpAct, currentLevelIndex + 1, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.BrightnessUp, currentLevelIndex + 1, Log.ActionStage.End, getStateDescription());
             return brightness.SupportForBrightnessControl;
         }
         #endregion
@@ -711,7 +710,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         #region Control of related videos
         private void previousRelatedVideosBatch(Action<string, int, int> _updateRelatedVideos)
         {
-            logAdd(Log.AcionType.previousVideosBatch, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.RelativePanelUp, 0, 0, getStateDescription());
             // The batch index stays within 0 to maxRelatedVideosBatch - 1, which is 0 to 2.
             if (presentRelatedVideosBatch - 1 >= 0)
             {
@@ -725,12 +724,12 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                     _updateRelatedVideos(VideoId, presentRelatedVideosBatch, numberOfRelatedVideos);
                 }
             }
-            logAdd(Log.AcionType.previousVideosBatch, 0, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.RelativePanelUp, 0, Log.ActionStage.End, getStateDescription());
         }
 
         private void nextRelatedVideosBatch(Action<string, int, int> _updateRelatedVideos)
         {
-            logAdd(Log.AcionType.nextVideosBatch, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.RelativePanelDown, 0, 0, getStateDescription());
             if (presentRelatedVideosBatch + 1 < maxRelatedVideosBatch) //mogę zwiększyć grupę
             {
                 presentRelatedVideosBatch++;
@@ -744,7 +743,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                     _updateRelatedVideos(VideoId, presentRelatedVideosBatch, numberOfRelatedVideos);
                 }
             }
-            logAdd(Log.AcionType.nextVideosBatch, 0, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(Log.AcionType.RelativePanelDown, 0, Log.ActionStage.End, getStateDescription());
         }
        
         protected void btnRelatedVideoUp_Click(object sender, EventArgs e)
@@ -867,6 +866,8 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             List<SearchResult> relatedVideosList = YouTubeSearch.Search(searchedText, 10);
             if (relatedVideosList == null || relatedVideosList.Count == 0) return;
             string videoId = relatedVideosList[0].Id.VideoId;
+            // Setting VideoId raises VideoChanged before the new video is loaded, as for a related video.
+            VideoId = videoId;
             string VIDEOADDRESS = YouTubeUrlHelperFunctions.GetFullYouTubeAddress(videoId);
             PlaybackHandling playbackHandling = new PlaybackHandling(this, webBrowser);
             playbackHandling.LoadVideo(videoId);
@@ -893,16 +894,16 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             switch (relatedVideoPanelNumber)
             {
                 case 0:
-                    action = Log.AcionType.relatedVideoPanel1;
+                    action = Log.AcionType.RelativePanel1;
                     break;
                 case 1:
-                    action = Log.AcionType.relatedVideoPanel2;
+                    action = Log.AcionType.RelativePanel2;
                     break;
                 case 2:
-                    action = Log.AcionType.relatedVideoPanel3;
+                    action = Log.AcionType.RelativePanel3;
                     break;
                 case 3:
-                    action = Log.AcionType.relatedVideoPanel4;
+                    action = Log.AcionType.RelativePanel4;
                     break;
             }
             logAdd(action, relatedVideoPanelNumber, 0, getStateDescription());
@@ -923,7 +924,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             }
             loadNewVideoAndUpdateRelated(relatedVideoPanelNumber + GazeInteractionSettings.RelatedVideosPerScreen
                      * presentRelatedVideosBatch, numberOfRelatedVideos);
-            logAdd(action, relatedVideoPanelNumber, Log.ActionStage.AfterAction, getStateDescription());
+            logAdd(action, relatedVideoPanelNumber, Log.ActionStage.End, getStateDescription());
         }
 
         protected void relatedVideoPanel1_Click(object sender, EventArgs e)
@@ -954,7 +955,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         {
             // With KeyPreview on, every key release is logged, even those already consumed in
             // ProcessCmdKey.
-            logAdd(Log.AcionType.metaPressedKey, e.KeyValue, Log.ActionStage.AfterAction, getStateDescription() + "; key: " + e.KeyCode.ToString());
+            logAdd(Log.AcionType.KeyPress, e.KeyValue, Log.ActionStage.End, getStateDescription() + "; key: " + e.KeyCode.ToString());
             // F10 to F12 act only in experiment mode, as operator controls.
             if (experiment)
             {
@@ -988,7 +989,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         private void YouTubeVideoForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // The closing entry is added before saving, so it appears in the saved log.
-            logAdd(Log.AcionType.closeVideoApp, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.Close, 0, 0, getStateDescription());
             try
             {
                 if (experiment)
@@ -1046,7 +1047,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             public void VideoLoaded(string str)
             {
                 string currentVideoId = form.VideoId;
-                form.webBrowser.Document.InvokeScript("loadVideoById", new object[] { currentVideoId });
+                form.playbackManager.LoadVideo(currentVideoId);
                 Size playerSize = ControlsRescalingHelper.FitPlayerToScreen(768, 1366, 504, 896, form);
                 form.playbackManager.ResizePlayer(playerSize.Width, playerSize.Height);
                 form.updateRelatedVideos(YouTubeUrlHelperFunctions.GetFullYouTubeAddress(currentVideoId), 0, form.numberOfRelatedVideos);

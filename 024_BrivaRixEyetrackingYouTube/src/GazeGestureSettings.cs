@@ -85,6 +85,11 @@ namespace BrivaRix.Eyetracking.YouTube
             FromTranslation,
 
             /// <summary>
+            /// The default mode: levels from the gaze translation.
+            /// </summary>
+            Default = FromTranslation,
+
+            /// <summary>
             /// Levels depend on how long the user focuses his/her gaze above one point in 
             /// the screen to make a gesture.
             /// </summary>
