@@ -99,8 +99,8 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 			webBrowser.ObjectForScripting = new ScriptManager(this);
 			webBrowser.Navigate("http://www.player-host.example/yt/index.html");
 			// A disabled browser takes no mouse or keyboard input, so the page cannot take focus
-			// away from ProcessCmdKey.
-			webBrowser.Enabled = false;
+			// away from ProcessCmdKey. It is set as the Control's, since Mono's WebBrowser rejects its own Enabled.
+			((Control)webBrowser).Enabled = false;
 
 			presentRelatedVideosBatch = 0;
 			maxRelatedVideosBatch = 3;
