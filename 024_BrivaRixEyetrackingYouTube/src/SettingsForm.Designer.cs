@@ -355,6 +355,7 @@ namespace BrivaRix.Eyetracking.YouTube
 			this.cbSearchButtonVisible.TabIndex = 26;
 			this.cbSearchButtonVisible.Text = "Search button visible";
 			this.cbSearchButtonVisible.UseVisualStyleBackColor = true;
+			this.cbSearchButtonVisible.CheckedChanged += new System.EventHandler(this.cbSearchButtonVisible_CheckedChanged);
 			// 
 			// cbBrightnessControlEnabled
 			// 

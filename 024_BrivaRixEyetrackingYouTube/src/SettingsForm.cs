@@ -436,6 +436,7 @@ namespace BrivaRix.Eyetracking.YouTube
 			var experimentSettings = new MovEyeExperimentSettings()
 			{
 				Enabled = cbExperiment.Checked,
+				SetBrightnessTo50Percent = cbSetBrightnessTo50Percent.Checked,
 				RemoteGazeDataStoringFolder = tbRemoteGazeDataStoringFolder.Text,
 				EnabledLocalGazeDataStoring = cbEnabledLocalGazeDataStoring.Checked,
 				SubjectName = tbSubjectName.Text
