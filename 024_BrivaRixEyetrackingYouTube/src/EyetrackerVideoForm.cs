@@ -39,8 +39,6 @@ namespace BrivaRix.Eyetracking.YouTube
 		private GazeCursor gazeCursor;
 		private GazeTextEntrySettings gazeTextEntrySettings;
 		private GazeTextEditorSettings gazeTextEditorSettings;
-		private Timer gazeTimer = new Timer() { Interval = 20 };
-		private EyeDataSample lastSample;
 		private IDataRecordingDevice remoteRecordingDevice;
 		private SimpleGazeDataRecordingDevice localRecordingDevice;
 
@@ -74,7 +72,6 @@ namespace BrivaRix.Eyetracking.YouTube
 			this.btnSearch.Visible = this.btnSearch.Enabled = searchButtonVisible;
 			this.relatedVideoPanel4.Visible = this.relatedVideoPanel4.Enabled = !searchButtonVisible;
 
-			this.gazeTimer.Tick += this.gazeTimer_Tick;
 			this.experimentMessage += this.EyetrackerVideoForm_experimentMessage;
 			this.FormClosed += this.EyetrackerVideoForm_FormClosed;
 		}
@@ -119,7 +116,7 @@ namespace BrivaRix.Eyetracking.YouTube
 					this.localRecordingDevice.BeginDataRecording(ref message);
 				}
 			}
-			this.gazeTimer.Start();
+			this.et.AveragedEyeDataUpdated += this.et_AveragedEyeDataUpdated;
 		}
 
 		/// <summary>
@@ -141,14 +138,18 @@ namespace BrivaRix.Eyetracking.YouTube
 		}
 
 		/// <summary>
-		/// Follows the chosen eye through the filter.
+		/// Follows the chosen eye through the filter, at each new measurement of the tracker. The gaze cursor is
+		/// moved at once, so that a mouse standing in for the tracker is not moved back to an older position.
 		/// </summary>
-		private void gazeTimer_Tick(object sender, EventArgs e)
+		private void et_AveragedEyeDataUpdated(EyeDataSample averagedSample)
 		{
-			EyeDataSample sample = this.eyeSide == EyeSide.Left ? this.et.LeftEyeData : this.eyeSide == EyeSide.Right ? this.et.RightEyeData : this.et.AveragedEyeData;
-			if (sample == null || sample == this.lastSample) return;
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new EyeDataUpdatedEventHandler(this.et_AveragedEyeDataUpdated), averagedSample);
+				return;
+			}
 
-			this.lastSample = sample;
+			EyeDataSample sample = this.eyeSide == EyeSide.Left ? this.et.LeftEyeData : this.eyeSide == EyeSide.Right ? this.et.RightEyeData : averagedSample;
 			BrivaRix.Geometry.PointF screenPosition = this.filter.Filter(sample);
 			Point clientPosition = this.PointToClient(new Point((int)screenPosition.X, (int)screenPosition.Y));
 			this.gazePositionGeometry = new BrivaRix.Geometry.PointF(clientPosition.X, clientPosition.Y);
@@ -181,7 +182,7 @@ namespace BrivaRix.Eyetracking.YouTube
 
 		private void EyetrackerVideoForm_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			this.gazeTimer.Stop();
+			this.et.AveragedEyeDataUpdated -= this.et_AveragedEyeDataUpdated;
 			string message = "";
 			string fileName = "GazeYouTubePlayer " + this.experimentSettings.SubjectName + " " + BrivaRix.DateTimeHelper.CurrentDateTimePathString;
 			string description = "Computer: " + Environment.MachineName;

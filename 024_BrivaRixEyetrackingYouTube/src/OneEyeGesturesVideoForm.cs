@@ -50,7 +50,8 @@ namespace BrivaRix.Eyetracking.YouTube
                 throw new System.Exception("Incorrect mode of level calculations");
 
             // Starts the analysis loop at once; it first sleeps for the suppression time, so early
-            // tracker readings are ignored.
+            // tracker readings are ignored. It ends when the form closes.
+            this.FormClosed += (sender, e) => this.requestStopGestureAnalysisBackgroundWorker = true;
             this.gesturesAnalysisBackgroundWorker.RunWorkerAsync();
         }
 
@@ -68,6 +69,7 @@ namespace BrivaRix.Eyetracking.YouTube
 
 
         GazeGestureSettings gazeGestureSettings;
+        private volatile bool requestStopGestureAnalysisBackgroundWorker = false;
 
 
         private System.ComponentModel.IContainer components = null;
@@ -86,8 +88,8 @@ namespace BrivaRix.Eyetracking.YouTube
         enum ImageType { LeftEye, RightEye, Volume, Brightness, Rewind, FastForward };
 
         /// <summary>
-        /// Runs forever on a worker thread, polling the tracker with no sleep between samples and
-        /// never checking for cancellation.
+        /// Runs on a worker thread until the form closes, polling the tracker with no sleep between
+        /// samples.
         /// </summary>
         private void gesturesAnalysisBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -116,7 +118,7 @@ namespace BrivaRix.Eyetracking.YouTube
             // hold times are measured from there.
             var LastUpdatePositionStart = previous;
 
-            while (true)
+            while (!this.requestStopGestureAnalysisBackgroundWorker)
             {
                 //get current
                 var now2 = DateTime.Now;
