@@ -1,0 +1,432 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BrivaRix.Eyetracking;
+using BrivaRix.Eyetracking.GazeRuntimeAnalysis;
+using BrivaRix.Eyetracking.GazeTextEntry;
+using BrivaRix.Eyetracking.YouTube;
+using BrivaRix.Eyetracking.YouTube.UI;
+using Xunit;
+using Button = System.Windows.Forms.Button;
+using Point = System.Drawing.Point;
+using Rectangle = System.Drawing.Rectangle;
+using Mode = BrivaRix.Eyetracking.YouTube.GazeGestureSettings.LevelCalculatingMode;
+
+namespace GazeYouTubePlayer.Tests
+{
+    /// <summary>
+    /// The player forms, created as SettingsForm.btnRun_Click creates them behind its trial check, with the mouse
+    /// standing in for the eye tracker (a held button closes its eye) and short dwell and gesture times
+    /// </summary>
+    static class Player
+    {
+        public const string FirstTitle = "Morning in the mountains: a relaxing nature walk";
+
+        /// <param name="mode">The index of the settings window's playback control mode; 7 is the one-eye form</param>
+        public static YouTubeVideoForm Open(int mode, MovEyeExperimentSettings experimentSettings = null, bool searchButtonVisible = false, Mode levelMode = Mode.FromTranslation)
+        {
+            GazeInteractionSettings.RelatedVideosPerScreen = searchButtonVisible ? 3 : 4;
+            IEyetracker eyetracker = new ImitationEyetracker(true, false);
+            string errorMsg = "";
+            eyetracker.Connect(new EyetrackerConnectionSettings(), ref errorMsg);
+            var filter = new GazeSmoothingFilter(SmoothingType.None, 10);
+            TimeSpan dwellTime = TimeSpan.FromMilliseconds(300), moviesDwellTime = TimeSpan.FromMilliseconds(600);
+            var gestures = new GazeGestureSettings(
+                new GazeGestureSettings.GazeGesturesCharacteristicTimes() { InitialGestureAnalysisSuppressionTime = TimeSpan.FromMilliseconds(500), PauseDelay = TimeSpan.FromSeconds(1) },
+                GazeGestureSettings.GazeGesturesThresholdsSettings.Default, levelMode, GazeEnterAndLeaveSettings.Default);
+            GazeTextEntrySettings textEntry = GazeTextEntrySettings.Default;
+            GazeTextEditorSettings editor = GazeTextEditorSettings.Default;
+            experimentSettings = experimentSettings ?? new MovEyeExperimentSettings();
+            YouTubeVideoForm form;
+            try
+            {
+                switch (mode)
+                {
+                    case 0:
+                        form = new DwellTimeButtonsVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, true, UIColorScheme.SystemColors,
+                            true, searchButtonVisible, 10, true, textEntry, editor, false, false, experimentSettings);
+                        break;
+                    case 1:
+                        form = new FixationButtonsVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, GazeEventsRuntimeAnalysisSettings.Default, 100.0, TimeSpan.Zero,
+                            true, UIColorScheme.DarkColors, true, searchButtonVisible, 10, true, textEntry, editor, false, false, experimentSettings);
+                        break;
+                    case 2:
+                    case 3:
+                        form = new DwellTimeRegionsVideoForm("-9ESBUx-YXU", eyetracker, filter, mode == 2 ? DwellTimeRegionsVideoForm.RegionsControlMode.DwellTime : DwellTimeRegionsVideoForm.RegionsControlMode.EnterAndLeave,
+                            dwellTime, TimeSpan.Zero, moviesDwellTime, gestures.EnterAndLeaveSettings, EyeSide.Left, true, UIColorScheme.LightColors, searchButtonVisible, 10, true, textEntry, editor, false, false, experimentSettings);
+                        break;
+                    case 7:
+                        form = new OneEyeGesturesVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, true, gestures, UIColorScheme.SystemColors,
+                            searchButtonVisible, 10, true, textEntry, editor, experimentSettings);
+                        break;
+                    default:
+                        form = new GesturesVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, true, gestures, UIColorScheme.SystemColors,
+                            searchButtonVisible, 10, true, textEntry, editor, false, experimentSettings);
+                        break;
+                }
+            }
+            catch
+            {
+                eyetracker.Disconnect(ref errorMsg);
+                throw;
+            }
+            form.FormClosed += (s, e) => eyetracker.Disconnect(ref errorMsg);
+
+            Rectangle screen = Screen.PrimaryScreen.Bounds;
+            form.StartPosition = FormStartPosition.Manual;
+            form.Bounds = screen;
+            form.WindowState = FormWindowState.Maximized;
+            Look(screen.Width / 3, screen.Height / 3);
+            form.Show();
+            Gui.PumpUntil(() => Playback(form).GetPlayerState() == 1 && !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy, 10000);
+            Assert.Equal(1, Playback(form).GetPlayerState());
+            return form;
+        }
+
+        /// <summary>
+        /// Closes the form and waits until it is gone
+        /// </summary>
+        public static void Close(Form form)
+        {
+            form.Close();
+            Gui.PumpUntil(() => form.IsDisposed, 5000);
+            Assert.True(form.IsDisposed);
+        }
+
+        public static PlaybackHandling Playback(YouTubeVideoForm form)
+        {
+            return Field<PlaybackHandling>(form, "playbackManager");
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        public static void Look(int x, int y)
+        {
+            Cursor.Position = new Point(x, y);
+        }
+
+        public static void Look(Form form, string controlName)
+        {
+            Control control = App.Find<Control>(form, controlName);
+            Point center = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+            Look(center.X, center.Y);
+        }
+
+        /// <summary>
+        /// A key pressed while the player has the focus
+        /// </summary>
+        public static void Press(Form form, Keys key)
+        {
+            var message = new Message();
+            typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { message, key });
+        }
+
+        /// <summary>
+        /// Mouse buttons through xdotool (Mono sees them only as real X events): 1 is the left eye, 3 the right one
+        /// </summary>
+        public static void Mouse(string upOrDown, params int[] buttons)
+        {
+            foreach (int button in buttons)
+            {
+                Process.Start("xdotool", "mouse" + upOrDown + " " + button).WaitForExit();
+            }
+            Gui.Pump(250);
+        }
+
+        /// <summary>
+        /// Two blinks of one eye, which begin or end a gesture
+        /// </summary>
+        public static void DoubleBlink(int button)
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                Mouse("down", button);
+                Mouse("up", button);
+            }
+        }
+    }
+
+    public class PlayerFormsTests
+    {
+        [Fact]
+        public void PlayerPlaysTheVideoWithItsTitlePagesTheRelatedVideosAndPlaysAClickedOne()
+        {
+            YouTubeVideoForm form = Player.Open(0);
+            PlaybackHandling playback = Player.Playback(form);
+            Assert.Equal(750, playback.GetDuration());
+            Assert.Equal(Player.FirstTitle, App.Find<Label>(form, "lbVideoTitle").Text);
+            RelatedVideoPanel first = App.Find<RelatedVideoPanel>(form, "relatedVideoPanel1"), fourth = App.Find<RelatedVideoPanel>(form, "relatedVideoPanel4");
+            string[] firstPage = { first.VideoName, fourth.VideoName };
+            Assert.DoesNotContain(Player.FirstTitle, firstPage);
+            Assert.NotNull(first.Image);
+
+            App.Find<Button>(form, "btnRelatedVideoDown").PerformClick();
+            Assert.DoesNotContain(first.VideoName, firstPage);
+            App.Find<Button>(form, "btnRelatedVideoUp").PerformClick();
+            Assert.Equal(firstPage[0], first.VideoName);
+
+            string chosen = null;
+            form.VideoChanged += (s, e) => chosen = e.VideoId;
+            Player.Look(form, "relatedVideoPanel4");
+            Process.Start("xdotool", "click 1").WaitForExit();
+            Player.Look(300, 200);
+            Gui.PumpUntil(() => chosen != null && playback.GetPlayerState() == 1, 3000);
+            Assert.Equal(firstPage[1], App.Find<Label>(form, "lbVideoTitle").Text);
+            Assert.Equal(chosen, form.VideoId);
+            Assert.Equal(1, playback.GetPlayerState());
+            Assert.DoesNotContain(firstPage[1], new[] { first.VideoName, fourth.VideoName });
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void ControlKeysPlayPauseWindSetTheVolumeAndBrightnessPageAndEscCloses()
+        {
+            YouTubeVideoForm form = Player.Open(1);
+            PlaybackHandling playback = Player.Playback(form);
+            var brightness = new Brightness();
+            int brightnessBefore = brightness.GetBrightness();
+            string firstTile = App.Find<RelatedVideoPanel>(form, "relatedVideoPanel1").VideoName;
+
+            Player.Press(form, Keys.Space);
+            Assert.Equal(2, playback.GetPlayerState());
+            Player.Press(form, Keys.M);
+            Assert.InRange(playback.GetCurrentTime(), 75, 80);
+            Player.Press(form, Keys.H);
+            Assert.Equal(20, playback.GetVolume());
+            Player.Press(form, Keys.Q);
+            Assert.Equal(Math.Max(0, brightnessBefore - 10), brightness.GetBrightness());
+            Player.Press(form, Keys.D6);
+            Assert.NotEqual(firstTile, App.Find<RelatedVideoPanel>(form, "relatedVideoPanel1").VideoName);
+            Player.Press(form, Keys.Space);
+            Assert.Equal(1, playback.GetPlayerState());
+
+            Player.Press(form, Keys.Escape);
+            Gui.PumpUntil(() => form.IsDisposed, 5000);
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
+        public void AVideoWoundPastItsEndEndsAndRewindingItLeavesItPaused()
+        {
+            YouTubeVideoForm form = Player.Open(0);
+            PlaybackHandling playback = Player.Playback(form);
+            bool ended = false;
+            form.VideoEnded += (s, e) => ended = true;
+            for (int i = 0; i < 10; i++) Player.Press(form, Keys.B);
+            Assert.True(ended);
+            Assert.Equal(0, playback.GetPlayerState());
+
+            Player.Press(form, Keys.Space);
+            Assert.Equal(0, playback.GetPlayerState());
+            Player.Press(form, Keys.Z);
+            Assert.Equal(2, playback.GetPlayerState());
+            Assert.Equal(675, playback.GetCurrentTime(), 1);
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void DwellTimeButtonsAndTilesActOnThePlayer()
+        {
+            YouTubeVideoForm form = Player.Open(0);
+            PlaybackHandling playback = Player.Playback(form);
+            var brightness = new Brightness();
+            Action<string, Func<bool>> dwellOn = (control, done) =>
+            {
+                Player.Look(form, control);
+                Gui.PumpUntil(done, 3000);
+                Player.Look(300, 200);
+                Gui.Pump(100);
+                Assert.True(done());
+            };
+
+            dwellOn("btnPlayPause", () => playback.GetPlayerState() == 2);
+            dwellOn("btnVolumeUp", () => playback.GetVolume() > 10);
+            dwellOn("btnFastForward", () => playback.GetCurrentTime() > 70);
+            int level = brightness.GetBrightness();
+            dwellOn(level > 0 ? "btnBrightnessDown" : "btnBrightnessUp", () => brightness.GetBrightness() != level);
+            string tile = App.Find<RelatedVideoPanel>(form, "relatedVideoPanel2").VideoName;
+            dwellOn("relatedVideoPanel2", () => App.Find<Label>(form, "lbVideoTitle").Text == tile);
+            string firstTile = App.Find<RelatedVideoPanel>(form, "relatedVideoPanel1").VideoName;
+            dwellOn("btnRelatedVideoDown", () => App.Find<RelatedVideoPanel>(form, "relatedVideoPanel1").VideoName != firstTile);
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void FixationOnAButtonActsOnThePlayer()
+        {
+            YouTubeVideoForm form = Player.Open(1);
+            PlaybackHandling playback = Player.Playback(form);
+            Player.Look(form, "btnPlayPause");
+            Gui.PumpUntil(() => playback.GetPlayerState() == 2, 3000);
+            Assert.Equal(2, playback.GetPlayerState());
+            Player.Look(form, "btnVolumeDown");
+            Gui.PumpUntil(() => playback.GetVolume() < 10, 3000);
+            Assert.Equal(0, playback.GetVolume());
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void DwellTimeRegionsActOnceArmedByThePlayPauseButton()
+        {
+            YouTubeVideoForm form = Player.Open(2);
+            PlaybackHandling playback = Player.Playback(form);
+            Rectangle volumeUp = Player.Field<Rectangle>(form, "regionVolumeUp");
+            Player.Look(volumeUp.X + 50, 5);
+            Gui.Pump(700);
+            Assert.Equal(10, playback.GetVolume());
+
+            Player.Look(form, "btnPlayPause");
+            Gui.PumpUntil(() => playback.GetPlayerState() == 2, 3000);
+            Player.Look(volumeUp.X + 50, 5);
+            Gui.PumpUntil(() => playback.GetVolume() > 10, 3000);
+            Assert.True(playback.GetVolume() > 10);
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void EnterAndLeaveRegionActsWhenTheGazePassesThrough()
+        {
+            YouTubeVideoForm form = Player.Open(3);
+            PlaybackHandling playback = Player.Playback(form);
+            var brightness = new Brightness();
+            brightness.SetBrightnessLevel(5);
+            Player.Look(form, "btnPlayPause");
+            Gui.PumpUntil(() => playback.GetPlayerState() == 2, 3000);
+            Gui.Pump(5000);
+
+            Rectangle brightnessDown = Player.Field<Rectangle>(form, "regionBrightnessDown");
+            foreach (int step in new[] { -60, 40, 140 })
+            {
+                Player.Look(brightnessDown.Right - 100 + step, brightnessDown.Top + step);
+                Gui.Pump(200);
+            }
+            Assert.Equal(40, brightness.GetBrightness());
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void BlinkGesturesPauseAndWindByTranslation()
+        {
+            YouTubeVideoForm form = Player.Open(4);
+            PlaybackHandling playback = Player.Playback(form);
+            Player.Look(400, 300);
+            Gui.Pump(600);
+
+            Player.DoubleBlink(1);
+            Player.Look(700, 300);
+            Gui.Pump(300);
+            Player.DoubleBlink(1);
+            Gui.PumpUntil(() => playback.GetCurrentTime() > 70, 2000);
+            Assert.InRange(playback.GetCurrentTime(), 75, 80);
+
+            Player.Mouse("down", 1, 3);
+            Gui.PumpUntil(() => playback.GetPlayerState() == 2, 3000);
+            Player.Mouse("up", 1, 3);
+            Assert.Equal(1, playback.GetPlayerState());
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void BlinkGesturesInThePositionModeWindAndSetTheVolumeToTheGazePosition()
+        {
+            YouTubeVideoForm form = Player.Open(6, levelMode: Mode.FromPosition);
+            PlaybackHandling playback = Player.Playback(form);
+            Player.Look(form.Width / 4, 300);
+            Gui.Pump(600);
+            Player.DoubleBlink(1);
+            Player.Look(form.Width / 2, 300);
+            Gui.Pump(300);
+            Player.DoubleBlink(1);
+            Gui.PumpUntil(() => playback.GetCurrentTime() > 300, 2000);
+            Assert.InRange(playback.GetCurrentTime(), 370, 380);
+
+            Player.DoubleBlink(3);
+            Player.Look(form.Width * 3 / 4, 300);
+            Gui.Pump(300);
+            Assert.InRange(playback.GetVolume(), 70, 80);
+            Player.DoubleBlink(3);
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void OneEyeGesturesWindWhenTheClosedEyeOpensAndTheFormRefusesNoLevelMode()
+        {
+            Assert.Throws<Exception>(() => Player.Open(7, levelMode: Mode.NotApplicable));
+
+            YouTubeVideoForm form = Player.Open(7);
+            PlaybackHandling playback = Player.Playback(form);
+            Player.Look(400, 300);
+            Gui.Pump(600);
+            Player.Mouse("down", 1);
+            Player.Look(700, 300);
+            Gui.Pump(300);
+            Player.Mouse("up", 1);
+            Gui.PumpUntil(() => playback.GetCurrentTime() > 70, 2000);
+            Assert.InRange(playback.GetCurrentTime(), 75, 80);
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void SearchButtonOpensTheGazeKeyboardAndTheTypedTextLoadsTheFirstVideoFound()
+        {
+            YouTubeVideoForm form = Player.Open(0, searchButtonVisible: true);
+            Assert.False(App.Find<RelatedVideoPanel>(form, "relatedVideoPanel4").Visible);
+            Player.Look(form, "btnSearch");
+            Gui.PumpUntil(() => GazeKeyboardManager.Running, 3000);
+            Player.Look(5, form.Height / 2);
+            Form keyboardWindow = Application.OpenForms.OfType<DrawingForm>().Single();
+
+            MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (Keys key in new[] { Keys.P, Keys.I, Keys.A, Keys.N, Keys.O })
+            {
+                keyDown.Invoke(keyboardWindow, new object[] { new KeyEventArgs(key) });
+            }
+            keyboardWindow.Close();
+            Gui.PumpUntil(() => !GazeKeyboardManager.Running, 3000);
+
+            Assert.Equal("Lx5Vn0Rk7uB", form.VideoId);
+            Assert.Equal("Beginner piano lesson: the C major scale", App.Find<Label>(form, "lbVideoTitle").Text);
+            Gui.PumpUntil(() => Player.Playback(form).GetPlayerState() == 1, 2000);
+            Assert.Equal(1, Player.Playback(form).GetPlayerState());
+            Player.Close(form);
+        }
+
+        [Fact]
+        public void ExperimentWritesTheActionLogScreenshotsAndLocalGazeDataOnClose()
+        {
+            using (App.InTemporaryFolder())
+            {
+                var experiment = new MovEyeExperimentSettings() { Enabled = true, SubjectName = "Anna", SetBrightnessTo50Percent = true, EnabledLocalGazeDataStoring = true, RemoteGazeDataStoringFolder = "." };
+                YouTubeVideoForm form = Player.Open(0, experiment);
+                Assert.Equal(50, new Brightness().GetBrightness());
+                Assert.Equal(50, Player.Playback(form).GetVolume());
+                Player.Press(form, Keys.Space);
+                for (int i = 0; i < 5; i++)
+                {
+                    Player.Look(200 + 10 * i, 200);
+                    Gui.Pump(50);
+                }
+                Player.Close(form);
+
+                string[] log = File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna *.csv").Single());
+                Assert.StartsWith("#", log[0]);
+                Assert.Contains(log, row => row.Contains("; Pause; 0; Start; state: "));
+                Assert.Contains(log, row => row.Contains("; Pause; 0; End; state: "));
+                Assert.Contains(log, row => row.Contains("; Close; 0; Start; "));
+                Assert.Equal(2, Directory.GetFiles(".", "GazeYouTubePlayer Anna Pause *.png").Length);
+                Assert.True(File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna * gaze data.txt").Single()).Length > 5);
+            }
+        }
+    }
+}
