@@ -124,6 +124,17 @@ namespace GazeYouTubePlayer.Tests
         }
 
         /// <summary>
+        /// How far the action wound the video: the change of its time less the time that passed meanwhile
+        /// </summary>
+        public static double Wound(PlaybackHandling playback, Action action)
+        {
+            var watch = Stopwatch.StartNew();
+            double before = playback.GetCurrentTime();
+            action();
+            return playback.GetCurrentTime() - before - watch.Elapsed.TotalSeconds;
+        }
+
+        /// <summary>
         /// A key pressed while the player has the focus
         /// </summary>
         public static void Press(Form form, Keys key)
@@ -200,8 +211,7 @@ namespace GazeYouTubePlayer.Tests
 
             Player.Press(form, Keys.Space);
             Assert.Equal(2, playback.GetPlayerState());
-            Player.Press(form, Keys.M);
-            Assert.InRange(playback.GetCurrentTime(), 75, 80);
+            Assert.InRange(Player.Wound(playback, () => Player.Press(form, Keys.M)), 74, 75);
             Player.Press(form, Keys.H);
             Assert.Equal(20, playback.GetVolume());
             Player.Press(form, Keys.Q);
@@ -323,12 +333,15 @@ namespace GazeYouTubePlayer.Tests
             Player.Look(400, 300);
             Gui.Pump(600);
 
-            Player.DoubleBlink(1);
-            Player.Look(700, 300);
-            Gui.Pump(300);
-            Player.DoubleBlink(1);
-            Gui.PumpUntil(() => playback.GetCurrentTime() > 70, 2000);
-            Assert.InRange(playback.GetCurrentTime(), 75, 80);
+            double wound = Player.Wound(playback, () =>
+            {
+                Player.DoubleBlink(1);
+                Player.Look(700, 300);
+                Gui.Pump(300);
+                Player.DoubleBlink(1);
+                Gui.PumpUntil(() => playback.GetCurrentTime() > 70, 2000);
+            });
+            Assert.InRange(wound, 74, 76);
 
             Player.Mouse("down", 1, 3);
             Gui.PumpUntil(() => playback.GetPlayerState() == 2, 3000);
@@ -368,12 +381,15 @@ namespace GazeYouTubePlayer.Tests
             PlaybackHandling playback = Player.Playback(form);
             Player.Look(400, 300);
             Gui.Pump(600);
-            Player.Mouse("down", 1);
-            Player.Look(700, 300);
-            Gui.Pump(300);
-            Player.Mouse("up", 1);
-            Gui.PumpUntil(() => playback.GetCurrentTime() > 70, 2000);
-            Assert.InRange(playback.GetCurrentTime(), 75, 80);
+            double wound = Player.Wound(playback, () =>
+            {
+                Player.Mouse("down", 1);
+                Player.Look(700, 300);
+                Gui.Pump(300);
+                Player.Mouse("up", 1);
+                Gui.PumpUntil(() => playback.GetCurrentTime() > 70, 2000);
+            });
+            Assert.InRange(wound, 74, 76);
             Player.Close(form);
         }
 
