@@ -150,7 +150,7 @@ namespace BrivaRix.Eyetracking.YouTube
 			}
 
 			EyeDataSample sample = this.eyeSide == EyeSide.Left ? this.et.LeftEyeData : this.eyeSide == EyeSide.Right ? this.et.RightEyeData : averagedSample;
-			BrivaRix.Geometry.PointF screenPosition = this.filter.Filter(sample);
+			BrivaRix.Geometry.PointF screenPosition = this.filter == null ? sample.PositionF : this.filter.Filter(sample);
 			Point clientPosition = this.PointToClient(new Point((int)screenPosition.X, (int)screenPosition.Y));
 			this.gazePositionGeometry = new BrivaRix.Geometry.PointF(clientPosition.X, clientPosition.Y);
 
