@@ -3,14 +3,6 @@ using System;
 namespace BrivaRix.Eyetracking
 {
     /// <summary>
-    /// How the direction of the gaze entering and leaving a region is calculated
-    /// </summary>
-    public enum AngleCalculatingAlgorithm
-    {
-        CombinedMovingAverage
-    }
-
-    /// <summary>
     /// Settings of the enter-and-leave regions: one action fires when the gaze passes through a
     /// region within the time limits and leaves in the direction it entered
     /// </summary>

@@ -5,22 +5,6 @@ using BrivaRix.Geometry;
 namespace BrivaRix.Eyetracking
 {
     /// <summary>
-    /// A region manager fed by a GazePoller
-    /// </summary>
-    internal interface IGazeConsumer
-    {
-        /// <summary>
-        /// No gaze is passed on while false
-        /// </summary>
-        bool Enabled { get; }
-
-        /// <summary>
-        /// The (smoothed) gaze in screen pixels, on the UI thread
-        /// </summary>
-        void OnGaze(PointF gaze);
-    }
-
-    /// <summary>
     /// Reads the gaze of one eye side from a tracker, through an optional filter, on a WinForms timer, so
     /// that the consumer runs on the UI thread. Nothing is read during the initial inactivity time. The
     /// timer holds its consumer only weakly: a consumer dropped without Dispose stops once it is collected.

@@ -14,15 +14,11 @@ namespace BrivaRix.Eyetracking
         /// <param name="regionCenter">The centre of the region, in the same coordinates</param>
         public RegionStateChangedEventArgs(int regionId, Control control, System.Drawing.Point gazePosition, System.Drawing.Point regionCenter)
         {
-            RegionId = regionId;
             Control = control;
             GazePosition = gazePosition;
-            RegionCenter = regionCenter;
         }
 
-        public int RegionId { get; private set; }
         public Control Control { get; private set; }
         public System.Drawing.Point GazePosition { get; private set; }
-        public System.Drawing.Point RegionCenter { get; private set; }
     }
 }

@@ -10,6 +10,7 @@ namespace BrivaRix.Geometry.WindowsFormsHelper { }
 namespace BrivaRix.Eyetracking.Eyetracker { }
 namespace BrivaRix.Eyetracking.GazeControlsManager { }
 namespace BrivaRix.Eyetracking.GazeTextEntry.GazeTextEditor { }
+namespace BrivaRix.Eyetracking.YouTube.Log4Test { }
 namespace QuariLix.Text { }
 namespace QuariLix.Tools { }
 namespace QuariLix.Controls.ProgressBars { }

@@ -4,17 +4,6 @@ using System.Collections.Generic;
 namespace QuariLix.Collections
 {
     /// <summary>
-    /// Which key/value pairs a ListKeyValue refuses
-    /// </summary>
-    public enum UniquenessMode
-    {
-        /// <summary>
-        /// A pair whose key and value both equal those of a pair already in the list is not added again
-        /// </summary>
-        ValuesAndKeys
-    }
-
-    /// <summary>
     /// An ordered list of key/value pairs in which a key may occur more than once
     /// </summary>
     public class ListKeyValue<TKey, TValue> : IEnumerable<KeyValuePair<TKey, TValue>>

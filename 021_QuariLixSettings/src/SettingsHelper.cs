@@ -3,6 +3,9 @@ using System.IO;
 
 namespace QuariLix.Settings
 {
+    /// <summary>
+    /// Where the settings files are kept
+    /// </summary>
     public static class SettingsHelper
     {
         /// <summary>

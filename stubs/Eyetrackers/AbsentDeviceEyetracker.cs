@@ -4,6 +4,9 @@ using BrivaRix.Geometry;
 
 namespace BrivaRix.Eyetracking
 {
+    /// <summary>
+    /// An eye tracker whose device is not present
+    /// </summary>
     public abstract class AbsentDeviceEyetracker : IEyetracker
     {
         public abstract string Name { get; }

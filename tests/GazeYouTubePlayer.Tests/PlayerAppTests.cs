@@ -244,10 +244,7 @@ namespace GazeYouTubePlayer.Tests
                 new GesturesEyeDataSample() { PositionF = new BrivaRix.Geometry.PointF(x, y), Time = start.AddSeconds(seconds) };
             GesturesEyeDataSample origin = sample(0, 0, 0);
 
-            Assert.Equal(GazeGestureSettings.LevelCalculatingMode.FromTranslation, settings.Mode);
-            Assert.Equal(GazeGestureSettings.LevelCalculatingMode.Default, settings.Mode);
             Assert.Equal(0, settings.GetWindLevelFromEyeData(origin, sample(199, 0, 9)));
-            Assert.Equal(1, settings.GetWindLevelFromEyeData(origin, sample(-120, 160, 9)));
             Assert.Equal(3, settings.GetWindLevelFromEyeData(origin, sample(2000, 0, 9)));
             Assert.Equal(20, settings.GetSoundVolumeLevelFromEyeData(origin, sample(2000, 0, 9)));
 

@@ -313,6 +313,7 @@ namespace GazeYouTubePlayer.Tests
             brightness.SetBrightnessLevel(5);
             Player.Look(form, "btnPlayPause");
             Gui.PumpUntil(() => playback.GetPlayerState() == 2, 3000);
+            // The enter-and-leave regions are inactive for their first 5 s.
             Gui.Pump(5000);
 
             Rectangle brightnessDown = Player.Field<Rectangle>(form, "regionBrightnessDown");

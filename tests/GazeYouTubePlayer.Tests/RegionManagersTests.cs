@@ -111,8 +111,7 @@ namespace GazeYouTubePlayer.Tests
                 manager.AddRegion(new Rectangle(100, 100, 100, 100), (i, e) => passes.Add(e));
                 Action<float, int> look = (x, miliseconds) => { et.Gaze = new PointF(x, 150); Gui.Pump(miliseconds); };
                 look(50, 200); look(150, 100); look(250, 200);
-                var pass = Assert.Single(passes);
-                Assert.Equal(new System.Drawing.Point(150, 150), pass.RegionCenter);
+                Assert.Single(passes);
 
                 // turned back, then too slow
                 look(50, 200); look(150, 100); look(50, 200);

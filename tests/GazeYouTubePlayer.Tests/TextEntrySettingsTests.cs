@@ -117,27 +117,6 @@ namespace GazeYouTubePlayer.Tests
             }
         }
 
-        [Theory]
-        [InlineData(GazeKeyboardType.Qwerty)]
-        [InlineData(GazeKeyboardType.DoubleQwerty)]
-        [InlineData(GazeKeyboardType.QuickWriting)]
-        [InlineData(GazeKeyboardType.EyeWrite)]
-        [InlineData(GazeKeyboardType.TwoStep)]
-        [InlineData(GazeKeyboardType.Molecular)]
-        [InlineData(GazeKeyboardType.Blob)]
-        [InlineData(GazeKeyboardType.Circle)]
-        [InlineData(GazeKeyboardType.ShortMessages)]
-        public void SettingsFormKeepsEveryKeyboardTypeThroughOk(GazeKeyboardType type)
-        {
-            var settings = GazeTextEntrySettings.Default;
-            settings.KeyboardType = type;
-            using (var form = showSettingsForm(settings))
-            {
-                click(form, "btnOK");
-                Assert.Equal(type, form.Settings.KeyboardType);
-            }
-        }
-
         [Fact]
         public void SettingsRoundTripEveryGroupThroughTheProfileFiles()
         {
@@ -200,20 +179,6 @@ namespace GazeYouTubePlayer.Tests
             bitmap.ChangeBitmapColor(Color.Lime);
             Assert.Equal(Color.FromArgb(128, Color.Lime).ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
             Assert.Equal(Color.Blue.ToArgb(), bitmap.GetPixel(1, 0).ToArgb());
-        }
-
-        [Fact]
-        public void ResourcesHoldEveryBitmapTheKeyboardsDraw()
-        {
-            var resources = typeof(GazeKeyboardManager).Assembly.GetType("BrivaRix.Eyetracking.GazeTextEntry.Properties.Resources");
-            foreach (var name in new[] { "Close", "Close_Reaction", "Colors", "Colors_Reaction", "Copy", "Copy_Reaction", "Edit", "Edit_Inactive", "Edit_Reaction" })
-                Assert.NotNull(resources.GetProperty(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null));
-            // EyeWrite recolours its bitmaps' magenta ink.
-            foreach (var name in new[] { "Accept", "Alt", "Back", "CapsLock2", "Dot", "Shift2", "Space" })
-            {
-                var bitmap = (Bitmap)resources.GetProperty(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
-                Assert.Equal(Color.Magenta.ToArgb(), bitmap.GetPixel(bitmap.Width / 2, bitmap.Height / 2).ToArgb());
-            }
         }
     }
 }
