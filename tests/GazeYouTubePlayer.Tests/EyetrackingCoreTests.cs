@@ -1,7 +1,4 @@
-using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using BrivaRix.Eyetracking;
 using BrivaRix.Eyetracking.EyetrackerControls;
@@ -10,27 +7,6 @@ using PointF = BrivaRix.Geometry.PointF;
 
 namespace GazeYouTubePlayer.Tests
 {
-    /// <summary>
-    /// Pumps the WinForms message loop, where the trackers' and managers' timers tick
-    /// </summary>
-    static class Gui
-    {
-        public static void PumpUntil(Func<bool> done, int timeoutMiliseconds)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < timeoutMiliseconds)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(5);
-            }
-        }
-
-        public static void Pump(int miliseconds)
-        {
-            PumpUntil(() => false, miliseconds);
-        }
-    }
-
     public class EyetrackingCoreTests
     {
         [Fact]
@@ -53,7 +29,7 @@ namespace GazeYouTubePlayer.Tests
                 Assert.Equal(new PointF(pointer.X, pointer.Y), updated.PositionF);
 
                 // A real held button over the form: Mono tracks the buttons only over its own windows.
-                xdotool("mousedown 1");
+                Player.Mouse("down", 1);
                 try
                 {
                     Gui.PumpUntil(() => !tracker.LeftEyeDetected, 2000);
@@ -62,18 +38,12 @@ namespace GazeYouTubePlayer.Tests
                 }
                 finally
                 {
-                    xdotool("mouseup 1");
+                    Player.Mouse("up", 1);
                 }
                 Gui.PumpUntil(() => tracker.LeftEyeDetected, 2000);
                 Assert.True(tracker.LeftEyeDetected);
                 tracker.Disconnect(ref message);
             }
-        }
-
-        private static void xdotool(string arguments)
-        {
-            using (var process = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }))
-                process.WaitForExit();
         }
 
         [Fact]

@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using BrivaRix.Eyetracking;
 using BrivaRix.Eyetracking.GazeTextEntry;
@@ -85,27 +88,13 @@ namespace GazeYouTubePlayer.Tests
                 r.Top + (int)(r.Height * (row * 1.1 + 0.5) / (rows * 1.1 - 0.1)));
         }
 
-        Exception dialogFailure;
-
         /// <summary>
-        /// Clicks the buttons of the dialog of type T once it is shown (modally, from a gaze region)
+        /// Clicks the buttons of a dialog of the keyboard window (shown modally, from a gaze region) in turn
         /// </summary>
-        void whenShown<T>(params string[] buttonTexts) where T : Form
+        static void press(Form dialog, params string[] buttonTexts)
         {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (dialog == null) return;
-                timer.Dispose();
-                try
-                {
-                    foreach (var text in buttonTexts)
-                        dialog.Controls.OfType<FlatButton>().Single(b => b.Text == text).PerformClick();
-                }
-                catch (Exception ex) { dialogFailure = ex; dialog.Close(); }
-            };
-            timer.Start();
+            foreach (var text in buttonTexts)
+                dialog.Controls.OfType<FlatButton>().Single(b => b.Text == text).PerformClick();
         }
 
         [Fact]
@@ -129,9 +118,9 @@ namespace GazeYouTubePlayer.Tests
                     emptySuggestion = bitmap.GetPixel(lastSuggestion.X, lastSuggestion.Y);
                 }
 
-                whenShown<KeyboardColorsDialog>("Dark colors", "OK");
+                App.WhenShown<KeyboardColorsDialog>(dialog => press(dialog, "Dark colors", "OK"));
                 LookUntil(new Point(width - 10, height - 10), () => window.BackColor == Color.Black, 6000);
-                Assert.Null(dialogFailure);
+                Assert.Null(App.DialogFailure);
                 Assert.Equal(Color.Black, window.BackColor);
 
                 LookUntil(new Point(width - 10, 10), () => !GazeKeyboardManager.Running, 6000);
@@ -149,9 +138,9 @@ namespace GazeYouTubePlayer.Tests
             string text = Open(Settings(GazeKeyboardType.Qwerty), (keyboard, window) =>
             {
                 keyboard.Text = "kot";
-                whenShown<EditorForm>("Delete letter", "OK");
+                App.WhenShown<EditorForm>(dialog => press(dialog, "Delete letter", "OK"));
                 LookUntil(new Point(10, 10), () => keyboard.Text == "ko", 6000);
-                Assert.Null(dialogFailure);
+                Assert.Null(App.DialogFailure);
             });
             Assert.Equal("ko", text);
         }
@@ -262,6 +251,142 @@ namespace GazeYouTubePlayer.Tests
         }
     }
 
+    /// <summary>
+    /// Each keyboard type, made as the program makes it and shown by the keyboard manager, types
+    /// into a text box by gaze (the mouse pointer, moved by the test). The keyboards read their data
+    /// files from the working directory: the build output, where they are copied.
+    /// </summary>
+    [Collection("Current directory")]
+    public class KeyboardTypesTests : TempDirectoryTest
+    {
+        private readonly TextBox textBox = new TextBox();
+        private readonly int width = Screen.PrimaryScreen.Bounds.Width, height = Screen.PrimaryScreen.Bounds.Height;
+
+        public KeyboardTypesTests()
+        {
+            RunIn(AppDomain.CurrentDomain.BaseDirectory);
+        }
+
+        public override void Dispose()
+        {
+            foreach (var form in Application.OpenForms.OfType<DrawingForm>().ToList())
+                form.Close();
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// Unlike KeyboardsTests.Settings: no suggestions (they change the layouts of these keyboards), the
+        /// default timer and no smoothing
+        /// </summary>
+        private static GazeTextEntrySettings settings(GazeKeyboardType type)
+        {
+            var settings = GazeTextEntrySettings.Default;
+            settings.KeyboardType = type;
+            // as the settings loaded from a profile: no smoothing, so the gaze jumps as the pointer does
+            settings.SmoothingFilter = null;
+            settings.KeyboardSettings.Eyetracker = new ImitationEyetracker(false, false);
+            settings.KeyboardSettings.DwellTime = TimeSpan.FromMilliseconds(300);
+            settings.KeyboardSettings.InitialInactivityTime = TimeSpan.FromMilliseconds(100);
+            return settings;
+        }
+
+        /// <summary>
+        /// Opens the keyboard with the gaze at a point where it does nothing
+        /// </summary>
+        private IGazeKeyboard open(GazeTextEntrySettings settings, double x = 0.5, double y = 0.5)
+        {
+            Cursor.Position = at(x, y);
+            var keyboard = GazeTextEntrySettings.CreateGazeKeyboard(settings);
+            new GazeKeyboardManager(textBox, "Text", keyboard, Screen.PrimaryScreen, false, false, false, false, GazeTextEditorSettings.Default);
+            Gui.Pump(300);
+            return keyboard;
+        }
+
+        /// <summary>
+        /// Looks at the point (in fractions of the screen) for the time given
+        /// </summary>
+        private void look(double x, double y, int miliseconds = 250)
+        {
+            KeyboardsTests.LookUntil(at(x, y), () => false, miliseconds);
+        }
+
+        private void lookUntilTyped(double x, double y, string text)
+        {
+            KeyboardsTests.LookUntil(at(x, y), () => textBox.Text == text);
+            Assert.Equal(text, textBox.Text);
+        }
+
+        /// <summary>
+        /// The point at the fractions of the screen
+        /// </summary>
+        private Point at(double x, double y)
+        {
+            return new Point((int)(x * width), (int)(y * height));
+        }
+
+        [Fact]
+        public void EyeWriteTypesTheLetterOfTheCornerSequenceAndWithAltItsPolishLetter()
+        {
+            open(settings(GazeKeyboardType.EyeWrite));
+            // "l" is the corners top-left, bottom-left, bottom-right; Accept is below the middle
+            look(0.1, 0.1); look(0.1, 0.9); look(0.9, 0.9);
+            lookUntilTyped(0.5, 2 / 3.0, "l");
+            // Alt (right edge) and the same corners give "ł"
+            look(0.875, 0.5, 600);
+            look(0.1, 0.1); look(0.1, 0.9); look(0.9, 0.9);
+            lookUntilTyped(0.5, 2 / 3.0, "lł");
+        }
+
+        [Theory]
+        [InlineData(GazeKeyboardType.Molecular)]
+        [InlineData(GazeKeyboardType.Blob)]
+        public void MolecularKeyboardsTypeTheLetterOfTheMovingDiskLookedAt(GazeKeyboardType type)
+        {
+            var keyboard = open(settings(type), 0.5, 0.03);
+            // the gaze follows the disk of "Q" as it moves
+            var regions = (IEnumerable)keyboard.GetType().GetField("buttonRegions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(keyboard);
+            object q = regions.Cast<object>().Single(r => (r.GetType().GetProperty("Button").GetValue(r) as KeyButton)?.Letter == 'Q');
+            Gui.PumpUntil(() =>
+            {
+                var bounds = (System.Drawing.Rectangle)q.GetType().GetProperty("Rectangle").GetValue(q);
+                Cursor.Position = new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+                return textBox.Text != "";
+            }, 3000);
+            Assert.Equal("q", textBox.Text);
+        }
+
+        [Fact]
+        public void CircleTypesTheZoomedLetterAndLookingOutsideTheRingShrinksItBack()
+        {
+            var settings = KeyboardTypesTests.settings(GazeKeyboardType.Circle);
+            settings.CircleKeyboardAdditionalSettings.SpeedZoomSection = 40;
+            open(settings);
+            // The ring of radius 3/8 of the height starts with "a" to the right of the centre, then "ą", "b"
+            double radius = 0.7 * 0.375 * height, angle = 2 * 2 * Math.PI / 35;
+            lookUntilTyped(0.5 + radius / width, 0.5, "a");
+            look(0.5, 0.03, 500);
+            lookUntilTyped(0.5 + radius * Math.Cos(angle) / width, 0.5 + radius * Math.Sin(angle) / height, "ab");
+        }
+
+        [Fact]
+        public void ShortMessagesSendsTheChosenMessageAndKeepsItAmongTheLastMessages()
+        {
+            var settings = KeyboardTypesTests.settings(GazeKeyboardType.ShortMessages);
+            string lastMessages = Path.Combine(Dir, "last.txt");
+            File.Copy(settings.ShortMessagesKeyboardAdditionalSettings.LastMessagesFilePath, lastMessages);
+            settings.ShortMessagesKeyboardAdditionalSettings.LastMessagesFilePath = lastMessages;
+            open(settings);
+            // cells of a 3 x 3 grid below the message line: "Potrzeby" (up), "Pić" (left), then Send (lower-right corner)
+            look(0.5, 0.28, 600);
+            look(0.19, 0.55, 600);
+            lookUntilTyped(0.88, 0.88, "Chcę pić.");
+            // the three shipped messages and the one sent
+            var messages = File.ReadAllLines(lastMessages, Encoding.Unicode);
+            Assert.Equal(4, messages.Length);
+            Assert.Equal("Chcę pić.", messages.Last());
+        }
+    }
+
     [Collection("Current directory")]
     public class TextEntryExperimentTests : TempDirectoryTest
     {
@@ -269,8 +394,7 @@ namespace GazeYouTubePlayer.Tests
         public void ExperimentTasksComeFromTheVocabularyAndAreLoggedWithScreenshotsAndGazeData()
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vocabulary.voc"), Path.Combine(Dir, "vocabulary.voc"));
-            string previous = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = Dir;
+            RunIn();
             var settings = KeyboardsTests.Settings(GazeKeyboardType.Qwerty, GazeTextEntrySettings.Experiment);
             string message = "";
             settings.KeyboardSettings.Eyetracker.Connect(new EyetrackerConnectionSettings(), ref message);
@@ -305,7 +429,6 @@ namespace GazeYouTubePlayer.Tests
             finally
             {
                 settings.KeyboardSettings.Eyetracker.Disconnect(ref message);
-                Environment.CurrentDirectory = previous;
             }
         }
     }

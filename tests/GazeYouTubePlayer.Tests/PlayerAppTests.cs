@@ -2,91 +2,26 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BrivaRix.Eyetracking.YouTube;
 using Xunit;
 
 namespace GazeYouTubePlayer.Tests
 {
-    /// <summary>
-    /// The settings window as Program starts it, and the answers to the message boxes and dialogs it shows
-    /// </summary>
-    static class App
+    public class PlayerAppTests : TempDirectoryTest
     {
-        public static SettingsForm Start()
-        {
-            var form = new SettingsForm();
-            form.Show();
-            return form;
-        }
+        private readonly Dictionary<string, object> foundSettings = App.Settings.Properties.Cast<System.Configuration.SettingsProperty>().ToDictionary(p => p.Name, p => App.Settings[p.Name]);
 
         /// <summary>
-        /// Starts the settings window again as a new run of the program does, with the settings read from their file
+        /// Saves the settings back as the test found them
         /// </summary>
-        public static SettingsForm Restart()
+        public override void Dispose()
         {
-            object settings = typeof(SettingsForm).Assembly.GetType("BrivaRix.Eyetracking.YouTube.Properties.Settings").GetProperty("Default").GetValue(null);
-            ((System.Configuration.ApplicationSettingsBase)settings).Reload();
-            return Start();
+            foreach (var setting in foundSettings) App.Settings[setting.Key] = setting.Value;
+            App.Settings.Save();
+            base.Dispose();
         }
 
-        public static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
-        /// <summary>
-        /// Clicks the button and returns the texts of the message boxes it shows, each closed with OK. Any
-        /// other modal dialog is handed to answer, which must close it.
-        /// </summary>
-        public static List<string> Click(Control form, string buttonName, Action<Form> answer = null)
-        {
-            var messages = new List<string>();
-            Exception failure = null;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-                if (dialog == null) return;
-                FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                try
-                {
-                    if (text != null) messages.Add((string)text.GetValue(dialog));
-                    else answer(dialog);
-                }
-                catch (Exception ex) { failure = ex; }
-                dialog.Close();
-            };
-            timer.Start();
-            Find<Button>(form, buttonName).PerformClick();
-            timer.Dispose();
-            if (failure != null) throw failure;
-            return messages;
-        }
-
-        /// <summary>
-        /// Runs the test in an empty working directory, where the program writes its files
-        /// </summary>
-        public static IDisposable InTemporaryFolder()
-        {
-            string previous = Environment.CurrentDirectory;
-            string folder = Path.Combine(Path.GetTempPath(), "GazeYouTubePlayerTest" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Environment.CurrentDirectory = folder;
-            return new Restore(() => { Environment.CurrentDirectory = previous; Directory.Delete(folder, true); });
-        }
-
-        private class Restore : IDisposable
-        {
-            private readonly Action action;
-            public Restore(Action action) { this.action = action; }
-            public void Dispose() { action(); }
-        }
-    }
-
-    public class PlayerAppTests
-    {
         [Fact]
         public void ChangedSettingsComeBackAtTheNextStart()
         {
@@ -189,7 +124,7 @@ namespace GazeYouTubePlayer.Tests
         public void RunChecksTheSubjectInExperimentsExportsTheSettingsAndStopsAtTheTrialCheck()
         {
             const string trialExpired = "Trial version expired.\nContact: contact@vendor.example to get full version";
-            using (App.InTemporaryFolder())
+            RunIn();
             using (SettingsForm form = App.Start())
             {
                 Assert.Equal(new[] { trialExpired }, App.Click(form, "btnRun"));

@@ -4,171 +4,17 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using BrivaRix.Eyetracking;
-using BrivaRix.Eyetracking.GazeRuntimeAnalysis;
 using BrivaRix.Eyetracking.GazeTextEntry;
 using BrivaRix.Eyetracking.YouTube;
 using BrivaRix.Eyetracking.YouTube.UI;
 using Xunit;
 using Button = System.Windows.Forms.Button;
-using Point = System.Drawing.Point;
 using Rectangle = System.Drawing.Rectangle;
 using Mode = BrivaRix.Eyetracking.YouTube.GazeGestureSettings.LevelCalculatingMode;
 
 namespace GazeYouTubePlayer.Tests
 {
-    /// <summary>
-    /// The player forms, created as SettingsForm.btnRun_Click creates them behind its trial check, with the mouse
-    /// standing in for the eye tracker (a held button closes its eye) and short dwell and gesture times
-    /// </summary>
-    static class Player
-    {
-        public const string FirstTitle = "Morning in the mountains: a relaxing nature walk";
-
-        /// <param name="mode">The index of the settings window's playback control mode; 7 is the one-eye form</param>
-        public static YouTubeVideoForm Open(int mode, MovEyeExperimentSettings experimentSettings = null, bool searchButtonVisible = false, Mode levelMode = Mode.FromTranslation)
-        {
-            GazeInteractionSettings.RelatedVideosPerScreen = searchButtonVisible ? 3 : 4;
-            IEyetracker eyetracker = new ImitationEyetracker(true, false);
-            string errorMsg = "";
-            eyetracker.Connect(new EyetrackerConnectionSettings(), ref errorMsg);
-            var filter = new GazeSmoothingFilter(SmoothingType.None, 10);
-            TimeSpan dwellTime = TimeSpan.FromMilliseconds(300), moviesDwellTime = TimeSpan.FromMilliseconds(600);
-            var gestures = new GazeGestureSettings(
-                new GazeGestureSettings.GazeGesturesCharacteristicTimes() { InitialGestureAnalysisSuppressionTime = TimeSpan.FromMilliseconds(500), PauseDelay = TimeSpan.FromSeconds(1) },
-                GazeGestureSettings.GazeGesturesThresholdsSettings.Default, levelMode, GazeEnterAndLeaveSettings.Default);
-            GazeTextEntrySettings textEntry = GazeTextEntrySettings.Default;
-            GazeTextEditorSettings editor = GazeTextEditorSettings.Default;
-            experimentSettings = experimentSettings ?? new MovEyeExperimentSettings();
-            YouTubeVideoForm form;
-            try
-            {
-                switch (mode)
-                {
-                    case 0:
-                        form = new DwellTimeButtonsVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, true, UIColorScheme.SystemColors,
-                            true, searchButtonVisible, 10, true, textEntry, editor, false, false, experimentSettings);
-                        break;
-                    case 1:
-                        form = new FixationButtonsVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, GazeEventsRuntimeAnalysisSettings.Default, 100.0, TimeSpan.Zero,
-                            true, UIColorScheme.DarkColors, true, searchButtonVisible, 10, true, textEntry, editor, false, false, experimentSettings);
-                        break;
-                    case 2:
-                    case 3:
-                        form = new DwellTimeRegionsVideoForm("-9ESBUx-YXU", eyetracker, filter, mode == 2 ? DwellTimeRegionsVideoForm.RegionsControlMode.DwellTime : DwellTimeRegionsVideoForm.RegionsControlMode.EnterAndLeave,
-                            dwellTime, TimeSpan.Zero, moviesDwellTime, gestures.EnterAndLeaveSettings, EyeSide.Left, true, UIColorScheme.LightColors, searchButtonVisible, 10, true, textEntry, editor, false, false, experimentSettings);
-                        break;
-                    case 7:
-                        form = new OneEyeGesturesVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, true, gestures, UIColorScheme.SystemColors,
-                            searchButtonVisible, 10, true, textEntry, editor, experimentSettings);
-                        break;
-                    default:
-                        form = new GesturesVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, true, gestures, UIColorScheme.SystemColors,
-                            searchButtonVisible, 10, true, textEntry, editor, false, experimentSettings);
-                        break;
-                }
-            }
-            catch
-            {
-                eyetracker.Disconnect(ref errorMsg);
-                throw;
-            }
-            form.FormClosed += (s, e) => eyetracker.Disconnect(ref errorMsg);
-
-            Rectangle screen = Screen.PrimaryScreen.Bounds;
-            form.StartPosition = FormStartPosition.Manual;
-            form.Bounds = screen;
-            form.WindowState = FormWindowState.Maximized;
-            Look(screen.Width / 3, screen.Height / 3);
-            form.Show();
-            Gui.PumpUntil(() => Playback(form).GetPlayerState() == 1 && !Field<System.ComponentModel.BackgroundWorker>(form, "backgroundWorker").IsBusy, 10000);
-            Assert.Equal(1, Playback(form).GetPlayerState());
-            return form;
-        }
-
-        /// <summary>
-        /// Closes the form and waits until it is gone
-        /// </summary>
-        public static void Close(Form form)
-        {
-            form.Close();
-            Gui.PumpUntil(() => form.IsDisposed, 5000);
-            Assert.True(form.IsDisposed);
-        }
-
-        public static PlaybackHandling Playback(YouTubeVideoForm form)
-        {
-            return Field<PlaybackHandling>(form, "playbackManager");
-        }
-
-        public static T Field<T>(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (field != null) return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        public static void Look(int x, int y)
-        {
-            Cursor.Position = new Point(x, y);
-        }
-
-        public static void Look(Form form, string controlName)
-        {
-            Control control = App.Find<Control>(form, controlName);
-            Point center = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
-            Look(center.X, center.Y);
-        }
-
-        /// <summary>
-        /// How far the action wound the video: the change of its time less the time that passed meanwhile
-        /// </summary>
-        public static double Wound(PlaybackHandling playback, Action action)
-        {
-            var watch = Stopwatch.StartNew();
-            double before = playback.GetCurrentTime();
-            action();
-            return playback.GetCurrentTime() - before - watch.Elapsed.TotalSeconds;
-        }
-
-        /// <summary>
-        /// A key pressed while the player has the focus
-        /// </summary>
-        public static void Press(Form form, Keys key)
-        {
-            var message = new Message();
-            typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { message, key });
-        }
-
-        /// <summary>
-        /// Mouse buttons through xdotool (Mono sees them only as real X events): 1 is the left eye, 3 the right one
-        /// </summary>
-        public static void Mouse(string upOrDown, params int[] buttons)
-        {
-            foreach (int button in buttons)
-            {
-                Process.Start("xdotool", "mouse" + upOrDown + " " + button).WaitForExit();
-            }
-            Gui.Pump(250);
-        }
-
-        /// <summary>
-        /// Two blinks of one eye, which begin or end a gesture
-        /// </summary>
-        public static void DoubleBlink(int button)
-        {
-            for (int i = 0; i < 2; i++)
-            {
-                Mouse("down", button);
-                Mouse("up", button);
-            }
-        }
-    }
-
-    public class PlayerFormsTests
+    public class PlayerFormsTests : TempDirectoryTest
     {
         [Fact]
         public void PlayerPlaysTheVideoWithItsTitlePagesTheRelatedVideosAndPlaysAClickedOne()
@@ -422,28 +268,26 @@ namespace GazeYouTubePlayer.Tests
         [Fact]
         public void ExperimentWritesTheActionLogScreenshotsAndLocalGazeDataOnClose()
         {
-            using (App.InTemporaryFolder())
+            RunIn();
+            var experiment = new MovEyeExperimentSettings() { Enabled = true, SubjectName = "Anna", SetBrightnessTo50Percent = true, EnabledLocalGazeDataStoring = true, RemoteGazeDataStoringFolder = "." };
+            YouTubeVideoForm form = Player.Open(0, experiment);
+            Assert.Equal(50, new Brightness().GetBrightness());
+            Assert.Equal(50, Player.Playback(form).GetVolume());
+            Player.Press(form, Keys.Space);
+            for (int i = 0; i < 5; i++)
             {
-                var experiment = new MovEyeExperimentSettings() { Enabled = true, SubjectName = "Anna", SetBrightnessTo50Percent = true, EnabledLocalGazeDataStoring = true, RemoteGazeDataStoringFolder = "." };
-                YouTubeVideoForm form = Player.Open(0, experiment);
-                Assert.Equal(50, new Brightness().GetBrightness());
-                Assert.Equal(50, Player.Playback(form).GetVolume());
-                Player.Press(form, Keys.Space);
-                for (int i = 0; i < 5; i++)
-                {
-                    Player.Look(200 + 10 * i, 200);
-                    Gui.Pump(50);
-                }
-                Player.Close(form);
-
-                string[] log = File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna *.csv").Single());
-                Assert.StartsWith("#", log[0]);
-                Assert.Contains(log, row => row.Contains("; Pause; 0; Start; state: "));
-                Assert.Contains(log, row => row.Contains("; Pause; 0; End; state: "));
-                Assert.Contains(log, row => row.Contains("; Close; 0; Start; "));
-                Assert.Equal(2, Directory.GetFiles(".", "GazeYouTubePlayer Anna Pause *.png").Length);
-                Assert.True(File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna * gaze data.txt").Single()).Length > 5);
+                Player.Look(200 + 10 * i, 200);
+                Gui.Pump(50);
             }
+            Player.Close(form);
+
+            string[] log = File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna *.csv").Single());
+            Assert.StartsWith("#", log[0]);
+            Assert.Contains(log, row => row.Contains("; Pause; 0; Start; state: "));
+            Assert.Contains(log, row => row.Contains("; Pause; 0; End; state: "));
+            Assert.Contains(log, row => row.Contains("; Close; 0; Start; "));
+            Assert.Equal(2, Directory.GetFiles(".", "GazeYouTubePlayer Anna Pause *.png").Length);
+            Assert.True(File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna * gaze data.txt").Single()).Length > 5);
         }
     }
 }

@@ -11,27 +11,6 @@ using State = BrivaRix.Eyetracking.GazeDwellTimeControlsManager.ControlGazeState
 
 namespace GazeYouTubePlayer.Tests
 {
-    /// <summary>
-    /// A tracker whose gaze the test sets; every set is a new sample
-    /// </summary>
-    class TestEyetracker : IEyetracker
-    {
-        private EyeDataSample sample;
-        public PointF Gaze { set { sample = new EyeDataSample(value, EyeSide.Averaged); } }
-        public string Name { get { return "test"; } }
-        public bool Connect(EyetrackerConnectionSettings connectionSettings, ref string message) { return true; }
-        public bool Disconnect(ref string message) { return true; }
-        public EyeDataSample LeftEyeData { get { return sample; } }
-        public EyeDataSample RightEyeData { get { return sample; } }
-        public EyeDataSample AveragedEyeData { get { return sample; } }
-        public event EyeDataUpdatedEventHandler AveragedEyeDataUpdated { add { } remove { } }
-        public bool LeftEyeDetected { get { return true; } }
-        public bool RightEyeDetected { get { return true; } }
-        public PointF LeftEyeOffset { get; set; }
-        public PointF RightEyeOffset { get; set; }
-        public PointF AveragedEyeOffset { get; set; }
-    }
-
     public class RegionManagersTests
     {
         private static TimeSpan ms(int miliseconds) { return TimeSpan.FromMilliseconds(miliseconds); }

@@ -20,35 +20,13 @@ namespace GazeYouTubePlayer.Tests
             if (Directory.Exists(directory)) Directory.Delete(directory, true);
         }
 
-        static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
-        Exception dialogFailure;
-
         /// <summary>
-        /// Runs the action on the dialog of type T once it is shown (modal dialogs block the caller);
-        /// a failure closes the dialog and is thrown by click.
+        /// Clicks the button and throws the failure of the action on a dialog it showed
         /// </summary>
-        void whenShown<T>(Action<T> action) where T : Form
+        static void click(Control form, string buttonName)
         {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (dialog == null) return;
-                timer.Dispose();
-                try { action(dialog); }
-                catch (Exception ex) { dialogFailure = ex; dialog.Close(); }
-            };
-            timer.Start();
-        }
-
-        void click(Control form, string buttonName)
-        {
-            Find<System.Windows.Forms.Button>(form, buttonName).PerformClick();
-            if (dialogFailure != null) throw dialogFailure;
+            App.Find<System.Windows.Forms.Button>(form, buttonName).PerformClick();
+            if (App.DialogFailure != null) throw App.DialogFailure;
         }
 
         static GazeTextEntrySettingsForm showSettingsForm(GazeTextEntrySettings settings, GazeTextEditorSettings editorSettings = null)
@@ -67,14 +45,14 @@ namespace GazeYouTubePlayer.Tests
             settings.QwertyKeyboardAdditionalSettings.SuggestionsPosition = ButtonsKeyboardSettings.SuggestionsPanelPosition.Below;
             using (var form = showSettingsForm(settings))
             {
-                Assert.Equal(5, Find<ComboBox>(form, "cbKeyboardType").SelectedIndex);
-                Assert.Equal(1, Find<ComboBox>(form, "cbSearchMethod").SelectedIndex);
+                Assert.Equal(5, App.Find<ComboBox>(form, "cbKeyboardType").SelectedIndex);
+                Assert.Equal(1, App.Find<ComboBox>(form, "cbSearchMethod").SelectedIndex);
 
-                Find<ComboBox>(form, "cbKeyboardType").SelectedIndex = 0;
-                Find<ComboBox>(form, "cbButtonsLayout").SelectedIndex = 1;
-                Find<CheckBox>(form, "cbUseSupervowel").Checked = true;
-                Find<CheckBox>(form, "cbSuggestionsBelowKeyboard").Checked = false;
-                Find<NumericUpDown>(form, "nudNumberOfFixedLetters").Value = 3;
+                App.Find<ComboBox>(form, "cbKeyboardType").SelectedIndex = 0;
+                App.Find<ComboBox>(form, "cbButtonsLayout").SelectedIndex = 1;
+                App.Find<CheckBox>(form, "cbUseSupervowel").Checked = true;
+                App.Find<CheckBox>(form, "cbSuggestionsBelowKeyboard").Checked = false;
+                App.Find<NumericUpDown>(form, "nudNumberOfFixedLetters").Value = 3;
                 click(form, "btnOK");
 
                 Assert.Equal(GazeKeyboardType.Qwerty, form.Settings.KeyboardType);
@@ -89,15 +67,15 @@ namespace GazeYouTubePlayer.Tests
         {
             using (var form = showSettingsForm(GazeTextEntrySettings.Default))
             {
-                whenShown<GazeKeyboardColorsSettingsForm>(dialog =>
+                App.WhenShown<GazeKeyboardColorsSettingsForm>(dialog =>
                 {
-                    Find<_ColorPanel>(dialog, "cpBackground").Color = Color.Red;
+                    App.Find<_ColorPanel>(dialog, "cpBackground").Color = Color.Red;
                     click(dialog, "btnOK");
                 });
                 click(form, "btnKeyboardColors");
                 Assert.Equal(Color.Red.ToArgb(), form.Settings.KeyboardSettings.BackgroundColor.ToArgb());
 
-                whenShown<GazeTextEditorSettingsForm>(dialog =>
+                App.WhenShown<GazeTextEditorSettingsForm>(dialog =>
                 {
                     dialog.Controls.OfType<NumericUpDown>().Single().Value = 2500;
                     dialog.AcceptButton.PerformClick();
@@ -105,7 +83,7 @@ namespace GazeYouTubePlayer.Tests
                 click(form, "btnEditorSettings");
                 Assert.Equal(TimeSpan.FromMilliseconds(2500), form.EditorSettings.DwellTime);
 
-                whenShown<AdditionalKeyboardSettingsForm>(dialog =>
+                App.WhenShown<AdditionalKeyboardSettingsForm>(dialog =>
                 {
                     var page = dialog.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Single(p => p.Text == "TwoStep");
                     var members = (ICustomTypeDescriptor)page.Controls.OfType<PropertyGrid>().Single().SelectedObject;

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Text;
 using QuariLix.Collections;
@@ -6,14 +5,6 @@ using Xunit;
 
 namespace GazeYouTubePlayer.Tests
 {
-    /// <summary>
-    /// Tests that change the process's current directory; they run alone
-    /// </summary>
-    [CollectionDefinition("Current directory", DisableParallelization = true)]
-    public class CurrentDirectoryCollection
-    {
-    }
-
     public class VocabularyTests : TempDirectoryTest
     {
         [Fact]
@@ -52,22 +43,14 @@ namespace GazeYouTubePlayer.Tests
         public void PrompterSuggestsFromTheVocabularyFileAndSavesUsedWords()
         {
             string path = WriteFile("vocabulary.voc", "kot\t5", "kotek\t9\t1");
-            string previous = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = Dir;
-            try
-            {
-                var prompter = new Prompter(Vocabulary.SearchMethod.StartsWith);
-                prompter.SearchPattern = "Ko";
-                Assert.Equal(new[] { "Kotek", "Kot" }, prompter.SuggestedWords);
-                Assert.Equal(new[] { 't' }, prompter.SuggestedLetters);
-                prompter.WordWasUsedByUser("kot");
-                prompter.WordWasUsedByUser("kot");
-                prompter.SaveChanges();
-            }
-            finally
-            {
-                Environment.CurrentDirectory = previous;
-            }
+            RunIn();
+            var prompter = new Prompter(Vocabulary.SearchMethod.StartsWith);
+            prompter.SearchPattern = "Ko";
+            Assert.Equal(new[] { "Kotek", "Kot" }, prompter.SuggestedWords);
+            Assert.Equal(new[] { 't' }, prompter.SuggestedLetters);
+            prompter.WordWasUsedByUser("kot");
+            prompter.WordWasUsedByUser("kot");
+            prompter.SaveChanges();
             Assert.Equal(new[] { "kot\t5\t2", "kotek\t9\t1" }, File.ReadAllLines(path));
         }
     }
