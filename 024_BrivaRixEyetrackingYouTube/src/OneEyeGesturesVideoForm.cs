@@ -88,8 +88,7 @@ namespace BrivaRix.Eyetracking.YouTube
         enum ImageType { LeftEye, RightEye, Volume, Brightness, Rewind, FastForward };
 
         /// <summary>
-        /// Runs on a worker thread until the form closes, polling the tracker with no sleep between
-        /// samples.
+        /// Runs on a worker thread until the form closes, polling the tracker every 10 ms.
         /// </summary>
         private void gesturesAnalysisBackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -299,6 +298,8 @@ namespace BrivaRix.Eyetracking.YouTube
 
                 // for new loop
                 previous = current;
+                // A short pause between samples keeps the loop from taking a whole processor core.
+                Thread.Sleep(10);
             }
         }
 
