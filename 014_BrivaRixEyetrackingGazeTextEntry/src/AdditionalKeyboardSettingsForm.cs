@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using QuariLix.Settings;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {
@@ -60,10 +61,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
             public GroupMembers(object group)
             {
-                var type = group.GetType();
-                var fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !f.IsNotSerialized && !f.IsInitOnly).Cast<MemberInfo>();
-                var properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0);
-                members = new PropertyDescriptorCollection(fields.Concat(properties).Select(m => new GroupMember(group, m)).ToArray());
+                members = new PropertyDescriptorCollection(SettingsHelper.GetStoredMembers(group.GetType()).Select(m => new GroupMember(group, m)).ToArray());
             }
 
             public override PropertyDescriptorCollection GetProperties() { return members; }

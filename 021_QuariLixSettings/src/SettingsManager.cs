@@ -31,7 +31,7 @@ namespace QuariLix.Settings
             : this(storingMethod, path, converters, useDefaultValueInsteadOfThrowingOnMissingValue, false, formatProvider)
         {
             T defaults = null;
-            foreach (var member in getMembers())
+            foreach (var member in SettingsHelper.GetStoredMembers(typeof(T)))
             {
                 object value = getValue(member, obj);
                 if (value == null)
@@ -90,7 +90,7 @@ namespace QuariLix.Settings
         public T GetSettingsObject()
         {
             T obj = new T();
-            foreach (var member in getMembers())
+            foreach (var member in SettingsHelper.GetStoredMembers(typeof(T)))
             {
                 string text;
                 if (!values.TryGetValue(member.Name, out text))
@@ -139,16 +139,6 @@ namespace QuariLix.Settings
                     }
                 }
             }
-        }
-
-        private static IEnumerable<MemberInfo> getMembers()
-        {
-            foreach (var field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-                if (!field.IsNotSerialized && !field.IsInitOnly)
-                    yield return field;
-            foreach (var property in typeof(T).GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                if (property.CanRead && property.CanWrite && property.GetSetMethod() != null && property.GetIndexParameters().Length == 0)
-                    yield return property;
         }
 
         private static Type getType(MemberInfo member)
