@@ -11,7 +11,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml;
-using Google.Apis.Services;
 using Google.Apis.YouTube.v3;
 
 namespace BrivaRix.Eyetracking.YouTube.UI
@@ -119,7 +118,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         private void loadVideoById(string id)
         {
             videoId = id;
-            VideosResource.ListRequest request = new YouTubeService(new BaseClientService.Initializer()).Videos.List("contentDetails");
+            VideosResource.ListRequest request = YouTubeSearch.CreateYouTubeService().Videos.List("contentDetails");
             request.Id = id;
             var videos = request.Execute().Items;
             duration = videos.Count > 0 ? XmlConvert.ToTimeSpan(videos[0].ContentDetails.Duration).TotalSeconds : 0;
