@@ -557,11 +557,11 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 Action<double, double, string> _showProgressBarAndLabel = showProgressBarAndLabel;
                 // The shown time is clamped at zero.
-                this.Invoke(_showProgressBarAndLabel, duration, currentTime - 10 >= 0 ? currentTime - 10 : currentTime, "Time:");
+                this.Invoke(_showProgressBarAndLabel, duration, Math.Max(0, currentTime - newTime), "Time:");
             }
             else
             {
-                showProgressBarAndLabel(duration, currentTime - 10 >= 0 ? currentTime - 10 : currentTime, "Time:");
+                showProgressBarAndLabel(duration, Math.Max(0, currentTime - newTime), "Time:");
             }
 
             logAdd(Log.AcionType.Rewind, timePercents, Log.ActionStage.End, getStateDescription());
@@ -582,11 +582,11 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
             if (this.InvokeRequired)
             {
-                this.Invoke(_showProgressBarAndLabel, duration, currentTime + 10 <= duration ? currentTime + 10 : currentTime, "Time:");
+                this.Invoke(_showProgressBarAndLabel, duration, Math.Min(duration, currentTime + newTime), "Time:");
             }
             else
             {
-                showProgressBarAndLabel(duration, currentTime + 10 <= duration ? currentTime + 10 : currentTime, "Time:");
+                showProgressBarAndLabel(duration, Math.Min(duration, currentTime + newTime), "Time:");
             }
             logAdd(Log.AcionType.FastForward, timePercent, Log.ActionStage.End, getStateDescription());
         }
@@ -842,6 +842,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         {
             // Setting VideoId raises VideoChanged before the new video is loaded.
             VideoId = relatedVideosManager.RelatedVideos.Items[itemsId].Id.VideoId;
+            presentRelatedVideosBatch = 0;
             string VIDEOADDRESS = YouTubeUrlHelperFunctions.GetFullYouTubeAddress(relatedVideosManager.RelatedVideos.Items[itemsId].Id.VideoId);
             PlaybackHandling playbackHandling = new PlaybackHandling(this, webBrowser);
             playbackHandling.LoadVideo(relatedVideosManager.RelatedVideos.Items[itemsId].Id.VideoId);
@@ -854,7 +855,6 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             else
             {
                 // After a new video the panels reset to batch 0 of its related list.
-                // presentRelatedVideosBatch itself is not reset here.
                 updateRelatedVideos(VIDEOADDRESS, 0, numberOfRelatedVideos);
             }
         }
@@ -869,6 +869,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             string videoId = relatedVideosList[0].Id.VideoId;
             // Setting VideoId raises VideoChanged before the new video is loaded, as for a related video.
             VideoId = videoId;
+            presentRelatedVideosBatch = 0;
             string VIDEOADDRESS = YouTubeUrlHelperFunctions.GetFullYouTubeAddress(videoId);
             PlaybackHandling playbackHandling = new PlaybackHandling(this, webBrowser);
             playbackHandling.LoadVideo(videoId);
@@ -1047,6 +1048,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             /// </summary>
             public void VideoLoaded(string str)
             {
+                form.webBrowserDocumentCompleted = true;
                 string currentVideoId = form.VideoId;
                 form.playbackManager.LoadVideo(currentVideoId);
                 Size playerSize = ControlsRescalingHelper.FitPlayerToScreen(768, 1366, 504, 896, form);

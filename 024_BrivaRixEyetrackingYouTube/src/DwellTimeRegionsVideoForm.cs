@@ -377,6 +377,12 @@ namespace BrivaRix.Eyetracking.YouTube
             GazeControlEnabled = !GazeControlEnabled;
         }
 
+        protected override void setGazeControlsEnabled(bool enabled)
+        {
+            base.setGazeControlsEnabled(enabled);
+            gazeEnterAndLeaveControlManager.Enabled = enabled;
+        }
+
         private void DwellTimeRegionsVideoForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Stops the separately created enter-and-leave manager when the window closes.

@@ -31,6 +31,11 @@ namespace BrivaRix.Eyetracking.YouTube
 		/// </summary>
 		protected System.Windows.Forms.Button btnSearch;
 
+		/// <summary>
+		/// True while the gaze keyboard opened by the search button is open; the form's own gaze controls do not act then
+		/// </summary>
+		protected volatile bool gazeKeyboardOpen;
+
 		private GazeSmoothingFilter filter;
 		private TimeSpan dwellTime;
 		private TimeSpan activationTime;
@@ -213,11 +218,22 @@ namespace BrivaRix.Eyetracking.YouTube
 			IGazeKeyboard keyboard = GazeTextEntrySettings.CreateGazeKeyboard(this.gazeTextEntrySettings);
 			var keyboardManager = new GazeKeyboardManager(new TextBox(), "Text", keyboard, Screen.FromControl(this),
 				this.gazeCursorVisible, false, false, true, this.gazeTextEditorSettings);
+			this.setGazeControlsEnabled(false);
 			keyboardManager.KeyboardClosed += (_sender, _e) =>
 			{
+				this.setGazeControlsEnabled(true);
 				this.loadNewVideoAndUpdateRelated(keyboardManager.EnteredText);
 				this.aktualizujTytułFilmu(YouTubeUrlHelperFunctions.GetFullYouTubeAddress(this.VideoId));
 			};
+		}
+
+		/// <summary>
+		/// Turns the form's own gaze controls off while the gaze keyboard is open, and on again after it closes
+		/// </summary>
+		protected virtual void setGazeControlsEnabled(bool enabled)
+		{
+			this.gazeKeyboardOpen = !enabled;
+			this.gazeDwellTimeControlsManager.Enabled = enabled;
 		}
 
 		/// <summary>

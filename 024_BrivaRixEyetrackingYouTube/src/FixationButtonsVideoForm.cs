@@ -258,6 +258,11 @@ namespace BrivaRix.Eyetracking.YouTube {
             Refresh();
         }
 
+        protected override void setGazeControlsEnabled(bool enabled) {
+            base.setGazeControlsEnabled(enabled);
+            gazeFixationControlManager.Enabled = enabled;
+        }
+
         private void FixationButtonsVideoForm_FormClosed(object sender, FormClosedEventArgs e) {
             // Disabling the manager stops gaze activations from reaching controls of the closed
             // form.

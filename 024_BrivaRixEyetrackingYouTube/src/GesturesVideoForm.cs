@@ -126,6 +126,16 @@ namespace BrivaRix.Eyetracking.YouTube
                     LeftEyeClosed= this.leftEyeClosed,
                     RightEyeClosed = this.rightEyeClosed};
 
+                // While the gaze keyboard is open the eyes serve the keyboard: no gesture is
+                // analysed, and no blink counts towards one.
+                if (this.gazeKeyboardOpen)
+                {
+                    previousSample = currentSample;
+                    blinkingLeftEyeCounter = blinkingRightEyeCounter = 0;
+                    System.Threading.Thread.Sleep(100);
+                    continue;
+                }
+
                 // The loop runs on the worker thread, so the label is updated through Invoke.
                 if(this.lbDebug.Visible)
                     this.lbDebug.Invoke(new Action(()=>this.lbDebug.Text = currentTime.Ticks.ToString() + ": " + this.aktualnyStanGestu.ToString()+", S=" + gestureStartSample.PositionF.ToPoint() + ", C=" + this.gazePositionGeometry.ToString()));

@@ -129,6 +129,16 @@ namespace BrivaRix.Eyetracking.YouTube
                     RightEyeClosed = this.rightEyeClosed
                 };
 
+                // While the gaze keyboard is open the eyes serve the keyboard: no gesture is
+                // analysed, and the analysis starts again from the eyes' state when it closes.
+                if (this.gazeKeyboardOpen)
+                {
+                    previous = stateStart = LastUpdatePositionStart = current;
+                    leftOrRight = null;
+                    Thread.Sleep(10);
+                    continue;
+                }
+
                 //analyze change of photo
                 bool photoHasChanged = false;
                 // Either eye opening or closing restarts the state timers and refreshes that eye's

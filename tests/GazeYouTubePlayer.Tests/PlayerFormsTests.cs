@@ -32,6 +32,8 @@ namespace GazeYouTubePlayer.Tests
             Assert.DoesNotContain(first.VideoName, firstPage);
             App.Find<Button>(form, "btnRelatedVideoUp").PerformClick();
             Assert.Equal(firstPage[0], first.VideoName);
+            App.Find<Button>(form, "btnRelatedVideoDown").PerformClick();
+            string[] secondPage = { first.VideoName, fourth.VideoName };
 
             string chosen = null;
             form.VideoChanged += (s, e) => chosen = e.VideoId;
@@ -39,10 +41,17 @@ namespace GazeYouTubePlayer.Tests
             Process.Start("xdotool", "click 1").WaitForExit();
             Player.Look(300, 200);
             Gui.PumpUntil(() => chosen != null && playback.GetPlayerState() == 1, 3000);
-            Assert.Equal(firstPage[1], App.Find<Label>(form, "lbVideoTitle").Text);
+            Assert.Equal(secondPage[1], App.Find<Label>(form, "lbVideoTitle").Text);
             Assert.Equal(chosen, form.VideoId);
             Assert.Equal(1, playback.GetPlayerState());
-            Assert.DoesNotContain(firstPage[1], new[] { first.VideoName, fourth.VideoName });
+            Assert.DoesNotContain(secondPage[1], new[] { first.VideoName, fourth.VideoName });
+
+            // The refreshed column is the first page of the new video's related list: its first tile, chosen by gaze, plays its own video.
+            string firstTile = first.VideoName;
+            Player.Look(form, "relatedVideoPanel1");
+            Gui.PumpUntil(() => App.Find<Label>(form, "lbVideoTitle").Text != secondPage[1], 3000);
+            Player.Look(300, 200);
+            Assert.Equal(firstTile, App.Find<Label>(form, "lbVideoTitle").Text);
             Player.Close(form);
         }
 
@@ -58,6 +67,8 @@ namespace GazeYouTubePlayer.Tests
             Player.Press(form, Keys.Space);
             Assert.Equal(2, playback.GetPlayerState());
             Assert.InRange(Player.Wound(playback, () => Player.Press(form, Keys.M)), 74, 75);
+            double time = playback.GetCurrentTime();
+            Assert.InRange(App.Find<QuariLix.Controls.ColorProgressBar>(form, "progressBar").Value / 100.0, time - 0.1, time);
             Player.Press(form, Keys.H);
             Assert.Equal(20, playback.GetVolume());
             Player.Press(form, Keys.Q);
@@ -88,6 +99,7 @@ namespace GazeYouTubePlayer.Tests
             Player.Press(form, Keys.Z);
             Assert.Equal(2, playback.GetPlayerState());
             Assert.Equal(675, playback.GetCurrentTime(), 1);
+            Assert.Equal(67500, App.Find<QuariLix.Controls.ColorProgressBar>(form, "progressBar").Value);
             Player.Close(form);
         }
 
@@ -247,8 +259,12 @@ namespace GazeYouTubePlayer.Tests
             Assert.False(App.Find<RelatedVideoPanel>(form, "relatedVideoPanel4").Visible);
             Player.Look(form, "btnSearch");
             Gui.PumpUntil(() => GazeKeyboardManager.Running, 3000);
-            Player.Look(5, form.Height / 2);
             Form keyboardWindow = Application.OpenForms.OfType<DrawingForm>().Single();
+            // The player's play/pause button does not act on a gaze that rests on the open keyboard's margin above it.
+            Player.Look(5, App.Find<Button>(form, "btnPlayPause").PointToScreen(System.Drawing.Point.Empty).Y + 5);
+            Gui.Pump(1000);
+            Assert.Equal(1, Player.Playback(form).GetPlayerState());
+            Player.Look(5, form.Height / 2);
 
             MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (Keys key in new[] { Keys.P, Keys.I, Keys.A, Keys.N, Keys.O })
@@ -283,8 +299,8 @@ namespace GazeYouTubePlayer.Tests
 
             string[] log = File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna *.csv").Single());
             Assert.StartsWith("#", log[0]);
-            Assert.Contains(log, row => row.Contains("; Pause; 0; Start; state: "));
-            Assert.Contains(log, row => row.Contains("; Pause; 0; End; state: "));
+            Assert.Contains(log, row => row.Contains("; Pause; 0; Start; state: 1; "));
+            Assert.Contains(log, row => row.Contains("; Pause; 0; End; state: 2; "));
             Assert.Contains(log, row => row.Contains("; Close; 0; Start; "));
             Assert.Equal(2, Directory.GetFiles(".", "GazeYouTubePlayer Anna Pause *.png").Length);
             Assert.True(File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna * gaze data.txt").Single()).Length > 5);
