@@ -318,9 +318,8 @@ namespace BrivaRix.Eyetracking.Data
             }
 
             GazeDataColumnNames cn = GazeDataColumnNames.IdfDefault;
-            // Ends with a trailing separator, so the stimulus names below are preceded by two
-            // separators in the header.
-            string columnNames = cn.ColumnNameOfTimeTicks + separator + cn.ColumnNameOfRecordType + separator + cn.ColumnNameOfTrialNumber + separator + cn.ColumnNameOfLeftEyeGazePositionXCoordinate + separator + cn.ColumnNameOfLeftEyeGazePositionYCoordinate + separator;
+            // The stimulus names below follow after one separator, as in the data rows.
+            string columnNames = cn.ColumnNameOfTimeTicks + separator + cn.ColumnNameOfRecordType + separator + cn.ColumnNameOfTrialNumber + separator + cn.ColumnNameOfLeftEyeGazePositionXCoordinate + separator + cn.ColumnNameOfLeftEyeGazePositionYCoordinate;
             if (this.Stimuli != null)
             {
                 columnNames = columnNames + separator +

@@ -17,7 +17,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
         public string EditedText { get; private set; }
 
-        public EditorForm(string text, GazeTextEditorSettings settings)
+        /// <param name="eyetracker">The tracker of the keyboard, whose gaze works the buttons</param>
+        public EditorForm(string text, GazeTextEditorSettings settings, IEyetracker eyetracker)
         {
             EditedText = text;
             cursor = text.Length;
@@ -35,7 +36,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 addButton("OK", settings, Close),
             };
 
-            regionManager = new GazeDwellTimeControlsManager(new GazeDwellTimeControlsManagerSettings { DwellTime = settings.DwellTime });
+            regionManager = new GazeDwellTimeControlsManager(new GazeDwellTimeControlsManagerSettings { DwellTime = settings.DwellTime, Eyetracker = eyetracker });
             foreach (var button in buttons)
                 regionManager.AddRegion(button, null, false, (_regionId, _e) => button.PerformClick(), null, null, null);
             FormClosed += (s, e) => regionManager.Dispose();

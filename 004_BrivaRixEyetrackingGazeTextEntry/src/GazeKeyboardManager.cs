@@ -318,7 +318,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                             // cannot type into it at the same time. It is re-enabled after the
                             // edited text is written back.
                             this.keyboard.Enabled = false;
-                            EditorForm editor = new EditorForm(this.keyboard.Text, editorSettings);
+                            EditorForm editor = new EditorForm(this.keyboard.Text, editorSettings, this.keyboard.Settings.Eyetracker);
                             editor.ShowDialog();
                             this.keyboard.Text = editor.EditedText;
                             this.keyboard.Enabled = true;

@@ -27,7 +27,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             applyColors(foregroundColor, backgroundColor);
 
             //Add regions to RegionManager
-            regionManager = new GazeDwellTimeControlsManager(GazeDwellTimeControlsManagerSettings.Default);
+            regionManager = new GazeDwellTimeControlsManager(new GazeDwellTimeControlsManagerSettings { Eyetracker = settings.Eyetracker, EyeSide = settings.EyeSide });
             // A gaze dwell on a button runs the same handler as a mouse click, so both paths act
             // alike.
             regionManager.AddRegion(

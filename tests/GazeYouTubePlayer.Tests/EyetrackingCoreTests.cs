@@ -1,6 +1,10 @@
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using BrivaRix.Eyetracking;
+using IdfTxtDocument = BrivaRix.Eyetracking.Data.IdfTxtDocument;
+using GazeDataColumnNames = BrivaRix.Eyetracking.Data.GazeDataColumnNames;
 using BrivaRix.Eyetracking.EyetrackerControls;
 using Xunit;
 using PointF = BrivaRix.Geometry.PointF;
@@ -88,23 +92,28 @@ namespace GazeYouTubePlayer.Tests
         }
 
         [Fact]
-        public void RecordingDeviceSavesSamplesWithTheirStimulusToAGazeSheet()
+        public void RecordingDeviceSavesSamplesWithTheirStimuliToAGazeSheetThatLoadsBack()
         {
             string path = Path.GetTempFileName();
             var device = new SimpleGazeDataRecordingDevice();
             string message = "";
             device.AddSample(new EyeDataSample(new PointF(1, 1), EyeSide.Averaged));
             device.BeginDataRecording(ref message);
-            device.AddStimuli("video", "video.html");
-            device.AddSample(new EyeDataSample(new PointF(12.5f, 40), EyeSide.Averaged));
+            foreach (string stimulus in new[] { "video", "search" })
+            {
+                device.AddStimuli(stimulus, stimulus + ".png");
+                Thread.Sleep(2);
+                device.AddSample(new EyeDataSample(new PointF(12.5f, 40), EyeSide.Averaged));
+                Thread.Sleep(2);
+            }
             device.EndDataRecording(ref message);
             Assert.True(device.SaveData(path, "subject", "session", ref message));
 
-            string[] lines = File.ReadAllLines(path);
+            Assert.Contains("## Subject:\tsubject", File.ReadAllLines(path));
+            IdfTxtDocument sheet = IdfTxtDocument.Load(path, GazeDataColumnNames.IdfDefault);
             File.Delete(path);
-            Assert.Contains("## Subject:\tsubject", lines);
-            string[] row = Assert.Single(lines, line => !line.StartsWith("#")).Split('\t');
-            Assert.Equal(new[] { "SMP", "12.5", "40", "video", Path.GetFullPath("video.html") }, new[] { row[1], row[3], row[4], row[5], row[6] });
+            Assert.Equal(new[] { "12.5 40 video " + Path.GetFullPath("video.png"), "12.5 40 search " + Path.GetFullPath("search.png") },
+                sheet.Samples.Select(s => string.Join(" ", s.Data.Select(d => d.ToString()))));
         }
     }
 }

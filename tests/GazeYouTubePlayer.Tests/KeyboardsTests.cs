@@ -89,12 +89,13 @@ namespace GazeYouTubePlayer.Tests
         }
 
         /// <summary>
-        /// Clicks the buttons of a dialog of the keyboard window (shown modally, from a gaze region) in turn
+        /// Rests the gaze on a button of a dialog of the keyboard window (shown modally, from a gaze region) until done
         /// </summary>
-        static void press(Form dialog, params string[] buttonTexts)
+        static void dwellOn(Form dialog, string buttonText, Func<bool> done)
         {
-            foreach (var text in buttonTexts)
-                dialog.Controls.OfType<FlatButton>().Single(b => b.Text == text).PerformClick();
+            FlatButton button = dialog.Controls.OfType<FlatButton>().Single(b => b.Text == buttonText);
+            LookUntil(button.PointToScreen(new Point(button.Width / 2, button.Height / 2)), done);
+            Assert.True(done());
         }
 
         [Fact]
@@ -118,8 +119,12 @@ namespace GazeYouTubePlayer.Tests
                     emptySuggestion = bitmap.GetPixel(lastSuggestion.X, lastSuggestion.Y);
                 }
 
-                App.WhenShown<KeyboardColorsDialog>(dialog => press(dialog, "Dark colors", "OK"));
-                LookUntil(new Point(width - 10, height - 10), () => window.BackColor == Color.Black, 6000);
+                App.WhenShown<KeyboardColorsDialog>(dialog =>
+                {
+                    dwellOn(dialog, "Dark colors", () => dialog.BackColor == Color.Black);
+                    dwellOn(dialog, "OK", () => !dialog.Visible);
+                });
+                LookUntil(new Point(width - 10, height - 10), () => window.BackColor == Color.Black, 9000);
                 Assert.Null(App.DialogFailure);
                 Assert.Equal(Color.Black, window.BackColor);
 
@@ -137,12 +142,17 @@ namespace GazeYouTubePlayer.Tests
         {
             string text = Open(Settings(GazeKeyboardType.Qwerty), (keyboard, window) =>
             {
-                keyboard.Text = "kot";
-                App.WhenShown<EditorForm>(dialog => press(dialog, "Delete letter", "OK"));
-                LookUntil(new Point(10, 10), () => keyboard.Text == "ko", 6000);
+                keyboard.Text = "ala ma kota";
+                App.WhenShown<EditorForm>(dialog =>
+                {
+                    dwellOn(dialog, "Delete letter", () => dialog.EditedText == "ala ma kot");
+                    dwellOn(dialog, "Delete word", () => dialog.EditedText == "ala ma ");
+                    dwellOn(dialog, "OK", () => !dialog.Visible);
+                });
+                LookUntil(new Point(10, 10), () => keyboard.Text == "ala ma ", 9000);
                 Assert.Null(App.DialogFailure);
             });
-            Assert.Equal("ko", text);
+            Assert.Equal("ala ma ", text);
         }
 
         [Fact]
