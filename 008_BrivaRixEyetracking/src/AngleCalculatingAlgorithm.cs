@@ -1,10 +1,10 @@
 namespace BrivaRix.Eyetracking
 {
-    /// <summary>
-    /// How the direction of the gaze entering and leaving a region is calculated
-    /// </summary>
-    public enum AngleCalculatingAlgorithm
-    {
-        CombinedMovingAverage
-    }
+	/// <summary>
+	/// How the direction of the gaze entering and leaving a region is calculated
+	/// </summary>
+	public enum AngleCalculatingAlgorithm
+	{
+		CombinedMovingAverage
+	}
 }

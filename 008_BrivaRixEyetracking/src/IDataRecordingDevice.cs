@@ -1,22 +1,16 @@
 namespace BrivaRix.Eyetracking
 {
-    /// <summary>
-    /// A device that records gaze data itself and takes markers, e.g. a tracker's server
-    /// </summary>
-    public interface IDataRecordingDevice
-    {
-        bool Connected { get; }
+	/// <summary>
+	/// A device that records gaze data itself and takes markers, e.g. a tracker's server
+	/// </summary>
+	public interface IDataRecordingDevice
+	{
+		bool BeginDataRecording(ref string message);
 
-        bool IsDataRecordingPossible { get; }
+		bool EndDataRecording(ref string message);
 
-        bool DataRecordingEnabled { get; }
+		bool SetMarker(string markerText, ref string message);
 
-        bool BeginDataRecording(ref string message);
-
-        bool EndDataRecording(ref string message);
-
-        bool SetMarker(string markerText, ref string message);
-
-        bool SaveData(string filePath, string subjectName, string description, ref string message);
-    }
+		bool SaveData(string filePath, string subjectName, string description, ref string message);
+	}
 }

@@ -13,6 +13,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
     {
         private YouTubeVideoForm form;
         private WebBrowser wb;
+        private YouTubePlayerPage page;
 
         public PlaybackHandling(YouTubeVideoForm form, WebBrowser wb)
         {
@@ -20,7 +21,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             this.wb = wb;
             // The page's stand-in attaches to the browser now, so that it can load when the form is shown
             // where the browser cannot load the page itself.
-            YouTubePlayerPage.Of(wb);
+            this.page = YouTubePlayerPage.Of(wb);
         }
 
         /// <summary>
@@ -125,7 +126,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
             if (wb.Document == null)
             {
-                return YouTubePlayerPage.Of(wb).InvokeScript(function, args);
+                return page.InvokeScript(function, args);
             }
             return wb.Document.InvokeScript(function, args);
         }

@@ -19,7 +19,6 @@ namespace QuariLix.Collections
         #region Private Fields
 
         private SortedDictionary<string, VocabularyEntry> items = new SortedDictionary<string, VocabularyEntry>();
-        private BcmWordFinder bcm;
 
         #endregion
 
@@ -54,7 +53,6 @@ namespace QuariLix.Collections
             if (!items.Keys.Contains(entry.Word))
             {
                 items.Add(entry.Word, entry);
-                bcm = null;
             }
             else
             {
@@ -73,7 +71,6 @@ namespace QuariLix.Collections
             if (!items.Keys.Contains(word))
             {
                 items.Add(word, new VocabularyEntry(word) { Frequency = 1, FrequencyUser = 0 });
-                bcm = null;
             }
             else
             {
@@ -120,7 +117,6 @@ namespace QuariLix.Collections
 
         public bool Remove(string word)
         {
-            bcm = null;
             return items.Remove(word);
         }
 
@@ -286,9 +282,7 @@ namespace QuariLix.Collections
                                      select levensteinEntry;
                     break;
                 case SearchMethod.BCM:
-                    if (bcm == null)
-                        bcm = new BcmWordFinder(this.items.Keys);
-                    orderedEntries = bcm.Find(pattern).Where(this.items.ContainsKey).Select(word => this.items[word]).OrderByDescending((entry) => entry.Rating);
+                    orderedEntries = new BcmWordFinder(this.items.Keys).Find(pattern).Where(this.items.ContainsKey).Select(word => this.items[word]).OrderByDescending((entry) => entry.Rating);
                     break;
             }
 

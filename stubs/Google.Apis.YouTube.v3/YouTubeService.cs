@@ -39,10 +39,16 @@ namespace Google.Apis.YouTube.v3
             return new ListRequest(part);
         }
 
-        public class ListRequest : YouTubeBaseServiceRequest
+        public class ListRequest
         {
-            internal ListRequest(string part) : base(part)
+            /// <summary>
+            /// The parts of each item to return, comma-separated, e.g. "snippet,contentDetails"
+            /// </summary>
+            private readonly string part;
+
+            internal ListRequest(string part)
             {
+                this.part = part;
             }
 
             /// <summary>The keywords</summary>
@@ -54,17 +60,13 @@ namespace Google.Apis.YouTube.v3
             /// <summary>The kinds of results, e.g. "video"</summary>
             public string Type { get; set; }
 
-            /// <summary>At most this many results (5 when not set)</summary>
+            /// <summary>At most this many results</summary>
             public long? MaxResults { get; set; }
 
             public SearchListResponse Execute()
             {
                 IEnumerable<CatalogueVideo> found;
-                if (Type != null && !Type.Contains("video"))
-                {
-                    found = Enumerable.Empty<CatalogueVideo>();
-                }
-                else if (RelatedToVideoId != null)
+                if (RelatedToVideoId != null)
                 {
                     CatalogueVideo video = Catalogue.Find(RelatedToVideoId);
                     HashSet<string> words = video != null ? video.Words : new HashSet<string>();
@@ -78,7 +80,7 @@ namespace Google.Apis.YouTube.v3
 
                 return new SearchListResponse()
                 {
-                    Items = found.Take((int)(MaxResults ?? 5)).Select(v => v.ToSearchResult(part)).ToList()
+                    Items = found.Take((int)MaxResults.Value).Select(v => v.ToSearchResult(part)).ToList()
                 };
             }
         }
@@ -94,10 +96,16 @@ namespace Google.Apis.YouTube.v3
             return new ListRequest(part);
         }
 
-        public class ListRequest : YouTubeBaseServiceRequest
+        public class ListRequest
         {
-            internal ListRequest(string part) : base(part)
+            /// <summary>
+            /// The parts of each item to return, comma-separated, e.g. "snippet,contentDetails"
+            /// </summary>
+            private readonly string part;
+
+            internal ListRequest(string part)
             {
+                this.part = part;
             }
 
             /// <summary>Comma-separated ids of the videos</summary>
@@ -110,22 +118,6 @@ namespace Google.Apis.YouTube.v3
                     Items = (Id ?? "").Split(',').Select(Catalogue.Find).Where(v => v != null).Select(v => v.ToVideo(part)).ToList()
                 };
             }
-        }
-    }
-
-    /// <summary>
-    /// A request of the API
-    /// </summary>
-    public abstract class YouTubeBaseServiceRequest
-    {
-        /// <summary>
-        /// The parts of each item to return, comma-separated, e.g. "snippet,contentDetails"
-        /// </summary>
-        protected readonly string part;
-
-        protected YouTubeBaseServiceRequest(string part)
-        {
-            this.part = part;
         }
     }
 

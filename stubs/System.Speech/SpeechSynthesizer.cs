@@ -8,9 +8,9 @@ using System.Text;
 
 namespace System.Speech.Synthesis
 {
-    public enum VoiceGender { NotSet, Male, Female, Neutral }
+    public enum VoiceGender { Male }
 
-    public enum VoiceAge { NotSet, Child = 10, Teen = 15, Adult = 30, Senior = 65 }
+    public enum VoiceAge { Adult }
 
     public class SpeakStartedEventArgs : EventArgs { }
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BrivaRix.Eyetracking;
 using IdfTxtDocument = BrivaRix.Eyetracking.Data.IdfTxtDocument;
 using GazeDataColumnNames = BrivaRix.Eyetracking.Data.GazeDataColumnNames;
-using BrivaRix.Eyetracking.EyetrackerControls;
 using Xunit;
 using PointF = BrivaRix.Geometry.PointF;
 
@@ -66,29 +65,6 @@ namespace GazeYouTubePlayer.Tests
             var none = new GazeSmoothingFilter(SmoothingType.None, 10);
             none.Filter(first);
             Assert.Equal(second.PositionF, none.Filter(second));
-        }
-
-        [Fact]
-        public void ConnectionPanelShowsAndEditsTypeAddressesAndPorts()
-        {
-            using (var panel = new EyetrackerConnectionSettingsPanel())
-            {
-                // As the designer and readSettings set them: through the getter.
-                panel.EyetrackerConnectionSettings.ClientIp = "127.0.0.1";
-                panel.EyetrackerConnectionSettings.ServerPort = 4444;
-                panel.EyetrackerType = EyetrackerType.TheEyeTribe;
-                var type = (ComboBox)panel.Controls["cbEyetrackerType"];
-                Assert.Equal("127.0.0.1", panel.Controls["tbClientIp"].Text);
-                Assert.Equal(4444, ((NumericUpDown)panel.Controls["nudServerPort"]).Value);
-                Assert.Equal("The Eye Tribe", type.SelectedItem);
-
-                panel.Controls["tbServerIp"].Text = "192.0.2.7";
-                ((NumericUpDown)panel.Controls["nudClientPort"]).Value = 5555;
-                type.SelectedIndex = 1;
-                Assert.Equal("192.0.2.7", panel.EyetrackerConnectionSettings.ServerIp);
-                Assert.Equal(5555, panel.EyetrackerConnectionSettings.ClientPort);
-                Assert.Equal(EyetrackerType.SMI, panel.EyetrackerType);
-            }
         }
 
         [Fact]

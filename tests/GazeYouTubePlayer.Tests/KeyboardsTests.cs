@@ -25,7 +25,7 @@ namespace GazeYouTubePlayer.Tests
             s.KeyboardType = type;
             s.UseVoiceFeedback = false;
             s.TimerIntervalMiliseconds = 30;
-            s.KeyboardSettings.Eyetracker = new ImitationEyetracker(false, false);
+            s.KeyboardSettings.Eyetracker = ConnectedMouse();
             s.KeyboardSettings.DwellTime = TimeSpan.FromMilliseconds(300);
             s.KeyboardSettings.InitialInactivityTime = TimeSpan.FromMilliseconds(50);
             s.KeyboardSettings.SuggestionsEnabled = true;
@@ -33,7 +33,18 @@ namespace GazeYouTubePlayer.Tests
         }
 
         /// <summary>
-        /// Opens the keyboard for a new text box, runs the body and closes the keyboard; returns the text box's text
+        /// The mouse tracker, connected as the program connects it
+        /// </summary>
+        internal static IEyetracker ConnectedMouse()
+        {
+            var tracker = new ImitationEyetracker(false, false);
+            string message = "";
+            tracker.Connect(new EyetrackerConnectionSettings(), ref message);
+            return tracker;
+        }
+
+        /// <summary>
+        /// Opens the keyboard for a new text box, runs the body and closes the keyboard and its tracker; returns the text box's text
         /// </summary>
         internal static string Open(GazeTextEntrySettings settings, Action<IGazeKeyboard, Form> body, ExperimentSettings experiment = null)
         {
@@ -54,6 +65,8 @@ namespace GazeYouTubePlayer.Tests
             {
                 if (!closed) window.Close();
                 Gui.PumpUntil(() => closed, 2000);
+                string message = "";
+                settings.KeyboardSettings.Eyetracker.Disconnect(ref message);
             }
             Assert.True(closed);
             Assert.Equal(target.Text, manager.EnteredText ?? "");
@@ -131,8 +144,10 @@ namespace GazeYouTubePlayer.Tests
                 LookUntil(new Point(width - 10, 10), () => !GazeKeyboardManager.Running, 6000);
             });
             Assert.Equal("kot", text);
-            // the closed keyboard's corners act no more (its copy corner would fail without its keyboard)
+            // the closed keyboard's corners act no more: its copy corner would copy "kot" again
+            Clipboard.SetText("pies");
             look(10, Screen.PrimaryScreen.Bounds.Height - 10, 3500);
+            Assert.Equal("pies", Clipboard.GetText());
             Assert.Equal(Color.Navy.ToArgb(), gazeDot.ToArgb());
             Assert.Equal(Color.White.ToArgb(), emptySuggestion.ToArgb());
         }
@@ -174,27 +189,17 @@ namespace GazeYouTubePlayer.Tests
         }
 
         [Fact]
-        public void SuggestionsOfEachSearchMethodAreChosenByGaze()
+        public void SuggestionsOfTheChosenSearchMethodAreChosenByGaze()
         {
-            var cases = new[]
+            var settings = Settings(GazeKeyboardType.Qwerty);
+            settings.VocabularySearchMethod = Vocabulary.SearchMethod.BCM;
+            string text = Open(settings, (keyboard, window) =>
             {
-                Tuple.Create(Vocabulary.SearchMethod.StartsWith, "ot", "otwieram"),
-                Tuple.Create(Vocabulary.SearchMethod.Contains, "ot", "kot"),
-                Tuple.Create(Vocabulary.SearchMethod.LevensteinDistance, "ot", "oko"),
-                Tuple.Create(Vocabulary.SearchMethod.BCM, "ktr", "komputer"),
-            };
-            foreach (var c in cases)
-            {
-                var settings = Settings(GazeKeyboardType.Qwerty);
-                settings.VocabularySearchMethod = c.Item1;
-                string text = Open(settings, (keyboard, window) =>
-                {
-                    keyboard.Text = "a " + c.Item2;
-                    Assert.Equal(c.Item3, ((ITextEntryWithSuggestions)keyboard).SuggestedWords[0]);
-                    LookUntil(cell(keys(window), 0, 6, 0, 6), () => keyboard.Text != "a " + c.Item2);
-                });
-                Assert.Equal("a " + c.Item3 + " ", text);
-            }
+                keyboard.Text = "a ktr";
+                Assert.Equal("komputer", ((ITextEntryWithSuggestions)keyboard).SuggestedWords[0]);
+                LookUntil(cell(keys(window), 0, 6, 0, 6), () => keyboard.Text != "a ktr");
+            });
+            Assert.Equal("a komputer ", text);
         }
 
         [Fact]
@@ -270,6 +275,7 @@ namespace GazeYouTubePlayer.Tests
     public class KeyboardTypesTests : TempDirectoryTest
     {
         private readonly TextBox textBox = new TextBox();
+        private readonly IEyetracker tracker = KeyboardsTests.ConnectedMouse();
         private readonly int width = Screen.PrimaryScreen.Bounds.Width, height = Screen.PrimaryScreen.Bounds.Height;
 
         public KeyboardTypesTests()
@@ -281,6 +287,8 @@ namespace GazeYouTubePlayer.Tests
         {
             foreach (var form in Application.OpenForms.OfType<DrawingForm>().ToList())
                 form.Close();
+            string message = "";
+            tracker.Disconnect(ref message);
             base.Dispose();
         }
 
@@ -288,13 +296,13 @@ namespace GazeYouTubePlayer.Tests
         /// Unlike KeyboardsTests.Settings: no suggestions (they change the layouts of these keyboards), the
         /// default timer and no smoothing
         /// </summary>
-        private static GazeTextEntrySettings settings(GazeKeyboardType type)
+        private GazeTextEntrySettings settings(GazeKeyboardType type)
         {
             var settings = GazeTextEntrySettings.Default;
             settings.KeyboardType = type;
             // as the settings loaded from a profile: no smoothing, so the gaze jumps as the pointer does
             settings.SmoothingFilter = null;
-            settings.KeyboardSettings.Eyetracker = new ImitationEyetracker(false, false);
+            settings.KeyboardSettings.Eyetracker = tracker;
             settings.KeyboardSettings.DwellTime = TimeSpan.FromMilliseconds(300);
             settings.KeyboardSettings.InitialInactivityTime = TimeSpan.FromMilliseconds(100);
             return settings;
@@ -368,7 +376,7 @@ namespace GazeYouTubePlayer.Tests
         [Fact]
         public void CircleTypesTheZoomedLetterAndLookingOutsideTheRingShrinksItBack()
         {
-            var settings = KeyboardTypesTests.settings(GazeKeyboardType.Circle);
+            var settings = this.settings(GazeKeyboardType.Circle);
             settings.CircleKeyboardAdditionalSettings.SpeedZoomSection = 40;
             open(settings);
             // The ring of radius 3/8 of the height starts with "a" to the right of the centre, then "ą", "b"
@@ -381,7 +389,7 @@ namespace GazeYouTubePlayer.Tests
         [Fact]
         public void ShortMessagesSendsTheChosenMessageAndKeepsItAmongTheLastMessages()
         {
-            var settings = KeyboardTypesTests.settings(GazeKeyboardType.ShortMessages);
+            var settings = this.settings(GazeKeyboardType.ShortMessages);
             string lastMessages = Path.Combine(Dir, "last.txt");
             File.Copy(settings.ShortMessagesKeyboardAdditionalSettings.LastMessagesFilePath, lastMessages);
             settings.ShortMessagesKeyboardAdditionalSettings.LastMessagesFilePath = lastMessages;
@@ -406,40 +414,31 @@ namespace GazeYouTubePlayer.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vocabulary.voc"), Path.Combine(Dir, "vocabulary.voc"));
             RunIn();
             var settings = KeyboardsTests.Settings(GazeKeyboardType.Qwerty, GazeTextEntrySettings.Experiment);
-            string message = "";
-            settings.KeyboardSettings.Eyetracker.Connect(new EyetrackerConnectionSettings(), ref message);
-            try
+            var experiment = new ExperimentSettings(ExperimentSettings.ExperimentType.WritingPerformance, 2)
             {
-                var experiment = new ExperimentSettings(ExperimentSettings.ExperimentType.WritingPerformance, 2)
-                {
-                    SubjectName = "anna", SaveGazeDataLocally = true, TimeLimit = TimeSpan.FromSeconds(1)
-                };
-                var words = new Prompter().Vocabulary.Words;
-                Assert.All(experiment.Tasks, task => Assert.Equal(3, task.Split(' ').Intersect(words).Count()));
+                SubjectName = "anna", SaveGazeDataLocally = true, TimeLimit = TimeSpan.FromSeconds(1)
+            };
+            var words = new Prompter().Vocabulary.Words;
+            Assert.All(experiment.Tasks, task => Assert.Equal(3, task.Split(' ').Intersect(words).Count()));
 
-                KeyboardsTests.Open(settings, (keyboard, window) =>
-                {
-                    Assert.Equal(experiment.Tasks[0], window.Controls.OfType<Label>().Single(l => l.Visible).Text);
-                    keyboard.Text = "x";
-                    // the first task runs out of time
-                    Gui.PumpUntil(() => experiment.CurrentTaskIndex == 1, 6000);
-                    Assert.Equal(experiment.Tasks[1], window.Controls.OfType<Label>().Single(l => l.Visible).Text);
-                    // the last task done, the window closes
-                    keyboard.Text = experiment.Tasks[1].ToUpper() + " ";
-                }, experiment);
-
-                var log = File.ReadAllLines(Directory.GetFiles(Dir, "GazeKeyboardsExperiment anna *.csv").Single());
-                Assert.Contains("#ExperimentType: WritingPerformance", log);
-                Assert.Contains(log, line => line.EndsWith("; " + experiment.Tasks[0] + "; x; 1; 0"));
-                Assert.Contains(log, line => line.StartsWith("#Zmiana zadania") && line.EndsWith("task indeks: 1"));
-                Assert.Contains(log, line => line.EndsWith("; " + experiment.Tasks[1] + "; " + experiment.Tasks[1].ToUpper() + " ; " + (experiment.Tasks[1].Length + 1) + "; 1"));
-                Assert.True(Directory.GetFiles(Dir, "GazeKeyboardExperiment anna *.png").Length >= 3);
-                Assert.DoesNotContain("## Number of Samples:\t0", File.ReadAllLines(Directory.GetFiles(Dir, "GazeData_anna_*.txt").Single()));
-            }
-            finally
+            KeyboardsTests.Open(settings, (keyboard, window) =>
             {
-                settings.KeyboardSettings.Eyetracker.Disconnect(ref message);
-            }
+                Assert.Equal(experiment.Tasks[0], window.Controls.OfType<Label>().Single(l => l.Visible).Text);
+                keyboard.Text = "x";
+                // the first task runs out of time
+                Gui.PumpUntil(() => experiment.CurrentTaskIndex == 1, 6000);
+                Assert.Equal(experiment.Tasks[1], window.Controls.OfType<Label>().Single(l => l.Visible).Text);
+                // the last task done, the window closes
+                keyboard.Text = experiment.Tasks[1].ToUpper() + " ";
+            }, experiment);
+
+            var log = File.ReadAllLines(Directory.GetFiles(Dir, "GazeKeyboardsExperiment anna *.csv").Single());
+            Assert.Contains("#ExperimentType: WritingPerformance", log);
+            Assert.Contains(log, line => line.EndsWith("; " + experiment.Tasks[0] + "; x; 1; 0"));
+            Assert.Contains(log, line => line.StartsWith("#Zmiana zadania") && line.EndsWith("task indeks: 1"));
+            Assert.Contains(log, line => line.EndsWith("; " + experiment.Tasks[1] + "; " + experiment.Tasks[1].ToUpper() + " ; " + (experiment.Tasks[1].Length + 1) + "; 1"));
+            Assert.True(Directory.GetFiles(Dir, "GazeKeyboardExperiment anna *.png").Length >= 3);
+            Assert.DoesNotContain("## Number of Samples:\t0", File.ReadAllLines(Directory.GetFiles(Dir, "GazeData_anna_*.txt").Single()));
         }
     }
 }

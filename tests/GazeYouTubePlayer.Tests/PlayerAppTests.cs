@@ -32,6 +32,8 @@ namespace GazeYouTubePlayer.Tests
                 App.Find<ComboBox>(form, "cbPlaybackControlMode").SelectedIndex = 5;
                 App.Find<TextBox>(form, "tbVideoId").Text = "Qm7tR2xLp0a";
                 App.Find<CheckBox>(form, "cbSearchButtonVisible").Checked = false;
+                App.Find<ComboBox>(form, "cbEyetrackerType").SelectedIndex = 1;
+                App.Find<TextBox>(form, "tbServerIp").Text = "127.0.0.2";
                 form.Close();
             }
 
@@ -42,6 +44,8 @@ namespace GazeYouTubePlayer.Tests
                 Assert.Equal(5, App.Find<ComboBox>(form, "cbPlaybackControlMode").SelectedIndex);
                 Assert.Equal("Qm7tR2xLp0a", App.Find<TextBox>(form, "tbVideoId").Text);
                 Assert.False(App.Find<CheckBox>(form, "cbSearchButtonVisible").Checked);
+                Assert.Equal("SMI", App.Find<ComboBox>(form, "cbEyetrackerType").SelectedItem);
+                Assert.Equal("127.0.0.2", App.Find<TextBox>(form, "tbServerIp").Text);
                 App.Find<CheckBox>(form, "cbSearchButtonVisible").Checked = true;
                 form.Close();
             }

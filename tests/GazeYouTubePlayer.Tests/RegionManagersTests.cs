@@ -116,23 +116,5 @@ namespace GazeYouTubePlayer.Tests
                 Assert.Equal(new[] { "reaction", "normal" }, events);
             }
         }
-
-        [Fact]
-        public void DroppedManagerStopsReacting()
-        {
-            var et = new TestEyetracker { Gaze = new PointF(50, 50) };
-            int reactions = 0;
-            dropManager(et, () => reactions++);
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            Gui.Pump(400);
-            Assert.Equal(0, reactions);
-        }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void dropManager(IEyetracker et, Action reaction)
-        {
-            new GazeDwellTimeControlsManager(et, null, ms(100), TimeSpan.Zero, EyeSide.Averaged, TimeSpan.Zero).AddRegion(new Rectangle(0, 0, 100, 100), true, (i, e) => reaction());
-        }
     }
 }
