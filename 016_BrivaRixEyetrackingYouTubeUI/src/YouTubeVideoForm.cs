@@ -59,6 +59,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             Enabled = false
         };
         private bool timerWasAlreadySet = false;
+        private string videoTitle;
 
         public YouTubeVideoForm()
             : this(null, 10, true, MovEyeExperimentSettings.Default)
@@ -180,7 +181,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
         protected void aktualizujTytułFilmu(string youtubeUrl)
         {
-                lbVideoTitle.Text = YouTubeRelatedVideos.GetNewVideoTitle(youtubeUrl);
+                lbVideoTitle.Text = videoTitle = YouTubeRelatedVideos.GetNewVideoTitle(youtubeUrl);
         }
 
         /// <summary>
@@ -257,18 +258,16 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         }
 
         /// <summary>
-        /// Each call creates its own timer and restores the text captured at call time. Overlapping
-        /// calls can therefore restore an intermediate "Play" or "Pause" text.
+        /// Each call creates its own timer, which then shows the title of the video loaded at that time.
         /// </summary>
         private void changeLabelTemporary(string text, Label label)
         {
-            string previousText = label.Text;
             label.Text = text;
             System.Windows.Forms.Timer restoreTimer = new System.Windows.Forms.Timer();
             restoreTimer.Interval = 2500;
             restoreTimer.Tick += (s, e) =>
             {
-                label.Text = previousText;
+                label.Text = videoTitle;
                 restoreTimer.Stop();
             };
             restoreTimer.Start();
@@ -662,10 +661,10 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             int maximumLevelIndex = brightness.GetLevelsCount() - 1;
             int currentBrightness = brightness.GetBrightness();
             int currentLevelIndex = brightness.GetLevelIndexFromBrightness(currentBrightness);
-            // The index is clamped at 0 here and used only for the bar. The level change itself is
-            // left to BrightnessDown.
+            // The index is clamped at 0 here and used for the bar and the log. The level change itself
+            // is left to BrightnessDown.
             currentLevelIndex = currentLevelIndex - 1 >= 0 ? currentLevelIndex - 1 : currentLevelIndex;
-            logAdd(Log.AcionType.BrightnessDown, currentLevelIndex - 1, 0, getStateDescription());
+            logAdd(Log.AcionType.BrightnessDown, currentLevelIndex, 0, getStateDescription());
             brightness.BrightnessDown();
 
             if (this.InvokeRequired)
@@ -677,7 +676,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 showProgressBarAndLabel(maximumLevelIndex, currentLevelIndex, "Brightness:");
             }
 
-            logAdd(Log.AcionType.BrightnessDown, currentLevelIndex - 1, Log.ActionStage.End, getStateDescription());
+            logAdd(Log.AcionType.BrightnessDown, currentLevelIndex, Log.ActionStage.End, getStateDescription());
             return brightness.SupportForBrightnessControl;
         }
 
@@ -689,9 +688,9 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             int maximumLevelIndex = brightness.GetLevelsCount() - 1;
             int currentBrightness = brightness.GetBrightness();
             int currentLevelIndex = brightness.GetLevelIndexFromBrightness(currentBrightness);
-            // The index is clamped at the top level here and used only for the bar.
+            // The index is clamped at the top level here and used for the bar and the log.
             currentLevelIndex = (currentLevelIndex + 1 <= maximumLevelIndex) ? currentLevelIndex + 1 : currentLevelIndex;
-            logAdd(Log.AcionType.BrightnessUp, currentLevelIndex + 1, 0, getStateDescription());
+            logAdd(Log.AcionType.BrightnessUp, currentLevelIndex, 0, getStateDescription());
 
 
             brightness.BrightnessUp();
@@ -703,7 +702,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             {
                 showProgressBarAndLabel(maximumLevelIndex, currentLevelIndex, "Brightness:");
             }
-            logAdd(Log.AcionType.BrightnessUp, currentLevelIndex + 1, Log.ActionStage.End, getStateDescription());
+            logAdd(Log.AcionType.BrightnessUp, currentLevelIndex, Log.ActionStage.End, getStateDescription());
             return brightness.SupportForBrightnessControl;
         }
         #endregion

@@ -37,10 +37,13 @@ namespace GazeYouTubePlayer.Tests
 
             string chosen = null;
             form.VideoChanged += (s, e) => chosen = e.VideoId;
+            // A tile chosen while "Pause" shows in the title keeps its own title after the temporary text.
+            Player.Press(form, Keys.Space);
             Player.Look(form, "relatedVideoPanel4");
             Process.Start("xdotool", "click 1").WaitForExit();
             Player.Look(300, 200);
             Gui.PumpUntil(() => chosen != null && playback.GetPlayerState() == 1, 3000);
+            Gui.Pump(2600);
             Assert.Equal(secondPage[1], App.Find<Label>(form, "lbVideoTitle").Text);
             Assert.Equal(chosen, form.VideoId);
             Assert.Equal(1, playback.GetPlayerState());
@@ -77,6 +80,9 @@ namespace GazeYouTubePlayer.Tests
             Assert.NotEqual(firstTile, App.Find<RelatedVideoPanel>(form, "relatedVideoPanel1").VideoName);
             Player.Press(form, Keys.Space);
             Assert.Equal(1, playback.GetPlayerState());
+            Player.Press(form, Keys.Space);
+            Gui.Pump(2600);
+            Assert.Equal(Player.FirstTitle, App.Find<Label>(form, "lbVideoTitle").Text);
 
             Player.Press(form, Keys.Escape);
             Gui.PumpUntil(() => form.IsDisposed, 5000);
@@ -290,6 +296,8 @@ namespace GazeYouTubePlayer.Tests
             Assert.Equal(50, new Brightness().GetBrightness());
             Assert.Equal(50, Player.Playback(form).GetVolume());
             Player.Press(form, Keys.Space);
+            Player.Press(form, Keys.Q);
+            Player.Press(form, Keys.Y);
             for (int i = 0; i < 5; i++)
             {
                 Player.Look(200 + 10 * i, 200);
@@ -301,6 +309,8 @@ namespace GazeYouTubePlayer.Tests
             Assert.StartsWith("#", log[0]);
             Assert.Contains(log, row => row.Contains("; Pause; 0; Start; state: 1; "));
             Assert.Contains(log, row => row.Contains("; Pause; 0; End; state: 2; "));
+            Assert.Contains(log, row => row.Contains("; BrightnessDown; 4; End; "));
+            Assert.Contains(log, row => row.Contains("; BrightnessUp; 5; End; "));
             Assert.Contains(log, row => row.Contains("; Close; 0; Start; "));
             Assert.Equal(2, Directory.GetFiles(".", "GazeYouTubePlayer Anna Pause *.png").Length);
             Assert.True(File.ReadAllLines(Directory.GetFiles(".", "GazeYouTubePlayer Anna * gaze data.txt").Single()).Length > 5);
