@@ -89,8 +89,8 @@ namespace BrivaRix.Eyetracking.YouTube
         public static Cursor CreateCursor(Bitmap bmp, Size size)
         {
             // Scales the picture to the requested size before turning it into a cursor.
-            Bitmap temp = new Bitmap(bmp, size);
-            return new Cursor(temp.GetHicon());
+            using (Bitmap temp = new Bitmap(bmp, size))
+                return new Cursor(temp.GetHicon());
         }
     }
     

@@ -717,11 +717,11 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 presentRelatedVideosBatch--;
                 if (this.InvokeRequired)
                 {
-                    this.Invoke(_updateRelatedVideos, VideoId, presentRelatedVideosBatch, numberOfRelatedVideos);
+                    this.Invoke(_updateRelatedVideos, YouTubeUrlHelperFunctions.GetFullYouTubeAddress(VideoId), presentRelatedVideosBatch, numberOfRelatedVideos);
                 }
                 else
                 {
-                    _updateRelatedVideos(VideoId, presentRelatedVideosBatch, numberOfRelatedVideos);
+                    _updateRelatedVideos(YouTubeUrlHelperFunctions.GetFullYouTubeAddress(VideoId), presentRelatedVideosBatch, numberOfRelatedVideos);
                 }
             }
             logAdd(Log.AcionType.RelativePanelUp, 0, Log.ActionStage.End, getStateDescription());
@@ -736,11 +736,11 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
                 if (this.InvokeRequired)
                 {
-                    this.Invoke(_updateRelatedVideos, VideoId, presentRelatedVideosBatch, numberOfRelatedVideos);
+                    this.Invoke(_updateRelatedVideos, YouTubeUrlHelperFunctions.GetFullYouTubeAddress(VideoId), presentRelatedVideosBatch, numberOfRelatedVideos);
                 }
                 else
                 {
-                    _updateRelatedVideos(VideoId, presentRelatedVideosBatch, numberOfRelatedVideos);
+                    _updateRelatedVideos(YouTubeUrlHelperFunctions.GetFullYouTubeAddress(VideoId), presentRelatedVideosBatch, numberOfRelatedVideos);
                 }
             }
             logAdd(Log.AcionType.RelativePanelDown, 0, Log.ActionStage.End, getStateDescription());

@@ -83,9 +83,9 @@ namespace BrivaRix.Eyetracking.YouTube
                 return s;
             };
 
-            // Only minutes and seconds are zero-padded; the hour and milliseconds are not, so
-            // 9:05:03.7 and 14:05:03.120 have different widths.
-            return dt.Hour + ":" + f(dt.Minute) + ":" + f(dt.Second) + "." + dt.Millisecond;
+            // Minutes, seconds and milliseconds are zero-padded; the hour is not, so
+            // 9:05:03.007 and 14:05:03.120 have different widths.
+            return dt.Hour + ":" + f(dt.Minute) + ":" + f(dt.Second) + "." + dt.Millisecond.ToString("000");
         }
 
         public static void Add(AcionType action, double value, ActionStage stage, string stateDescription)

@@ -75,7 +75,8 @@ namespace BrivaRix.Eyetracking.YouTube
         {
             // Fixed coordinates that mirror the designer layout: the video moves below the
             // buttons, and title and progress go to the bottom. Play/pause and brightness take the
-            // outer row at 12, and rewind, fast-forward and volume take the row at 106.
+            // outer row at 12, and rewind, fast-forward and volume take the row at 106; volume buttons
+            // stretched over the hidden brightness row start at 12.
             this.webBrowser.Location = new Point(12, 195);
 
             this.lbVideoTitle.Location = new Point(12, 725);
@@ -91,8 +92,8 @@ namespace BrivaRix.Eyetracking.YouTube
             this.btnRewind.Location = new Point(this.btnRewind.Location.X, 106);
             this.btnFastForward.Location = new Point(this.btnFastForward.Location.X, 106);
 
-            this.btnVolumeDown.Location = new Point(this.btnVolumeDown.Location.X, 106);
-            this.btnVolumeUp.Location = new Point(this.btnVolumeUp.Location.X, 106);
+            this.btnVolumeDown.Location = new Point(this.btnVolumeDown.Location.X, this.brightnessControlButtonsVisible ? 106 : 12);
+            this.btnVolumeUp.Location = new Point(this.btnVolumeUp.Location.X, this.brightnessControlButtonsVisible ? 106 : 12);
         }
 
         protected override void OnLoad(EventArgs e)
@@ -314,6 +315,7 @@ namespace BrivaRix.Eyetracking.YouTube
                 var pen = new Pen(Color.BlueViolet, 2);
                 pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDotDot;
                 base.gazeDwellTimeControlsManager.DrawRegions(e.Graphics, pen, false, null);
+                pen.Dispose();
             }
         }
 

@@ -305,6 +305,7 @@ namespace BrivaRix.Eyetracking.YouTube
                     gazeDwellTimeControlsManager.DrawRegions(e.Graphics, pen, false);
 
                     gazeEnterAndLeaveControlManager.DrawRegions(e.Graphics, pen, false);
+                    pen.Dispose();
                 }
         }
 

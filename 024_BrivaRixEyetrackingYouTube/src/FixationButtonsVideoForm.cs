@@ -78,8 +78,8 @@ namespace BrivaRix.Eyetracking.YouTube {
 
         /// <summary>
         /// The two rows trade places. Play/pause and brightness go to y = 12, next to the screen
-        /// edge, and rewind and volume go to y = 106. That keeps the 24 px gap of the 593/687
-        /// layout. The video then starts at y = 195.
+        /// edge, and rewind and volume go to y = 106 (volume to 12 when stretched over the hidden
+        /// brightness row). That keeps the 24 px gap of the 593/687 layout. The video then starts at y = 195.
         /// </summary>
         private void SwapWebBrowserWithButtons() {
             webBrowser.Location = new Point(12, 195);
@@ -91,8 +91,8 @@ namespace BrivaRix.Eyetracking.YouTube {
             btnBrightnessDown.Location = new Point(btnBrightnessDown.Location.X, 12);
             btnRewind.Location = new Point(btnRewind.Location.X, 106);
             btnFastForward.Location = new Point(btnFastForward.Location.X, 106);
-            btnVolumeDown.Location = new Point(btnVolumeDown.Location.X, 106);
-            btnVolumeUp.Location = new Point(btnVolumeUp.Location.X, 106);
+            btnVolumeDown.Location = new Point(btnVolumeDown.Location.X, brightnessControlButtonsVisible ? 106 : 12);
+            btnVolumeUp.Location = new Point(btnVolumeUp.Location.X, brightnessControlButtonsVisible ? 106 : 12);
         }
 
         protected override void OnLoad(EventArgs e) {
@@ -202,7 +202,7 @@ namespace BrivaRix.Eyetracking.YouTube {
                 gazeFixationControlManager.AddRegion(btnBrightnessDown,
                     null,
                     (regionId, e) => {
-                        btnBrightnessDown.Image = Properties.Resources.brightnessdown;
+                        btnBrightnessDown.Image = Properties.Resources.brightnessdownDARK;
                         btnBrightnessDown_Click(e.Control, EventArgs.Empty);
                     }, (regionId, e) => {
                         btnBrightnessDown.Image = colorIcons ? Properties.Resources.brightnessdownCOLOR : Properties.Resources.brightnessdown;
@@ -211,7 +211,7 @@ namespace BrivaRix.Eyetracking.YouTube {
                 gazeFixationControlManager.AddRegion(btnBrightnessUp,
                     null,
                     (regionId, e) => {
-                        btnBrightnessUp.Image = Properties.Resources.brightnessup;
+                        btnBrightnessUp.Image = Properties.Resources.brightnessupDARK;
                         btnBrightnessUp_Click(e.Control, EventArgs.Empty);
                     }, (regionId, e) => {
                         btnBrightnessUp.Image = colorIcons ? Properties.Resources.brightnessupCOLOR : Properties.Resources.brightnessup;

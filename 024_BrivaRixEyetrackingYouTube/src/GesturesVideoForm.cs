@@ -498,6 +498,12 @@ namespace BrivaRix.Eyetracking.YouTube
 
         private void changeGesturesImages(ImageType imageType, int level = 0)
         {
+            // Called from the gesture worker too; the pictures are set on the UI thread.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action<ImageType, int>(this.changeGesturesImages), imageType, level);
+                return;
+            }
             //nie trzeba używać blokad zasobów, zakładamy że ta metoda jest używana tylko w jednym wątku
             switch (imageType)
             {

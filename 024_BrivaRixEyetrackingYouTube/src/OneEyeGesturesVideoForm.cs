@@ -189,8 +189,7 @@ namespace BrivaRix.Eyetracking.YouTube
                                 this.changeGesturesImages(leftOrRight.Value ? ImageType.Rewind : ImageType.FastForward, level);
                             });
 
-                            // The image update is marshalled only when called off the UI thread;
-                            // other image updates in this loop run on the worker thread directly.
+                            // The image update is marshalled only when called off the UI thread.
                             if (this.InvokeRequired)
                                 Invoke(action);
                         }
@@ -387,6 +386,12 @@ namespace BrivaRix.Eyetracking.YouTube
         /// </summary>
         private void changeGesturesImages(ImageType imageType, int level = 0)
         {
+            // Called from the gesture worker too; the pictures are set on the UI thread.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action<ImageType, int>(this.changeGesturesImages), imageType, level);
+                return;
+            }
             switch (imageType)
             {
                 case ImageType.LeftEye:

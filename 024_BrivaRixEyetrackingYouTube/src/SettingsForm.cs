@@ -414,7 +414,11 @@ namespace BrivaRix.Eyetracking.YouTube
 				this.cbSmoothing.Checked ? SmoothingType.SimpleMoving : SmoothingType.None,
 				10);
 			string errorMsg = "";
-			eyetracker.Connect(this.eyetrackerConnectionSettingsPanel.EyetrackerConnectionSettings, ref errorMsg);
+			if (!eyetracker.Connect(this.eyetrackerConnectionSettingsPanel.EyetrackerConnectionSettings, ref errorMsg))
+			{
+				MessageBox.Show(errorMsg, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
 
 			#endregion
 

@@ -148,6 +148,14 @@ namespace GazeYouTubePlayer.Tests
             Gui.PumpUntil(() => playback.GetVolume() < 10, 3000);
             Assert.Equal(0, playback.GetVolume());
             Player.Close(form);
+
+            // Buttons on top without the brightness row: the stretched volume buttons stay above the video.
+            foreach (int mode in new[] { 0, 1 })
+            {
+                form = Player.Open(mode, brightnessButtonsVisible: false, buttonsOnTop: true);
+                Assert.True(App.Find<Button>(form, "btnVolumeUp").Bottom <= Player.Field<Control>(form, "webBrowser").Top);
+                Player.Close(form);
+            }
         }
 
         [Fact]
@@ -195,6 +203,8 @@ namespace GazeYouTubePlayer.Tests
         {
             YouTubeVideoForm form = Player.Open(4);
             PlaybackHandling playback = Player.Playback(form);
+            // Cross-thread calls to controls throw, as under a debugger: a blink must not end the gesture analysis.
+            Control.CheckForIllegalCrossThreadCalls = true;
             Player.Look(400, 300);
             Gui.Pump(600);
 
@@ -212,6 +222,7 @@ namespace GazeYouTubePlayer.Tests
             Gui.PumpUntil(() => playback.GetPlayerState() == 2, 3000);
             Player.Mouse("up", 1, 3);
             Assert.Equal(1, playback.GetPlayerState());
+            Control.CheckForIllegalCrossThreadCalls = false;
             Player.Close(form);
         }
 
@@ -244,6 +255,7 @@ namespace GazeYouTubePlayer.Tests
 
             YouTubeVideoForm form = Player.Open(7);
             PlaybackHandling playback = Player.Playback(form);
+            Control.CheckForIllegalCrossThreadCalls = true;
             Player.Look(400, 300);
             Gui.Pump(600);
             double wound = Player.Wound(playback, () =>
@@ -255,6 +267,7 @@ namespace GazeYouTubePlayer.Tests
                 Gui.PumpUntil(() => playback.GetCurrentTime() > 70, 2000);
             });
             Assert.InRange(wound, 74, 76);
+            Control.CheckForIllegalCrossThreadCalls = false;
             Player.Close(form);
         }
 

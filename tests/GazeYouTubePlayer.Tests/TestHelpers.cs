@@ -137,7 +137,7 @@ namespace GazeYouTubePlayer.Tests
         public const string FirstTitle = "Morning in the mountains: a relaxing nature walk";
 
         /// <param name="mode">The index of the settings window's playback control mode; 7 is the one-eye form</param>
-        public static YouTubeVideoForm Open(int mode, MovEyeExperimentSettings experimentSettings = null, bool searchButtonVisible = false, Mode levelMode = Mode.FromTranslation)
+        public static YouTubeVideoForm Open(int mode, MovEyeExperimentSettings experimentSettings = null, bool searchButtonVisible = false, Mode levelMode = Mode.FromTranslation, bool brightnessButtonsVisible = true, bool buttonsOnTop = false)
         {
             GazeInteractionSettings.RelatedVideosPerScreen = searchButtonVisible ? 3 : 4;
             IEyetracker eyetracker = new ImitationEyetracker(true, false);
@@ -158,11 +158,11 @@ namespace GazeYouTubePlayer.Tests
                 {
                     case 0:
                         form = new DwellTimeButtonsVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, true, UIColorScheme.SystemColors,
-                            true, searchButtonVisible, 10, true, textEntry, editor, false, false, experimentSettings);
+                            brightnessButtonsVisible, searchButtonVisible, 10, true, textEntry, editor, buttonsOnTop, false, experimentSettings);
                         break;
                     case 1:
                         form = new FixationButtonsVideoForm("-9ESBUx-YXU", eyetracker, filter, dwellTime, TimeSpan.Zero, moviesDwellTime, EyeSide.Left, GazeEventsRuntimeAnalysisSettings.Default, 100.0, TimeSpan.Zero,
-                            true, UIColorScheme.DarkColors, true, searchButtonVisible, 10, true, textEntry, editor, false, false, experimentSettings);
+                            true, UIColorScheme.DarkColors, brightnessButtonsVisible, searchButtonVisible, 10, true, textEntry, editor, buttonsOnTop, false, experimentSettings);
                         break;
                     case 2:
                     case 3:
