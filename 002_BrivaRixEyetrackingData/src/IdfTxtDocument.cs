@@ -592,7 +592,7 @@ namespace BrivaRix.Eyetracking.Data
         double leftRecordDistanceFromSeconds = seconds - (this.Samples[recordIndex - 1].Time - time0).TotalSeconds;
         double rightRecordDistanceFromSeconds = seconds - (this.Samples[recordIndex + 1].Time - time0).TotalSeconds;
         // Walks toward the sample nearest to the requested time and stops when neither neighbour
-        // is closer.
+        // is closer; a time midway between two samples gives the later one.
         if (thisRecordDistanceFromSeconds == 0)
         {
           break;
@@ -617,7 +617,7 @@ namespace BrivaRix.Eyetracking.Data
         else // thisRecordDistanceFromSeconds < 0
         {
           if (
-            Math.Abs(thisRecordDistanceFromSeconds) < Math.Abs(leftRecordDistanceFromSeconds))
+            Math.Abs(thisRecordDistanceFromSeconds) <= Math.Abs(leftRecordDistanceFromSeconds))
           {
             break;
           }
@@ -721,9 +721,8 @@ namespace BrivaRix.Eyetracking.Data
             smoothingCoeficient = 1.0;
             break;
           case SmoothingType.WMA:
-            // WMA weights grow with i, which walks backwards in time, so older samples count more
-            // here.
-            smoothingCoeficient = i + 1;
+            // WMA weights fall with i, which walks backwards in time, so newer samples count more.
+            smoothingCoeficient = smoothedSamplesCount - i;
             break;
           case SmoothingType.EMA:
             smoothingCoeficient = expCoeficient;
@@ -778,14 +777,13 @@ namespace BrivaRix.Eyetracking.Data
       }
 
       IGazeDataSample sample = this.Samples[recordIndex];
-      // The columns are only written for an eye that is present, or when the coordinates equal
-      // Empty.
-      if (this.IsLeftEyeGazePositionPresent || newLeftEyeCoordinates == GazePositionCoordinates.Empty)
+      // The columns are only written for an eye that is present.
+      if (this.IsLeftEyeGazePositionPresent)
       {
         sample.Data[this.ColumnIndexOfLeftEyeGazePositionXCoordinate] = newLeftEyeCoordinates.X;
         sample.Data[this.ColumnIndexOfLeftEyeGazePositionYCoordinate] = newLeftEyeCoordinates.Y;
       }
-      if (this.IsRightEyeGazePositionPresent || newRightEyeCoordinates == GazePositionCoordinates.Empty)
+      if (this.IsRightEyeGazePositionPresent)
       {
         sample.Data[this.ColumnIndexOfRightEyeGazePositionXCoordinate] = newRightEyeCoordinates.X;
         sample.Data[this.ColumnIndexOfRightEyeGazePositionYCoordinate] = newRightEyeCoordinates.Y;

@@ -71,8 +71,8 @@ namespace BrivaRix.Eyetracking.Data
         public SimpleGazePositionsSheet(List<SimpleGazePositionSample> data, int calibrationAreaX, int calibrationAreaY, List<GazeStimulus> stimuli = null)
             : this(data, stimuli)
         {
-            // Clone passes -1 for an unknown area, so these can hold -1 rather than null, and Save
-            // then writes -1 into the header.
+            // Clone passes the area only when it is known, so Save writes a known area into the
+            // header.
             this.CalibrationAreaX = calibrationAreaX;
             this.CalibrationAreaY = calibrationAreaY;
         }
@@ -370,11 +370,10 @@ namespace BrivaRix.Eyetracking.Data
                 // while the GazeStimulus objects stay shared.
                 newSamples.Add(s.Clone() as SimpleGazePositionSample);
             }
-            // A missing calibration area becomes -1, which the new sheet stores as a known value
-            // and no longer as null.
+            // A missing calibration area stays unknown in the new sheet.
             int x = this.CalibrationAreaX == null ? -1 : this.CalibrationAreaX.Value;
             int y = this.CalibrationAreaY == null ? -1 : this.CalibrationAreaY.Value;
-            return new SimpleGazePositionsSheet(newSamples, x, y, this.Stimuli);
+            return this.CalibrationAreaX == null ? new SimpleGazePositionsSheet(newSamples, this.Stimuli) : new SimpleGazePositionsSheet(newSamples, x, y, this.Stimuli);
         }
     }
 }

@@ -78,7 +78,7 @@ namespace BrivaRix.Eyetracking
 				Name = stimuliName,
 				StartTimeMicroseconds = getMicroseconds(),
 				EndTimeMicroseconds = -1,
-				Trial = stimuliCounter,
+				Trial = stimuliCounter + 1,
 				AbsoluteFilePath = Path.GetFullPath(stimuliFilePath)
 			});
 			// The counter is raised after the stimulus is added, so samples recorded while this

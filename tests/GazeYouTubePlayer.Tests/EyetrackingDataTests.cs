@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using BrivaRix.Eyetracking.Data;
+using BrivaRix.Eyetracking.Data.Evm;
 using BrivaRix.Eyetracking.Data.Transformations;
 using QuariLix;
 using Xunit;
@@ -90,6 +92,8 @@ namespace GazeYouTubePlayer.Tests
             Assert.Equal(new GazePositionCoordinates(30, 40), left(back, 1));
             Assert.Equal(2, back.Samples[1].Trial);
             Assert.Equal(2000, back.EndTimeMicroseconds);
+            // a sheet of unknown calibration area keeps it unknown when cloned
+            Assert.Null(new SimpleGazePositionsSheet(new List<SimpleGazePositionSample>()).Clone().CalibrationAreaX);
         }
 
         [Fact]
@@ -114,11 +118,17 @@ namespace GazeYouTubePlayer.Tests
                 "  <Parameter Name='theta.x' Value='1'/><Parameter Name='theta.y' Value='0'/><Parameter Name='theta.z' Value='5'/>",
                 "  <Parameter Name='phi.x' Value='0'/><Parameter Name='phi.y' Value='1'/><Parameter Name='phi.z' Value='0'/>",
                 " </GazeCorrectionData>",
+                " <GazeCorrectionData ApplyAtFrame='2' EyeId='EYEID_LEFTEYE' CalibrationType='C' Type='T'>",
+                "  <Parameter Name='theta.x' Value='1'/><Parameter Name='theta.y' Value='0'/><Parameter Name='theta.z' Value='-40'/>",
+                "  <Parameter Name='phi.x' Value='0'/><Parameter Name='phi.y' Value='1'/><Parameter Name='phi.z' Value='0'/>",
+                " </GazeCorrectionData>",
                 "</GazeCorrectionChronicle>");
             doc.ApplyGazeCorrection(SmiGazeCorrectionData.Load(correction));
             // x' = 2x + 0.5y + 1, y' = y - 3 for the left eye; x' = x + 5 for the right
             Assert.Equal(new GazePositionCoordinates(322, 197), left(doc, 0));
             Assert.Equal(new GazePositionCoordinates(135, 240), right(doc, 1));
+            // from frame 2 on the left eye takes its second record: x' = x - 40
+            Assert.Equal(new GazePositionCoordinates(100, 250), left(doc, 2));
         }
 
         [Fact]
@@ -166,6 +176,12 @@ namespace GazeYouTubePlayer.Tests
             doc.GetGazePosition(0.03, out index, out l, out r, SmoothingType.SMA, 0.02);
             Assert.Equal(3, index);
             Assert.Equal(2, l.X, 9);
+            // weights 3, 2 and 1 from the newest sample back
+            doc.GetGazePosition(0.03, out index, out l, out r, SmoothingType.WMA, 0.02);
+            Assert.Equal(14.0 / 6, l.X, 9);
+            // a time midway between two samples gives the later one
+            Assert.True(Task.Run(() => leftEyeDocument(0, 250, 500, 750, 1000).GetGazePosition(0.375, out index, out l, out r)).Wait(5000));
+            Assert.Equal(2, index);
         }
 
         [Fact]
@@ -175,6 +191,19 @@ namespace GazeYouTubePlayer.Tests
             doc.TransformGazePositions(new SortedDictionary<int, GazeTransformMatrix> { [2] = GazeTransformMatrix.TranslateMatrix(10, 0) }, InterpolationType.LinearIndex);
             // identity at 0, half way at 1, the matrix at its key 2 and after it
             Assert.Equal(new[] { 0.0, 6, 12, 13 }, Enumerable.Range(0, 4).Select(i => left(doc, i).X));
+            // a key at 0 makes a one-sample interval, which takes its key's matrix or point
+            foreach (var type in new[] { InterpolationType.LinearIndex, InterpolationType.LinearTime })
+            {
+                var keyAtZero = leftEyeDocument(0, 10, 20, 30);
+                keyAtZero.TransformGazePositions(new SortedDictionary<int, GazeTransformMatrix> { [0] = GazeTransformMatrix.TranslateMatrix(10, 0), [2] = GazeTransformMatrix.TranslateMatrix(20, 0) }, type);
+                Assert.Equal(new[] { 10.0, 11, 22, 23 }, Enumerable.Range(0, 4).Select(i => left(keyAtZero, i).X));
+            }
+            var points = leftEyeDocument(0, 10, 20, 30);
+            points.UpdateGazePositions(new SortedDictionary<int, GazePositionCoordinates> { [0] = new GazePositionCoordinates(5, 5), [2] = new GazePositionCoordinates(9, 9) });
+            Assert.Equal(new[] { 5.0, 5, 9, 9 }, Enumerable.Range(0, 4).Select(i => left(points, i).X));
+            // the absent right eye's Empty position is passed back as read
+            points.UpdateGazePosition(1, new GazePositionCoordinates(7, 0), right(points, 1));
+            Assert.Equal(new GazePositionCoordinates(7, 0), left(points, 1));
 
             var unordered = new Dictionary<int, GazeTransformMatrix> { [2] = new GazeTransformMatrix(), [0] = new GazeTransformMatrix() };
             Assert.Throws<Exception>(() => doc.TransformGazePositions(unordered));

@@ -34,10 +34,10 @@ namespace BrivaRix.Eyetracking.Data.Evm
                 long timeBegin = gazeDataSheet.Samples[indexBegin].Microseconds;
                 long timeEnd = gazeDataSheet.Samples[indexEnd].Microseconds;
                 for (int j = indexBegin; j <= indexEnd; j++) {
-                    // An interval whose begin and end samples share a timestamp gives 0/0 and a
-                    // NaN coefficient.
-                    tempGazePosition = GazePositionCoordinates.Lerp((double)(gazeDataSheet.Samples[j].Microseconds - timeBegin) /
-                        (double)(timeEnd - timeBegin), m1, m2);
+                    // An interval whose begin and end samples share a timestamp takes the point of
+                    // its key.
+                    tempGazePosition = GazePositionCoordinates.Lerp(timeEnd > timeBegin ? (double)(gazeDataSheet.Samples[j].Microseconds - timeBegin) /
+                        (double)(timeEnd - timeBegin) : 1.0, m1, m2);
                     gazeDataSheet.UpdateGazePosition(j, tempGazePosition, tempGazePosition);
                 }
             }

@@ -114,9 +114,8 @@ namespace BrivaRix.Eyetracking.Data.Transformations
                         break;
                     case InterpolationType.LinearIndex:
                         for (int j = indexBegin; j <= indexEnd; j++) {
-                            // With a one-sample interval the coefficient is NaN and every matrix
-                            // element becomes NaN.
-                            tempTransformMatrix = GazeTransformMatrix.Lerp((double)(j - indexBegin) / (double)(indexEnd - indexBegin), m1, m2);
+                            // A one-sample interval takes the matrix of its key.
+                            tempTransformMatrix = GazeTransformMatrix.Lerp(indexEnd > indexBegin ? (double)(j - indexBegin) / (double)(indexEnd - indexBegin) : 1.0, m1, m2);
                             TransformRecordGazePositions(gazeDataSheet, j, tempTransformMatrix, tempTransformMatrix);
                         }
                         break;
@@ -138,9 +137,9 @@ namespace BrivaRix.Eyetracking.Data.Transformations
                         timeBegin = gazeDataSheet.Samples[indexBegin].Microseconds;
                         timeEnd = gazeDataSheet.Samples[indexEnd].Microseconds;
                         for (int j = indexBegin; j <= indexEnd; j++) {
-                            // Equal begin and end timestamps make the coefficient NaN, as in the
+                            // Equal begin and end timestamps take the matrix of the key, as in the
                             // index case.
-                            tempTransformMatrix = GazeTransformMatrix.Lerp((double)(gazeDataSheet.Samples[j].Microseconds - timeBegin) / (double)(timeEnd - timeBegin), m1, m2);
+                            tempTransformMatrix = GazeTransformMatrix.Lerp(timeEnd > timeBegin ? (double)(gazeDataSheet.Samples[j].Microseconds - timeBegin) / (double)(timeEnd - timeBegin) : 1.0, m1, m2);
                             TransformRecordGazePositions(gazeDataSheet, j, tempTransformMatrix, tempTransformMatrix);
                         }
                         break;

@@ -166,15 +166,16 @@ namespace BrivaRix.Eyetracking.Data.Transformations
     }
 
     /// <summary>
-    /// The first matrix for the chosen eye is always returned, whatever recordIndex is; this throws
-    /// if that eye has no records.
+    /// The chosen eye's last record applied at or before the frame recordIndex is returned, the
+    /// first one before that; this throws if that eye has no records.
     /// </summary>
     private GazeTransformMatrix getGazeCorrectionMatrix(bool leftOrRightEye, int recordIndex)
     {
+      int applied = Math.Max(0, this.gazeCorrectionData.Count(r => r.EyeId == (leftOrRightEye ? "EYEID_LEFTEYE" : "EYEID_RIGHTEYE") && r.ApplyAtFrame <= recordIndex) - 1);
       if (leftOrRightEye)
-        return this.LeftEyeGazePositionCorrectionMatricies[0];
+        return this.LeftEyeGazePositionCorrectionMatricies[applied];
       else
-        return this.RightEyeGazePositionCorrectionMatricies[0];
+        return this.RightEyeGazePositionCorrectionMatricies[applied];
     }
 
     /// <summary>
