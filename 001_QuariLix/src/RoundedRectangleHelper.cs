@@ -43,26 +43,26 @@ namespace QuariLix
         public static void DrawRoundedRectangle(this Graphics g, Pen pen, Rectangle rectangle,
             int radius = 10, RectangleCorners corners = RectangleCorners.All)
         {
-            g.DrawRoundedRectangle(pen, new RoundedRectangle(rectangle, radius, corners));
+            using (var path = new RoundedRectangle(rectangle, radius, corners).Path) g.DrawPath(pen, path);
         }
 
         public static void FillRoundedRectangle(this Graphics g, Brush brush, Rectangle rectangle,
             int radius = 10, RectangleCorners corners = RectangleCorners.All)
         {
-            g.FillRoundedRectangle(brush, new RoundedRectangle(rectangle, radius, corners));
+            using (var path = new RoundedRectangle(rectangle, radius, corners).Path) g.FillPath(brush, path);
         }
 
 
         public static void DrawRoundedRectangle(this Graphics g, Pen pen,
             int x, int y, int width, int height, int radius = 10, RectangleCorners corners = RectangleCorners.All)
         {
-            g.DrawRoundedRectangle(pen, new RoundedRectangle(x, y, width, height, radius, corners));
+            using (var path = new RoundedRectangle(x, y, width, height, radius, corners).Path) g.DrawPath(pen, path);
         }
 
         public static void FillRoundedRectangle(this Graphics g, Brush brush,
             int x, int y, int width, int height, int radius = 10, RectangleCorners corners = RectangleCorners.All)
         {
-            g.FillRoundedRectangle(brush, new RoundedRectangle(x, y, width, height, radius, corners));
+            using (var path = new RoundedRectangle(x, y, width, height, radius, corners).Path) g.FillPath(brush, path);
         }
 
         /// <summary>

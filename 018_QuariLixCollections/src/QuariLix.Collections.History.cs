@@ -163,6 +163,8 @@ namespace QuariLix.Collections
 		/// </summary>
 		public T Peek()
 		{
+			if(last == null)
+				throw new EmptyHistoryException("No elements in history");
 			return last.Value;
 		}
 

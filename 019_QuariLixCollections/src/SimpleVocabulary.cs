@@ -69,6 +69,8 @@ namespace QuariLix.Collections
         public void AddVocabulary(SimpleVocabulary vocabulary)
         {
             this.words.AddRange(vocabulary.Words);
+            sortWords();
+            updateBcmWords();
         }
 
         private static bool containsOnlyLetters(string s)
@@ -79,10 +81,10 @@ namespace QuariLix.Collections
         //from http://stackoverflow.com/a/6944531
         public static int CalculateLevenshteinDistance(string a, string b)
         {
-            // A null or empty input returns 0, which ranks as the closest possible match.
+            // A null or empty input gives the length of the other string.
             if (string.IsNullOrEmpty(a) || string.IsNullOrEmpty(b))
             {
-                return 0;
+                return (a ?? "").Length + (b ?? "").Length;
             }
 
             int lengthA = a.Length;

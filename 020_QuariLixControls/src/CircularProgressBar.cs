@@ -39,10 +39,10 @@ namespace QuariLix.Controls
             set
             {
                 // Maximum is never set below Minimum, so the range can shrink to a single value
-                // but never invert. Value is not re-clamped here and can end up outside the new
-                // range.
+                // but never invert. Value is clamped into the new range.
                 if( value < minimum ) value = minimum;
                 maximum = value;
+                Value = this.value;
                 Refresh();
             }
         }
@@ -56,9 +56,10 @@ namespace QuariLix.Controls
             set
             {
                 // Minimum is never raised above Maximum, mirroring the Maximum setter. Value is
-                // not re-clamped here either.
+                // clamped into the new range here too.
                 if( value > maximum ) value = maximum;
                 minimum = value;
+                Value = this.value;
                 Refresh();
             }
         }
@@ -202,9 +203,8 @@ namespace QuariLix.Controls
             get
             {
                 // This is a percentage from 0 to 100, e.g. Min 0, Max 200, Value 50 gives 25. When
-                // Maximum equals Minimum, float division yields NaN or infinity instead of
-                // throwing.
-                return 100.0F * ( Value - Minimum ) / ( Maximum - Minimum );
+                // Maximum equals Minimum it stays 0 instead of dividing by zero.
+                return Maximum > Minimum ? 100.0F * ( Value - Minimum ) / ( Maximum - Minimum ) : 0.0F;
             }
         }
 
@@ -313,6 +313,7 @@ namespace QuariLix.Controls
                     // The pie fills the whole disc up to the sweep angle. The centre is then
                     // punched out below to leave a ring BarWidth thick.
                     g.FillPie( brush, outerPogressCircle, startAngle, sweepAngle );
+                    brush.Dispose();
 
                     // najbardziej zewnętrzny obrys okręgu wewnątrz paska postępu
                     Rectangle innerPogressCircle;
@@ -332,6 +333,7 @@ namespace QuariLix.Controls
                         // Filling with the key colour turns the centre transparent after
                         // MakeTransparent.
                         g.FillEllipse( transparentBrush, innerPogressCircle );
+                        transparentBrush.Dispose();
 
                         // najbardziej wewnętrzny obrys paska postępu
                         Rectangle mostInnerPogressCircle;
@@ -366,13 +368,16 @@ namespace QuariLix.Controls
                                     Pen innerCirclePen;
                                     innerCirclePen = new Pen( InnerCircleColor, InnerCircleWidth );
                                     g.DrawEllipse( innerCirclePen, innerCircle );
+                                    innerCirclePen.Dispose();
                                 }
                             } // narysuj opcjonalny okrąg wewnątrz paska postępu
                         }
                     }
                 }
+                borderPen.Dispose();
             } // if( rect.Width > 0 && rect.Height > 0 )
 
+            g.Dispose();
             // MakeTransparent runs after all drawing, so every key-coloured pixel, including the
             // Clear above, becomes transparent.
             bitmapProgressBar.MakeTransparent( transparentColor );
@@ -426,6 +431,7 @@ namespace QuariLix.Controls
         private void CircularProgressBar_Resize(object sender, EventArgs e)
         {
             // aktualizuje bitmap tak by miał rozmiar wielkości dostępnej przestrzeni na kontrolkę
+            if( bitmapProgressBar != null ) bitmapProgressBar.Dispose();
             if( Width > 0 && Height > 0 )
             {
                 bitmapProgressBar = new Bitmap( Width, Height );
@@ -461,6 +467,7 @@ namespace QuariLix.Controls
             {
                 components.Dispose();
             }
+            if (disposing && (bitmapProgressBar != null)) bitmapProgressBar.Dispose();
             base.Dispose(disposing);
         }
 

@@ -93,7 +93,7 @@ namespace QuariLix.Controls
                 }
 
                 // rysuje znaczniki
-                for( float x = Minimum; x <= Maximum; x += TickFrequency )
+                for( float x = Minimum; x <= Maximum && TickFrequency > 0; x += TickFrequency )
                 {
                     double relativeX;
                     // When Maximum equals Minimum, the division gives NaN and the cast to int

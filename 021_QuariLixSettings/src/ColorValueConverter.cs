@@ -111,9 +111,8 @@ namespace QuariLix.Settings
 
         public object ConvertValueFromString(string s, IFormatProvider formatProvider)
         {
-            // An empty string still splits into one part, so it reads back as a one-element array
-            // holding black.
-            var values = s.Split(separator);
+            // An empty string, as an empty array is written, reads back as an empty array.
+            var values = s.Length == 0 ? new string[0] : s.Split(separator);
             var colorarray = new System.Drawing.Color[values.Length];
             for (int i = 0; i < colorarray.Length; i++)
             {

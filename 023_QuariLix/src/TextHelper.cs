@@ -51,9 +51,8 @@ namespace QuariLix
         /// <returns>Levenshtein distance</returns>
         public static int CalculateLevenshteinDistance(string a, string b)
         {
-            // A null or empty argument on either side gives 0, whatever the length of the other
-            // word.
-            if (String.IsNullOrEmpty(a) || String.IsNullOrEmpty(b)) return 0;
+            // A null or empty argument on either side gives the length of the other word.
+            if (String.IsNullOrEmpty(a) || String.IsNullOrEmpty(b)) return (a ?? "").Length + (b ?? "").Length;
 
             var lengthA = a.Length;
             var lengthB = b.Length;
@@ -135,8 +134,8 @@ namespace QuariLix
         /// <returns>True if string receiver in given parameter contains the the given value.</returns>
         public static bool ContainsUsingSupervowel(this string s, string value)
         {
-            // This guard also means that an empty value makes value[0] below throw whenever s is
-            // non-empty.
+            // An empty value is contained in every string, as with string.Contains.
+            if (value.Length == 0) return true;
             if (value.Length > s.Length) return false;
             for (int i = 0; i < s.Length; i++)
             {
@@ -161,7 +160,7 @@ namespace QuariLix
         /// <returns>Levenshtein distance</returns>
         public static int CalculateLevenshteinDistanceUsingSupervowel(string a, string b)
         {
-            if (String.IsNullOrEmpty(a) || String.IsNullOrEmpty(b)) return 0;
+            if (String.IsNullOrEmpty(a) || String.IsNullOrEmpty(b)) return (a ?? "").Length + (b ?? "").Length;
 
             var lengthA = a.Length;
             var lengthB = b.Length;

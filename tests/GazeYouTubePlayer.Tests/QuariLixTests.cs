@@ -38,6 +38,9 @@ namespace GazeYouTubePlayer.Tests
             Assert.False("kot".EqualsUsingSupervowel("k◊◊"));
             Assert.Equal(3, TextHelper.CalculateLevenshteinDistance("kit", "kotek"));
             Assert.Equal(0, TextHelper.CalculateLevenshteinDistanceUsingSupervowel("k◊t", "kot"));
+            Assert.Equal(3, TextHelper.CalculateLevenshteinDistance("", "kot"));
+            Assert.Equal(3, TextHelper.CalculateLevenshteinDistanceUsingSupervowel("kot", ""));
+            Assert.True("kot".ContainsUsingSupervowel(""));
             Assert.Equal("OnlyFirstUpper UpperCase LowerCase NotRegular", string.Join(" ", new[] { "Ala", "ALA", "ala", "aLa" }.Select(w => w.DetectCapitalisation())));
             Assert.Equal("kota", "Ala ma kota.".GetLastWord());
             Assert.Equal("Ala ma", "Ala ma kota. ".RemoveLastWord());
@@ -166,6 +169,19 @@ namespace GazeYouTubePlayer.Tests
                     Assert.NotEqual(Color.Blue.ToArgb(), image.GetPixel(26, 26).ToArgb());
                     Assert.NotEqual(Color.Blue.ToArgb(), image.GetPixel(74, 74).ToArgb());
                 }
+                // a raised Minimum takes the value with it, and an empty range draws no ring
+                circle.Value = 10;
+                circle.Minimum = 30;
+                using (var image = paint(circle))
+                    Assert.NotEqual(Color.Blue.ToArgb(), image.GetPixel(26, 26).ToArgb());
+                circle.Minimum = 0;
+                circle.Maximum = 0;
+                using (var image = paint(circle))
+                    Assert.NotEqual(Color.Blue.ToArgb(), image.GetPixel(26, 26).ToArgb());
+                // no tick frequency, no ticks
+                bar.TickFrequency = 0;
+                using (var image = paint(bar))
+                    Assert.Equal(Color.Red.ToArgb(), image.GetPixel(10, 10).ToArgb());
             }
         }
     }

@@ -21,6 +21,17 @@ namespace GazeYouTubePlayer.Tests
         }
 
         [Fact]
+        public void SimpleVocabularyFindsMergedWordsAndTheNearest()
+        {
+            var vocabulary = new SimpleVocabulary(new[] { "", "kot", "pies" });
+            Assert.Equal(new[] { "kot" }, vocabulary.Find("kit", Vocabulary.SearchMethod.LevensteinDistance));
+            Assert.Equal(new[] { "kot" }, vocabulary.Find("koc", Vocabulary.SearchMethod.BCM));
+            vocabulary.AddVocabulary(new SimpleVocabulary(new[] { "koc" }));
+            Assert.Equal(new[] { "koc", "kot" }, vocabulary.Find("ko"));
+            Assert.Equal(new[] { "koc" }, vocabulary.Find("koc", Vocabulary.SearchMethod.BCM));
+        }
+
+        [Fact]
         public void VocabularyFileRulesRecasingAndNextLetters()
         {
             var vocabulary = Vocabulary.Load(WriteFile("words.voc", "kot\t1", "kot/XY\t2\t1", "kotek\t9"), Encoding.UTF8);
