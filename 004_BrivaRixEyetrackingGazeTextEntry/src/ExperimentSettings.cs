@@ -50,8 +50,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
         public string[] Tasks;
         /// <summary>
-        /// Stays -1 unless the constructor sets up WritingPerformance. NextTask reads Tasks, so
-        /// call it only for that type.
+        /// Stays -1 unless the constructor sets up WritingPerformance. Without Tasks, NextTask
+        /// returns false: the fixed sentence is the only task.
         /// </summary>
         public int CurrentTaskIndex = -1;
         public TimeSpan DwellTime { get; set; }
@@ -70,9 +70,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         //Typed text is first converted to lower case, trailing punctuation and spaces are removed and double spaces are collapsed for comparison purposes
         public static bool IsCorrect(string enteredText,string task, bool useSupervowel)
         {
-            // Only the task is lowercased. Trimming and space collapsing apply to the typed text
-            // alone.
-            task = task.ToLower();
+            // The task is lowercased and trimmed as well, so the fixed sentence keeps no final
+            // period that the typed text loses. Space collapsing applies to the typed text alone.
+            task = task.ToLower().TrimEnd('.', '!', '?', ',', ' ');
 
             enteredText = enteredText.ToLower();
             // Example: "Ala ma kota!  " becomes "ala ma kota".
@@ -130,7 +130,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
         //Sets the current task index to the next index in the list and returns true if it exists
         //If the current task is the last one and task index is move further then false is returned
-        public bool NextTask() { if (CurrentTaskIndex < Tasks.Length - 1) { CurrentTaskIndex++; return true; } else return false; }
+        public bool NextTask() { if (Tasks != null && CurrentTaskIndex < Tasks.Length - 1) { CurrentTaskIndex++; return true; } else return false; }
 
         #endregion
     }

@@ -141,9 +141,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 keyboardWindow.Refresh(); // it increases responsiveness of the fade in
 
                 keyboardWindow.Opacity = 0;
-                // The loop ends on the first step past the target, so the final opacity can exceed
-                // the setting by up to 0.01.
-                while (keyboardWindow.Opacity <= keyboardSettings.Opacity)
+                // The loop ends on the first step that reaches the target, so the final opacity can
+                // exceed the setting by up to 0.01 (the form caps it at 1).
+                while (keyboardWindow.Opacity < keyboardSettings.Opacity)
                 {
                     Thread.Sleep(3);
                     keyboardWindow.Opacity += 0.01;
@@ -230,11 +230,12 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                             var elapsed = DateTime.Now - startTime;
                             // value is the percentage of time left. With a 60 s limit and 15 s
                             // elapsed: 100 - 100*15000/60000 = 75. It can go negative on the last
-                            // tick. The loop stops once value <= 0, which ends the countdown.
+                            // tick. The loop stops once value <= 0, which ends the countdown, or
+                            // once the keyboard window has closed.
                             value = totalValue - (int)((double)totalValue * elapsed.TotalMilliseconds / experimentSettings.TimeLimit.Value.TotalMilliseconds);
                             bw.ReportProgress(value);
                             Thread.Sleep(100);
-                        } while (value > 0);
+                        } while (value > 0 && this.keyboard != null);
                     };
 
                     bw.WorkerReportsProgress = true;
@@ -252,8 +253,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                         // The countdown ends with the keyboard window.
                         if (this.keyboard == null) return;
                         pbExperimentTime.Value = pbExperimentTime.Maximum;
-                        // A timeout advances to the next task in the same way as a correct entry.
-                        switchToNextTask(3000);
+                        // A timeout advances to the next task in the same way as a correct entry. A
+                        // countdown that ran out in the pause after a correct entry ends no task.
+                        if (DateTime.Now - startTime >= experimentSettings.TimeLimit.Value) switchToNextTask(3000);
                         bw.RunWorkerAsync();
                     };
 
@@ -423,7 +425,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 DateTime now = DateTime.Now;
                 // The name uses unpadded date parts, for example "GazeData_Anna_2024-3-7
                 // 9-5-2.txt". Two saves within the same second produce the same name.
-                fileName = "GazeData_" + experimentSettings.SubjectName + "_" + now.Year + "-" + now.Month + "-" +
+                fileName = "GazeData_" + string.Join("-", experimentSettings.SubjectName.Split(Path.GetInvalidFileNameChars())) + "_" + now.Year + "-" + now.Month + "-" +
                                    now.Day + " " + now.Hour + "-" + now.Minute + "-" + now.Second + ".txt";
                 sheet.Save(fileName);
             }
@@ -658,6 +660,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             {
                 // if we have task we should reset the log file, folder, text and start timer again
                 Log.NextTask(experimentSettings.CurrentTaskIndex);
+                startTime = DateTime.Now;
 
                 // clear text
                 keyboard.Text = "";
@@ -856,9 +859,6 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             if (keyboard == null) return;
             keyboardWindow.Visible = false;
             keyboard.KeyboardVisible = false;
-            // Losing focus detaches the keyboard for good; later focus events return early because
-            // keyboard is null.
-            keyboard = null;
         }
         #endregion
 
@@ -872,7 +872,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 using (Bitmap bmp = new Bitmap(bounds.Width, bounds.Height))
                 {
                     keyboardWindow.DrawToBitmap(bmp, bounds);
-                    string fileName = "GazeKeyboardExperiment " + experimentSettings.SubjectName + " ";
+                    string fileName = "GazeKeyboardExperiment " + string.Join("-", experimentSettings.SubjectName.Split(Path.GetInvalidFileNameChars())) + " ";
                     fileName += experimentSettings.CurrentTaskIndex + " ";
                     fileName += BrivaRix.DateTimeHelper.CurrentDateTimePathString;
                     fileName += ".png";

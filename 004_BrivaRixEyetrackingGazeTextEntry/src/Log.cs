@@ -100,11 +100,11 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			// lines.
 			log.Add("#Data zakończenia rejestracji: " + DateTime.Now.ToString(formatProvider) +
 				" (" + getMilisecondsString() + ")");
-			// Dots, apostrophes and backslashes in the subject name become dashes so the name
-			// cannot change the extension or directory; the file goes to the current working
-			// directory.
+			// Characters invalid in file names, dots, apostrophes and backslashes in the subject
+			// name become dashes so the name cannot change the extension or directory; the file
+			// goes to the current working directory.
 			File.WriteAllLines("GazeKeyboardsExperiment " +
-				subjectName.Replace('.', '-').Replace('\'', '-').Replace('\\', '-') + " "
+				string.Join("-", subjectName.Split(Path.GetInvalidFileNameChars())).Replace('.', '-').Replace('\'', '-').Replace('\\', '-') + " "
                 + DateTimeHelper.CurrentDateTimePathString + ".csv", log.ToArray());
 		}
 

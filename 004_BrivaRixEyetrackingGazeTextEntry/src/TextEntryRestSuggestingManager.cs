@@ -70,11 +70,11 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         void keyboard_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (e.Text == null) return;
-            // Length difference from the last non-shrinking text; a shrink is never stored, so
-            // several deletions compare against the length before the first one.
+            // Length difference from the previous text.
             int delta = e.Text.Length - previousTextLength;
             if (delta < 0)
             {
+                previousTextLength = e.Text.Length;
                 // A run of consecutive deletions is recorded as one backspace event.
                 if (!lastCharWasBackspace)
                 {
@@ -93,9 +93,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 {
                     suggestionUsedTimestamps.Add(DateTime.Now);
                 }
-                // Long pauses are checked only when text grows, since only then can a new
-                // character timestamp exist.
-                checkLongPause();
+                // Long pauses are checked only when a character is typed, since only then is there
+                // a new character timestamp.
+                if (delta == 1) checkLongPause();
                 previousTextLength = e.Text.Length;
             }
             validateFatigueStatus();
@@ -124,8 +124,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             longTextEntryPausesTimestamspAndDurations.Clear();
             longPauseTotalDuration = TimeSpan.Zero;
             succesiveBackspaceCounter = 0;
-            // The score is set here but never read back by validateFatigueStatus, which recomputes
-            // its own total.
+            // The score is set here until validateFatigueStatus replaces it with the total it
+            // computes.
             fatigueScore = settings.InitialFatigueScoreAfterBreak;
         }
 
@@ -135,9 +135,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             backspaceTimestamps = backspaceTimestamps.ToList();
             TimeSpan timeWindow = backspaceTimestamps.Last() - backspaceTimestamps.First();
             if (timeWindow < settings.MinimalBackspaceScoreCalculationTimeWindow) return 0;
-            // Rounding happens before multiplying by 1000, so the result is always a multiple of
-            // 1000; 10 events over 300 s round to 0.
-            return (int)Math.Round((double)backspaceTimestamps.Count / timeWindow.TotalSeconds) * 1000;
+            // Events per second times 1000; 10 events over 300 s give 33.
+            return (int)Math.Round((double)backspaceTimestamps.Count / timeWindow.TotalSeconds * 1000);
         }
 
         private int calculateTextEntryLongPauseSubscore()
@@ -165,9 +164,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             if (velocity.Value > maximalVelocity) { maximalVelocity = velocity.Value; }
             if (velocity < (settings.VelocityDropdownThreshold * maximalVelocity))
             {
-                // Scores only below half the peak by default; the score grows with velocity, e.g.
-                // 0.4 of the peak with weight 10 gives 4.
-                return (int)(((settings.TextEntryVelocityWeight * velocity) / maximalVelocity).Value);
+                // Scores only below half the peak by default; the score grows as velocity drops,
+                // e.g. 0.4 of the peak with weight 10 gives 25.
+                return (int)(((settings.TextEntryVelocityWeight * maximalVelocity) / velocity).Value);
             }
             return 0;
         }
@@ -218,6 +217,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 restNeeded = true;
             }
 
+            fatigueScore = totalScore;
             if(restNeeded)
             {
                 onRestNeeded();

@@ -224,8 +224,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             try
             {
                 // SmoothingFilter and EventsRuntimeAnalysisSettings are not among the saved files,
-                // so on this object they stay unset after a load, unlike in Default or Experiment.
-                GazeTextEntrySettings settingsObject = new GazeTextEntrySettings();
+                // so after a load they keep the values of Default.
+                GazeTextEntrySettings settingsObject = Default;
 
                 //TextEntrySettings
                 string filePath = GetSettingsFilePath(TextEntrySettingsName, profileName);

@@ -159,7 +159,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
     protected override void OnPaint(PaintEventArgs pevent)
     {
       var g = pevent.Graphics;
-      var r = pevent.ClipRectangle;
+      var r = this.ClientRectangle;
 
       // Fills the whole area with OutsideBackColor first, so that it shows through the rounded
       // corners.
@@ -277,6 +277,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
         var pen = new Pen(this.ProgressBarColor, this.ProgressBarWidth);
         g.DrawLine(pen, r2.Left + rh, r2.Top + rv, r2.Left + rh + (float)(this.ProgressBarValue * (r2.Width - 2f * rh)), r2.Top + rv);
+        pen.Dispose();
       }
     }
   }

@@ -170,8 +170,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             cbUseSupervowel.Checked = Settings.KeyboardSettings.UseSupervowel;
             nudInitialIInactivityTime.Value = (decimal)Settings.KeyboardSettings.InitialInactivityTime.TotalSeconds;
             // Opacity is a 0..1 fraction and the track bar runs 0..100. For example, 0.9 becomes
-            // 90. The int cast truncates, so 0.905 becomes 90.
-            tbOpacity.Value = (int)(Settings.KeyboardSettings.Opacity * 100);
+            // 90. It is rounded, so 0.29, whose product is 28.999..., stays 29.
+            tbOpacity.Value = (int)Math.Round(Settings.KeyboardSettings.Opacity * 100);
 
             //buttons only
             object ko = Settings.GetKeyboardAdditionalSettings(Settings.KeyboardType);
@@ -280,6 +280,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 // into it by fromControls go to whichever object is current at OK.
                 Settings.KeyboardSettings = gksf.Settings;
             }
+            gksf.Dispose();
         }
 
         private void btnEditorSettings_Click(object sender, EventArgs e)

@@ -5,10 +5,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using BrivaRix.Eyetracking;
 using BrivaRix.Eyetracking.GazeTextEntry;
 using QuariLix.Collections;
+using QuariLix.Controls;
 using Xunit;
 
 namespace GazeYouTubePlayer.Tests
@@ -44,14 +48,14 @@ namespace GazeYouTubePlayer.Tests
         }
 
         /// <summary>
-        /// Opens the keyboard for a new text box, runs the body and closes the keyboard and its tracker; returns the text box's text
+        /// Opens the keyboard for the text box (a new one by default), runs the body and closes the keyboard and its tracker; returns the text box's text
         /// </summary>
-        internal static string Open(GazeTextEntrySettings settings, Action<IGazeKeyboard, Form> body, ExperimentSettings experiment = null)
+        internal static string Open(GazeTextEntrySettings settings, Action<IGazeKeyboard, Form> body, ExperimentSettings experiment = null, bool animations = false, TextBox target = null)
         {
             Cursor.Position = new Point(20, Screen.PrimaryScreen.Bounds.Height / 2);
             var keyboard = GazeTextEntrySettings.CreateGazeKeyboard(settings);
-            var target = new TextBox();
-            var manager = new GazeKeyboardManager(target, "Text", keyboard, Screen.PrimaryScreen, true, false, false, true, GazeTextEditorSettings.Default, experiment);
+            target = target ?? new TextBox();
+            var manager = new GazeKeyboardManager(target, "Text", keyboard, Screen.PrimaryScreen, true, false, animations, true, GazeTextEditorSettings.Default, experiment);
             bool closed = false;
             manager.KeyboardClosed += (s, e) => closed = !GazeKeyboardManager.Running;
             var window = Application.OpenForms.OfType<DrawingForm>().Single();
@@ -150,6 +154,85 @@ namespace GazeYouTubePlayer.Tests
             Assert.Equal("pies", Clipboard.GetText());
             Assert.Equal(Color.Navy.ToArgb(), gazeDot.ToArgb());
             Assert.Equal(Color.White.ToArgb(), emptySuggestion.ToArgb());
+        }
+
+        [Fact]
+        public void KeyboardFadesInToFullOpacity()
+        {
+            var settings = Settings(GazeKeyboardType.Qwerty);
+            settings.KeyboardSettings.Opacity = 1;
+            // ends a fade-in that never reaches its target
+            Task.Delay(5000).ContinueWith(t => settings.KeyboardSettings.Opacity = 0);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Open(settings, (keyboard, window) => Assert.True(watch.ElapsedMilliseconds < 5000 && window.Opacity == 1), animations: true);
+        }
+
+        [Fact]
+        public void FatigueScoresFollowTheTyping()
+        {
+            var settings = Settings(GazeKeyboardType.Qwerty);
+            var keyboard = GazeTextEntrySettings.CreateGazeKeyboard(settings);
+            var rest = new TextEntryRestManagerSettings
+            {
+                LongPauseMinimalDuration = TimeSpan.FromMilliseconds(100), LongPauseDurationWeight = 1,
+                MinimalBackspaceScoreCalculationTimeWindow = TimeSpan.FromMilliseconds(100), MinimalDurationForCountingVelocityScore = TimeSpan.FromHours(1),
+                TextEntryVelocityWeight = 10, VelocityDropdownThreshold = 0.5, InitialFatigueScoreAfterBreak = 20,
+                FatigueScoreEndSentenceThreshold = int.MaxValue, FatigueScoreEndWordThreshold = int.MaxValue, FatigueScoreInstantThreshold = 0
+            };
+            var manager = new TextEntryRestSuggestingManager(keyboard, rest);
+            manager.Reset();
+            double breakSeconds = -1;
+            manager.RestNeeded += (s, e) => breakSeconds = e.BreakLength.TotalSeconds;
+            Func<string, int> score = name => int.Parse(Regex.Match(manager.DebugInfo, "\\b" + name + "=(\\d+)").Groups[1].Value);
+            Action<int, string> type = (pause, text) => { Thread.Sleep(pause); keyboard.Text = text; };
+
+            // a pause of 0.3 s between two letters scores once, also when a suggested word follows; the break is as long as the score
+            type(0, "a");
+            type(300, "ab");
+            int pause = score("LPS");
+            Assert.True(pause >= 3);
+            Assert.Equal((double)score("S"), breakSeconds);
+            type(0, "ab kot");
+            Assert.Equal(pause, score("LPS"));
+            // a letter typed after a deletion is a letter: a second pause
+            type(0, "ab ko");
+            type(300, "ab kos");
+            Assert.True(score("LPS") >= 2 * pause);
+            // two deletions 0.3 s apart: about 6.7 a second
+            type(0, "ab ko");
+            Assert.NotEqual(0, score("BS") % 1000);
+            // the typing slows down to less than half its speed
+            manager.Reset();
+            rest.LongPauseMinimalDuration = TimeSpan.FromHours(1);
+            rest.MinimalDurationForCountingVelocityScore = TimeSpan.FromMilliseconds(1);
+            type(0, "ab kot");
+            type(20, "ab kota");
+            type(200, "ab kota ");
+            Assert.True(score("VS") >= 2 * 10);
+            string message = "";
+            settings.KeyboardSettings.Eyetracker.Disconnect(ref message);
+        }
+
+        [Fact]
+        public void FlatButtonDrawsTheSameWhenOnlyPartIsRepainted()
+        {
+            var button = new FlatButton { Size = new Size(100, 50), BackColor = Color.White, ForeColor = Color.Black, Text = "", Pressed = true };
+            var paint = typeof(FlatButton).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance);
+            var part = new Rectangle(50, 0, 50, 50);
+            Func<Rectangle, Bitmap> draw = clip =>
+            {
+                var bitmap = new Bitmap(100, 50);
+                using (var g = Graphics.FromImage(bitmap))
+                {
+                    g.SetClip(clip);
+                    paint.Invoke(button, new object[] { new PaintEventArgs(g, clip) });
+                }
+                return bitmap;
+            };
+            using (Bitmap whole = draw(button.ClientRectangle), repainted = draw(part))
+                for (int x = part.Left; x < part.Right; x++)
+                    for (int y = part.Top; y < part.Bottom; y++)
+                        Assert.Equal(whole.GetPixel(x, y), repainted.GetPixel(x, y));
         }
 
         [Fact]
@@ -300,7 +383,7 @@ namespace GazeYouTubePlayer.Tests
         {
             var settings = GazeTextEntrySettings.Default;
             settings.KeyboardType = type;
-            // as the settings loaded from a profile: no smoothing, so the gaze jumps as the pointer does
+            // no smoothing, so the gaze jumps as the pointer does
             settings.SmoothingFilter = null;
             settings.KeyboardSettings.Eyetracker = tracker;
             settings.KeyboardSettings.DwellTime = TimeSpan.FromMilliseconds(300);
@@ -408,11 +491,15 @@ namespace GazeYouTubePlayer.Tests
     [Collection("Current directory")]
     public class TextEntryExperimentTests : TempDirectoryTest
     {
-        [Fact]
-        public void ExperimentTasksComeFromTheVocabularyAndAreLoggedWithScreenshotsAndGazeData()
+        public TextEntryExperimentTests()
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "vocabulary.voc"), Path.Combine(Dir, "vocabulary.voc"));
             RunIn();
+        }
+
+        [Fact]
+        public void ExperimentTasksComeFromTheVocabularyAndAreLoggedWithScreenshotsAndGazeData()
+        {
             var settings = KeyboardsTests.Settings(GazeKeyboardType.Qwerty, GazeTextEntrySettings.Experiment);
             var experiment = new ExperimentSettings(ExperimentSettings.ExperimentType.WritingPerformance, 2)
             {
@@ -439,6 +526,70 @@ namespace GazeYouTubePlayer.Tests
             Assert.Contains(log, line => line.EndsWith("; " + experiment.Tasks[1] + "; " + experiment.Tasks[1].ToUpper() + " ; " + (experiment.Tasks[1].Length + 1) + "; 1"));
             Assert.True(Directory.GetFiles(Dir, "GazeKeyboardExperiment anna *.png").Length >= 3);
             Assert.DoesNotContain("## Number of Samples:\t0", File.ReadAllLines(Directory.GetFiles(Dir, "GazeData_anna_*.txt").Single()));
+        }
+
+        [Fact]
+        public void TheAdjustmentSentenceTypedWithItsPeriodEndsTheExperimentOfASubjectWithASlash()
+        {
+            var experiment = new ExperimentSettings(ExperimentSettings.ExperimentType.KeyboardParametersAdjustment) { SubjectName = "an/na", SaveGazeDataLocally = true };
+            string sentence = experiment.CurrentTaskText;
+            KeyboardsTests.Open(KeyboardsTests.Settings(GazeKeyboardType.Qwerty), (keyboard, window) =>
+            {
+                keyboard.Text = sentence;
+                Assert.False(GazeKeyboardManager.Running);
+            }, experiment);
+
+            var log = File.ReadAllLines(Directory.GetFiles(Dir, "GazeKeyboardsExperiment an-na *.csv").Single());
+            Assert.Contains(log, line => line.EndsWith("; " + sentence + "; " + sentence + "; " + sentence.Length + "; 1"));
+            Assert.NotEmpty(Directory.GetFiles(Dir, "GazeKeyboardExperiment an-na *.png"));
+            Assert.Single(Directory.GetFiles(Dir, "GazeData_an-na_*.txt"));
+        }
+
+        [Fact]
+        public void EachTimedTaskGetsItsWholeTimeAndTheCountdownEndsWithTheWindow()
+        {
+            var experiment = new ExperimentSettings(ExperimentSettings.ExperimentType.WritingPerformance, 2)
+            {
+                SubjectName = "anna", TimeLimit = TimeSpan.FromSeconds(2), TakeScreenshotsOnTextChanged = false, TakeScreenshotsOnNextTask = false
+            };
+            ColorProgressBar bar = null;
+            KeyboardsTests.Open(KeyboardsTests.Settings(GazeKeyboardType.Qwerty), (keyboard, window) =>
+            {
+                bar = window.Controls.OfType<ColorProgressBar>().Single();
+                // the first task done at once; its time runs out in the 3 s pause before the next task
+                keyboard.Text = experiment.Tasks[0];
+                Gui.Pump(300);
+                Assert.True(GazeKeyboardManager.Running);
+                Assert.Equal(1, experiment.CurrentTaskIndex);
+                Assert.True(bar.Value > 70);
+            }, experiment);
+            Gui.Pump(200);
+            int value = bar.Value;
+            Gui.Pump(500);
+            Assert.Equal(value, bar.Value);
+        }
+
+        [Fact]
+        public void KeyboardStaysLinkedToItsTextBoxThatLostTheFocusAndClosesWithTheGazeDataSaved()
+        {
+            var experiment = new ExperimentSettings(ExperimentSettings.ExperimentType.KeyboardParametersAdjustment) { SubjectName = "anna", SaveGazeDataLocally = true };
+            using (var form = new Form())
+            {
+                var box = new TextBox();
+                form.Controls.Add(box);
+                form.Show();
+                box.Focus();
+                bool lost = false;
+                box.LostFocus += (s, e) => lost = true;
+                // the keyboard window, shown, takes the focus from the box
+                string text = KeyboardsTests.Open(KeyboardsTests.Settings(GazeKeyboardType.Qwerty), (keyboard, window) =>
+                {
+                    Assert.True(lost);
+                    keyboard.Text = "kot";
+                }, experiment, target: box);
+                Assert.Equal("kot", text);
+            }
+            Assert.Single(Directory.GetFiles(Dir, "GazeData_anna_*.txt"));
         }
     }
 }

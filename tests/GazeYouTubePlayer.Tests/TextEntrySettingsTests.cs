@@ -130,6 +130,9 @@ namespace GazeYouTubePlayer.Tests
             Assert.Equal(Color.Teal.ToArgb(), loaded.ShortMessagesKeyboardAdditionalSettings.MessageBackgroundColor.ToArgb());
             Assert.Equal(9, loaded.CircleKeyboardAdditionalSettings.NumberOfNeighbours);
             Assert.Equal(3, loaded.LevenshteinSearchingSettings.ThresholdLevensteinDistance);
+            // not saved, as in Default
+            Assert.NotNull(loaded.SmoothingFilter);
+            Assert.NotNull(loaded.EventsRuntimeAnalysisSettings);
 
             var loadedEditor = GazeTextEntrySettingsHelper.LoadGazeTextEditorSettings(profile);
             Assert.Equal(Color.Navy.ToArgb(), loadedEditor.TextColor.ToArgb());
