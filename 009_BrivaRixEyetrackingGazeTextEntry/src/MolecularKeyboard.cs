@@ -126,6 +126,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 radiiCoeficient[i] = targetRadii[i] / averagedRadii;
             }
 
+            if (timer != null) timer.Dispose();
             timer = new Timer();
             timer.Interval = timerIntervalMiliseconds;
             timer.Tick += timer_Tick;

@@ -665,9 +665,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			{
                 _letterColors_enumerator.MoveNext();
 				float buttonAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
-				// Outer arc points followed by inner arc points, 51 each, form the outline of the
-				// sector.
-				List<Point> points1 = generatePointsOnArc(startAngle + 90, buttonAngle + 90, 50, arcRadius, area);
+				// Inner arc points, then outer arc points running back, 51 each, form the outline of
+				// the sector.
+				List<Point> points1 = generatePointsOnArc(buttonAngle + 90, startAngle + 90, 50, arcRadius, area);
 				List<Point> points2 = generatePointsOnArc(startAngle + 90, buttonAngle + 90, 50, arcInnerRadius, area);
 
 				List<Point> polygonPoints = new List<Point>();
@@ -871,18 +871,19 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			{
                 _letterColors_enumerator.MoveNext();
 				float buttonAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
-				List<Point> points1 = generatePointsOnArc(startAngle + this.initialAngle + 90, buttonAngle + this.initialAngle + 90, 50, arcRadius, area);
+				List<Point> points1 = generatePointsOnArc(buttonAngle + this.initialAngle + 90, startAngle + this.initialAngle + 90, 50, arcRadius, area);
 				List<Point> points2 = generatePointsOnArc(startAngle + this.initialAngle + 90, buttonAngle + this.initialAngle + 90, 20, arcInnerRadius, area);
 				
-				// Points along both straight edges of the sector, added after the arcs.
-				List<Point> points3 = generatePointsOnRadius(startAngle + this.initialAngle + 90, 10, arcInnerRadius, arcRadius, area);
+				// Points along both straight edges of the sector, each between the arc ends it
+				// joins: outwards at the end, inwards at the start.
+				List<Point> points3 = generatePointsOnRadius(startAngle + this.initialAngle + 90, 10, arcRadius, arcInnerRadius, area);
 				List<Point> points4 = generatePointsOnRadius(buttonAngle + this.initialAngle + 90, 10, arcInnerRadius, arcRadius, area);
 
 				List<Point> polygonPoints = new List<Point>();
 				polygonPoints.AddRange(points2);
+				polygonPoints.AddRange(points4);
 				polygonPoints.AddRange(points1);
 				polygonPoints.AddRange(points3);
-				polygonPoints.AddRange(points4);
 				Polygon polygon = new Polygon(polygonPoints.ToArray());
 				regionsManager.UpdateRegion(i, polygon);
 
@@ -976,12 +977,14 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 		}
 
 		/// <summary>
-		/// Runs on the thread pool. If an animation is running, it keeps raising the interrupt flag
-		/// until that thread clears isAnimating in its finally block, and only then starts the new
-		/// thread. The flag is lowered afterwards so the new animation is not stopped.
+		/// Runs on the thread pool, one request at a time, and starts the thread it is given. If an
+		/// animation is running, it keeps raising the interrupt flag until that thread clears
+		/// isAnimating in its finally block, and only then starts the new thread, marked as
+		/// animating already. The flag is lowered afterwards so the new animation is not stopped.
 		/// </summary>
 		private void manageAnimation(object arg)
 		{
+			Monitor.Enter(animationThreads);
 			try
 			{
 				if (isAnimating)
@@ -991,7 +994,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 						shouldInteruptAnimation = true;
 					}
 				}
-				animationThread.Start();
+				isAnimating = true;
+				((Thread)arg).Start();
 			}
 			catch (Exception)
 			{
@@ -999,6 +1003,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			finally
 			{
 				shouldInteruptAnimation = false;
+				Monitor.Exit(animationThreads);
 			}
 		}
 
@@ -1101,7 +1106,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 								}
 										});
 			
-			ThreadPool.QueueUserWorkItem(manageAnimation);
+			ThreadPool.QueueUserWorkItem(manageAnimation, animationThread);
 		}
 
 
@@ -1253,9 +1258,12 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
 			for(int i = 0; i < cornerButtons.Count; i++)
 			{
-				if(this.SuggestedWords != null && SuggestedWords.Count() > i)
+				// With the outside backspace, 2 and 3 are backspace and space, so the blank button
+				// after them shows the third word.
+				int word = this.AdditionalSettings.BackspaceOutsideOfCircle && i > 3 ? i - 2 : i;
+				if(this.SuggestedWords != null && SuggestedWords.Count() > word)
 				{
-					cornerButtons[i].Word = SuggestedWords[i];
+					cornerButtons[i].Word = SuggestedWords[word];
 				}
 				else
 				{

@@ -391,7 +391,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             {
                 bool changed = !(value == enabled);
                 enabled = value;
-                regionsManager.Enabled = enabled;
+                if (regionsManager != null) regionsManager.Enabled = enabled;
                 if (changed)
                 {
                     onEnabledChanged();
@@ -636,20 +636,20 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         }
 
         /// <summary>
-        /// Rewrites the whole file with the in-memory list. This list is already reversed and
-        /// capped, so the next load reads it in that order.
+        /// Appends the message sent last to the file, which keeps every message sent, oldest
+        /// first, so the next load finds the newest and most frequent ones as before.
         /// </summary>
         private void saveLastMessages()
         {
             if (lastMessages.Count > 0)
             {
-                File.WriteAllLines(AdditionalSettings.LastMessagesFilePath, lastMessages.ToArray(), Encoding.Unicode);
+                File.AppendAllLines(AdditionalSettings.LastMessagesFilePath, new[] { lastMessages.Last() }, Encoding.Unicode);
             }
         }
 
         /// <summary>
-        /// Builds a synthetic branch of up to three pages, four messages each, on the cross
-        /// positions. Position NextPageOrClose puts it on the corner button, not in the grid.
+        /// Builds a synthetic branch of one page per four messages, on the cross positions.
+        /// Position NextPageOrClose puts it on the corner button, not in the grid.
         /// </summary>
         private ContentRegion createRegionWithLastMessages()
         {
@@ -674,10 +674,10 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 region.Childes.Add(1, new Dictionary<ContentPosition, ContentRegion>());
             }
 
-            //page 3
-            if (count > 8)
+            //page 3 and on
+            for (int page = 2; page <= (count - 1) / 4; page++)
             {
-                region.Childes.Add(2, new Dictionary<ContentPosition, ContentRegion>());
+                region.Childes.Add(page, new Dictionary<ContentPosition, ContentRegion>());
             }
 
             // Message i goes on page i/4 at cross slot i%4, in the order left, right, up, down.
@@ -698,14 +698,12 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 }
 
                 ContentPosition position;
-                switch (i)
+                // The slots repeat every four messages, so pages past the third get them too.
+                switch (i % 12)
                 {
                     case 0:
                     case 4:
                     case 8:
-                    // Indexes past 11 fall through to CrossLeft. The count is capped by
-                    // numberOfLastMessages, which is 4 times the pages setting, so more than 3
-                    // pages would collide here.
                     default:
                         position = ContentPosition.CrossLeft;
                         break;
@@ -762,7 +760,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
             ContentRegion subregion = currentRegion.Childes[selectedPage][selectedRegionPosition];
 
-            currentPage = selectedPage;
+            // The region entered opens at its first page.
+            currentPage = 0;
 
             // The parent is pushed so Back can return to it. Paging is not remembered, and Back
             // always reopens page 0.
@@ -840,7 +839,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
         private bool isLastMessagesRegionVisible()
         {
-            return AdditionalSettings.ShowLastMessagesButton && lastMessages.Count > 0 && currentRegion == contentRoot;
+            // It shares its corner with Next page, so it shows on the root's last page.
+            return AdditionalSettings.ShowLastMessagesButton && lastMessages.Count > 0 && currentRegion == contentRoot && !isNextPageRegionVisible();
         }
 
         private void drawRectangle(Graphics g, Pen p, Rectangle r)
@@ -1227,6 +1227,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             if (isNextPageRegionVisible() && regionGeometry.NextPageOrCloseRect.Contains(cursorLocation))
             {
                 pageSelection(currentPage + 1);
+                // One action per selection: on the page reached this corner may be Last messages.
+                return;
             }
             // This is evaluated after Back may already have changed currentRegion, so a single
             // click can act on the new state too.
@@ -1246,8 +1248,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     onClosingRequired();
                 }
             }
-            // This applies only at the root. It shares the NextPageOrClose corner with Next page,
-            // and if both are visible one click triggers both.
+            // This applies only at the root, on its last page, where Next page does not take the
+            // NextPageOrClose corner.
             if (isLastMessagesRegionVisible() && regionGeometry.NextPageOrCloseRect.Contains(cursorLocation))
             {
                 ContentRegion subregion = lastMessagesRegion;
@@ -1334,7 +1336,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
             if (regionsManager == null)
             {
-                regionsManager = new BrivaRix.Eyetracking.GazeDwellTimeControlsManager(Settings.Eyetracker, filter, Settings.DwellTime, Settings.ActivationTime, Settings.EyeSide, Settings.InitialInactivityTime, GazeDwellTimeControlsManager.ManagerControlType.Eyetracker, container);
+                regionsManager = new BrivaRix.Eyetracking.GazeDwellTimeControlsManager(Settings.Eyetracker, filter, Settings.DwellTime, Settings.ActivationTime, Settings.EyeSide, Settings.InitialInactivityTime, GazeDwellTimeControlsManager.ManagerControlType.Eyetracker, container) { Enabled = enabled };
             }
             else
             {
@@ -1409,8 +1411,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 }
                 if (isLastMessagesRegionVisible())
                 {
-                    // This adds a second region on the same corner if Next page is also visible,
-                    // with the same enlarged gaze rectangle.
+                    // Next page is not visible here, so the corner has this region only.
                     regionsManager.AddRegion(regionGeometry.GetGazeRegionArea(ContentPosition.NextPageOrClose, enlarge), false, onSelected, onEntered, onLeft, onHovered);
                 }
             }

@@ -66,8 +66,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 this.Text = this.Text.Substring(0, idx) + " " + word + " ";
             }            
 
-            // For "hi, wo" with "world", idx is 3 and the cursor goes to 8.
-            this.CursorPosition = idx + word.Length;
+            // For "hi, wo" with "world", idx is 3 and the cursor goes to 10, after the trailing space.
+            this.CursorPosition = idx + word.Length + 2;
             this.state.Shift = false;
             this.state.Alt = false;
 

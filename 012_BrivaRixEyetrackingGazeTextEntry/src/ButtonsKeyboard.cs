@@ -502,6 +502,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 if (shape == BaseButtonsKeyboard.ButtonShape.Ellipse)
                     offset *= 2;
                 fontSize = 15;
+                font.Dispose();
                 font = new Font(this.Settings.BaseFont.FontFamily, fontSize);
                 label = button.AltDescription;
                 if (button is KeyButton)
@@ -509,6 +510,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                         label = state.Shift || state.CapsLock ? label.ToUpper() : label.ToLower();
                 height = g.MeasureString(label, font);
                 g.DrawString(label, font, brush, region.Right - height.Width - offset, region.Top + offset);
+                font.Dispose();
             }
 
             if (button.ProgressBarValue > 0)
@@ -535,6 +537,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                         break;
                 }
             }
+            brush.Dispose();
+            pen.Dispose();
         }
 
         /// <summary>

@@ -205,7 +205,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             get
             {
                 Button[] row1 = new Button[] { kb('A'), kb('B'), kb('C'), kb('D'), kb('E'), kb('F'), kb('G'), kb('H'), kb('I') };
-                Button[] row2 = new Button[] { kb('J'), kb('K'), kb('L'), kb('M'), kb('N'), kb('O'), kb('P'), kb('R'), kb('S') };
+                Button[] row2 = new Button[] { kb('J'), kb('K'), kb('L'), kb('M'), kb('N'), kb('O'), kb('P'), kb('Q'), kb('R'), kb('S') };
                 Button[] row3 = new Button[] { kb('T'), kb('U'), kb('V'), kb('W'), kb('X'), kb('Y'), kb('Z'), kb(','), kb('?') };
                 Button[] row4 = new Button[] { sb(SpecialButton.Type.Shift), kb(' ', null, 2.0f), kb('.', null, 2.0f), kb('!'), sb(SpecialButton.Type.Backspace, 2.0f) };
 
@@ -227,7 +227,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 // sit in the bottom row.
                 Button[] row1 = new Button[] { kb(','), kb('P'), kb('Y'), kb('F'), kb('G'), kb('C'), kb('R'), kb('L') };
                 Button[] row2 = new Button[] { kb('A'), kb('O'), kb('E'), kb('U'), kb('I'), kb('D'), kb('H'), kb('T'), kb('N'), kb('S') };
-                Button[] row3 = new Button[] { kb('Q'), kb('J'), kb('K'), kb('X'), kb('B'), kb('M'), kb('W'), kb('Z') };
+                Button[] row3 = new Button[] { kb('Q'), kb('J'), kb('K'), kb('X'), kb('B'), kb('M'), kb('W'), kb('V'), kb('Z') };
                 // The space key is 2.5 units wide here, against 2.0 in most layouts. The row
                 // totals 1+2.5+2+1+1+2 = 9.5 units.
                 Button[] row4 = new Button[] { sb(SpecialButton.Type.Shift), kb(' ', null, 2.5f), kb('.', null, 2.0f), kb('?'), kb('!'), sb(SpecialButton.Type.Backspace, 2.0f) };

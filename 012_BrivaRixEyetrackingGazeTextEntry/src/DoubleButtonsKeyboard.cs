@@ -88,6 +88,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         /// </summary>
         protected override void defineRegions()
         {
+            if (regionsManager != null) regionsManager.Dispose();
             regionsManager = null;
             GC.Collect();
 

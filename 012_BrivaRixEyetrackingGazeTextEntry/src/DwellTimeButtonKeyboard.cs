@@ -86,7 +86,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     this.Settings.EyeSide,
                     this.Settings.InitialInactivityTime,
                     GazeDwellTimeControlsManager.ManagerControlType.Mouse,
-                    this.container);
+                    this.container) { Enabled = this.Enabled };
 
             foreach (var buttonRegion in buttonRegions)
             {

@@ -77,7 +77,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             System.GC.Collect();
             _buttonRegions.Clear();
             regionsManager = new GazeFixationControlsManager(Settings.Eyetracker, analyserSettings,
-                Settings.EyeSide,timerIntervalMiliseconds, Settings.InitialInactivityTime);
+                Settings.EyeSide,timerIntervalMiliseconds, Settings.InitialInactivityTime) { Enabled = this.Enabled };
 
             foreach (var bRegion in buttonRegions)
             {

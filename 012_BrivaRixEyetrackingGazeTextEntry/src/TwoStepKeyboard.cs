@@ -70,6 +70,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         private void switchRegionManager()
         {
             firstStepRegionsManager.AllRegionsToNormalState();
+            // Before a group is first chosen there is no second step, and the first is enabled.
+            if (secondStepRegionsManager == null) return;
             secondStepRegionsManager.AllRegionsToNormalState();
 
             switch (currentStep)

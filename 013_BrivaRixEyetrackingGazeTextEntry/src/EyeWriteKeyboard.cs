@@ -196,6 +196,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         }
         var brush = new SolidBrush((state.Inactive) ? Settings.InactiveLetterColor : area2.Color);
         g.FillEllipse(brush, area2.DotPosition.X - dotDiameter/2, area2.DotPosition.Y - dotDiameter/2, dotDiameter, dotDiameter);
+        pen.Dispose();
+        br.Dispose();
+        brush.Dispose();
       }
 
       var brush2 = new SolidBrush(Settings.DefaultLetterColor);

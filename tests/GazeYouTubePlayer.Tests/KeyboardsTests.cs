@@ -266,8 +266,31 @@ namespace GazeYouTubePlayer.Tests
                     LookUntil(cell(keys(window), 3, 6, 7, 10), () => keyboard.Text == "k");
                     LookUntil(cell(keys(window), 2, 6, 8, 10), () => keyboard.Text == "ko");
                     LookUntil(cell(keys(window), 2, 6, 4, 10), () => keyboard.Text == "kot");
+                    // disabled, the keyboard laid out anew for a narrower window does not act, and acts once
+                    // enabled: Backspace ends the bottom row of 1 + 2 + 2 + 2 units
+                    keyboard.Enabled = false;
+                    window.Width -= 100;
+                    window.Refresh();
+                    Point backspace = new Point(keys(window).Left + keys(window).Width * 63 / 73, cell(keys(window), 5, 6, 0, 1).Y);
+                    LookUntil(backspace, () => keyboard.Text != "kot", 1500);
+                    Assert.Equal("kot", keyboard.Text);
+                    keyboard.Enabled = true;
+                    LookUntil(backspace, () => keyboard.Text == "ko");
+                    Cursor.Position = new Point(20, window.Height / 2);
                 });
-                Assert.Equal("kot", text);
+                Assert.Equal("ko", text);
+            }
+        }
+
+        [Fact]
+        public void EveryButtonsLayoutHasAKeyForEachLetter()
+        {
+            foreach (ButtonsLayoutType type in Enum.GetValues(typeof(ButtonsLayoutType)))
+            {
+                var letters = ButtonsLayout.GetButtonsLayout(type).Buttons.SelectMany(row => row).OfType<KeyButton>().Select(key => key.Letter).ToList();
+                // the supervowel layouts give the vowels through their ◊ key
+                string expected = letters.Contains('◊') ? "BCDFGHJKLMNPQRSTVWXZ" : "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+                Assert.All(expected, letter => Assert.Contains(letter, letters));
             }
         }
 
@@ -281,6 +304,8 @@ namespace GazeYouTubePlayer.Tests
                 keyboard.Text = "a ktr";
                 Assert.Equal("komputer", ((ITextEntryWithSuggestions)keyboard).SuggestedWords[0]);
                 LookUntil(cell(keys(window), 0, 6, 0, 6), () => keyboard.Text != "a ktr");
+                // the cursor after the word's space
+                Assert.Equal(keyboard.Text.Length, keyboard.CursorPosition);
             });
             Assert.Equal("a komputer ", text);
         }
@@ -342,10 +367,13 @@ namespace GazeYouTubePlayer.Tests
                 Rectangle r = keys(window);
                 int spacing = (int)(r.Height * 0.075), suggestions = (int)(0.3 * r.Height);
                 int width = (r.Width - 3 * spacing) / 4, height = (r.Height - suggestions - spacing) / 2;
-                LookUntil(new Point(r.Left + 3 * (width + spacing) + width / 2, r.Top + suggestions + height / 2), () => keyboard.Text == "O");
-                LookUntil(new Point(r.Left + width / 2, r.Top + suggestions + height + spacing + height / 2), () => keyboard.Text == "OT");
+                // a suggestion, the first of four, chosen before any group
+                keyboard.Text = "a kom";
+                LookUntil(new Point(r.Left + width / 2, r.Top + (suggestions - spacing) / 2), () => keyboard.Text == "a komputer ");
+                LookUntil(new Point(r.Left + 3 * (width + spacing) + width / 2, r.Top + suggestions + height / 2), () => keyboard.Text == "a komputer O");
+                LookUntil(new Point(r.Left + width / 2, r.Top + suggestions + height + spacing + height / 2), () => keyboard.Text == "a komputer OT");
             });
-            Assert.Equal("OT", text);
+            Assert.Equal("a komputer OT", text);
         }
     }
 
@@ -462,29 +490,58 @@ namespace GazeYouTubePlayer.Tests
             var settings = this.settings(GazeKeyboardType.Circle);
             settings.CircleKeyboardAdditionalSettings.SpeedZoomSection = 40;
             open(settings);
-            // The ring of radius 3/8 of the height starts with "a" to the right of the centre, then "ą", "b"
-            double radius = 0.7 * 0.375 * height, angle = 2 * 2 * Math.PI / 35;
-            lookUntilTyped(0.5 + radius / width, 0.5, "a");
+            // The ring of radius 3/8 of the height starts with "a" to the right of the centre, then "ą", "b", each
+            // 360/35 degrees wide; "a" is looked at 0.48 of the radius out and 3.1 degrees off its middle
+            double radius = 0.7 * 0.375 * height, angle = 2 * 2 * Math.PI / 35, halfway = 0.48 * 0.375 * height, side = 3.1 * Math.PI / 180;
+            lookUntilTyped(0.5 + halfway * Math.Cos(side) / width, 0.5 + halfway * Math.Sin(side) / height, "a");
             look(0.5, 0.03, 500);
             lookUntilTyped(0.5 + radius * Math.Cos(angle) / width, 0.5 + radius * Math.Sin(angle) / height, "ab");
+        }
+
+        [Fact]
+        public void CircleWithBackspaceOutsideShowsTheThirdSuggestionOnTheBlankButton()
+        {
+            var settings = this.settings(GazeKeyboardType.Circle);
+            settings.KeyboardSettings.SuggestionsEnabled = true;
+            settings.CircleKeyboardAdditionalSettings.BackspaceOutsideOfCircle = true;
+            var keyboard = open(settings);
+            keyboard.Text = "a ko";
+            string third = ((ITextEntryWithSuggestions)keyboard).SuggestedWords[2];
+            // the blank button mirrors caps lock on the right, half-way down
+            lookUntilTyped(0.8875, 0.5, "a " + third + " ");
         }
 
         [Fact]
         public void ShortMessagesSendsTheChosenMessageAndKeepsItAmongTheLastMessages()
         {
             var settings = this.settings(GazeKeyboardType.ShortMessages);
+            var additional = settings.ShortMessagesKeyboardAdditionalSettings;
+            // "Potrzeby" on a second page of the root
+            string configuration = Path.Combine(Dir, "messages.cfg");
+            File.WriteAllText(configuration, File.ReadAllText(additional.ConfigurationFilePath).Replace("<region position=\"CrossUpper\" description=\"Potrzeby\"", "<region page=\"1\" position=\"CrossUpper\" description=\"Potrzeby\""));
+            additional.ConfigurationFilePath = configuration;
+            // the messages sent so far, fourteen different ones: four pages of last messages
             string lastMessages = Path.Combine(Dir, "last.txt");
-            File.Copy(settings.ShortMessagesKeyboardAdditionalSettings.LastMessagesFilePath, lastMessages);
-            settings.ShortMessagesKeyboardAdditionalSettings.LastMessagesFilePath = lastMessages;
-            open(settings);
-            // cells of a 3 x 3 grid below the message line: "Potrzeby" (up), "Pić" (left), then Send (lower-right corner)
+            var sent = File.ReadAllLines(additional.LastMessagesFilePath, Encoding.Unicode).Concat(Enumerable.Range(1, 11).Select(i => "Wiadomość " + i + ".")).ToList();
+            File.WriteAllLines(lastMessages, sent, Encoding.Unicode);
+            additional.LastMessagesFilePath = lastMessages;
+            additional.NumberOfLastMessagesPages = 4;
+            // disabled before it is drawn, the keyboard does not turn the page at the lower-right corner
+            Cursor.Position = at(0.5, 0.55);
+            var keyboard = GazeTextEntrySettings.CreateGazeKeyboard(settings);
+            keyboard.Enabled = false;
+            new GazeKeyboardManager(textBox, "Text", keyboard, Screen.PrimaryScreen, false, false, false, false, GazeTextEditorSettings.Default);
+            look(0.88, 0.88, 600);
+            look(0.5, 0.55, 100);
+            keyboard.Enabled = true;
+            // a click there turns it, to "Potrzeby" alone; cells of a 3 x 3 grid below the message line:
+            // "Potrzeby" (up), "Pić" (left), then Send (lower-right corner)
+            keyboard.MouseClicked(at(0.88, 0.88));
             look(0.5, 0.28, 600);
             look(0.19, 0.55, 600);
             lookUntilTyped(0.88, 0.88, "Chcę pić.");
-            // the three shipped messages and the one sent
-            var messages = File.ReadAllLines(lastMessages, Encoding.Unicode);
-            Assert.Equal(4, messages.Length);
-            Assert.Equal("Chcę pić.", messages.Last());
+            // the messages sent so far and the one sent now
+            Assert.Equal(sent.Concat(new[] { "Chcę pić." }), File.ReadAllLines(lastMessages, Encoding.Unicode));
         }
     }
 
