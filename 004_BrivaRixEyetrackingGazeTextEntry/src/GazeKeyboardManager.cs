@@ -425,7 +425,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 DateTime now = DateTime.Now;
                 // The name uses unpadded date parts, for example "GazeData_Anna_2024-3-7
                 // 9-5-2.txt". Two saves within the same second produce the same name.
-                fileName = "GazeData_" + string.Join("-", experimentSettings.SubjectName.Split(Path.GetInvalidFileNameChars())) + "_" + now.Year + "-" + now.Month + "-" +
+                fileName = "GazeData_" + Log.FileNamePart(experimentSettings.SubjectName) + "_" + now.Year + "-" + now.Month + "-" +
                                    now.Day + " " + now.Hour + "-" + now.Minute + "-" + now.Second + ".txt";
                 sheet.Save(fileName);
             }
@@ -872,7 +872,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 using (Bitmap bmp = new Bitmap(bounds.Width, bounds.Height))
                 {
                     keyboardWindow.DrawToBitmap(bmp, bounds);
-                    string fileName = "GazeKeyboardExperiment " + string.Join("-", experimentSettings.SubjectName.Split(Path.GetInvalidFileNameChars())) + " ";
+                    string fileName = "GazeKeyboardExperiment " + Log.FileNamePart(experimentSettings.SubjectName) + " ";
                     fileName += experimentSettings.CurrentTaskIndex + " ";
                     fileName += BrivaRix.DateTimeHelper.CurrentDateTimePathString;
                     fileName += ".png";

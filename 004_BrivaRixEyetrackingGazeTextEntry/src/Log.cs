@@ -104,8 +104,16 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			// name become dashes so the name cannot change the extension or directory; the file
 			// goes to the current working directory.
 			File.WriteAllLines("GazeKeyboardsExperiment " +
-				string.Join("-", subjectName.Split(Path.GetInvalidFileNameChars())).Replace('.', '-').Replace('\'', '-').Replace('\\', '-') + " "
+				FileNamePart(subjectName).Replace('.', '-').Replace('\'', '-').Replace('\\', '-') + " "
                 + DateTimeHelper.CurrentDateTimePathString + ".csv", log.ToArray());
+		}
+
+		/// <summary>
+		/// The name with the characters invalid in file names turned into dashes
+		/// </summary>
+		internal static string FileNamePart(string name)
+		{
+			return string.Join("-", name.Split(Path.GetInvalidFileNameChars()));
 		}
 
 		/// <summary>
