@@ -1,5 +1,4 @@
 using System;
-using BrivaRix.Eyetracking.Eyetracker;
 using QuariLix;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry

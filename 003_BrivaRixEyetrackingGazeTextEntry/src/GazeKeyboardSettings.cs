@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using BrivaRix.Eyetracking.Eyetracker;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

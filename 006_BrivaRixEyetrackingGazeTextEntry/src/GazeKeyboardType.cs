@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using QuariLix.Settings;
 using static QuariLix.Collections.Vocabulary;
-using BrivaRix.Eyetracking.GazeControlsManager;
-using BrivaRix.Eyetracking.GazeTextEntry.GazeTextEditor;
     
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

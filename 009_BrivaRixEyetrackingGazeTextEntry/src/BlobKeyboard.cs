@@ -3,7 +3,6 @@ using System.Linq;
 using static QuariLix.Collections.Vocabulary;
 using System.Drawing;
 using BrivaRix.Eyetracking;
-using BrivaRix.Core.Extensions;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

@@ -6,8 +6,6 @@ using static QuariLix.Collections.Vocabulary;
 using BrivaRix.Eyetracking;
 using System.Drawing;
 using System.Windows.Forms;
-using BrivaRix.Core.Events;
-using BrivaRix.Core.Extensions;
 using BrivaRix.Geometry.WindowsForms;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry

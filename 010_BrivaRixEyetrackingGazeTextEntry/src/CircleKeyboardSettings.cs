@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using BrivaRix.Core.Support;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

@@ -3,10 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 
-using BrivaRix.Geometry.Shapes;
-using BrivaRix.Eyetracking.Eyetracker;
-using BrivaRix.Eyetracking.GazeControlsManager;
-using BrivaRix.Geometry.WindowsFormsHelper;
 
 using Rectangle = System.Drawing.Rectangle;
 using Point = System.Drawing.Point;

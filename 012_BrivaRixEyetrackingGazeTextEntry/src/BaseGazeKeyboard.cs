@@ -1,12 +1,7 @@
 using System;
 using System.Drawing;
 using BrivaRix.Geometry;
-using BrivaRix.Controls.WindowsForms;
 using System.Windows.Forms;
-using BrivaRix.GazeControlsManager;
-using BrivaRix.Core;
-using BrivaRix.Eyetracking.Eyetracker;
-using QuariLix.Text;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

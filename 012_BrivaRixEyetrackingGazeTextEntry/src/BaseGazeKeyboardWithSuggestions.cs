@@ -2,8 +2,6 @@ using System;
 using BrivaRix.Geometry;
 using QuariLix.Collections;
 using static QuariLix.Collections.Vocabulary;
-using QuariLix.Tools;
-using QuariLix.Text;
 
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

@@ -6,7 +6,6 @@ using BrivaRix.Eyetracking;
 using BrivaRix.Geometry;
 using System.Windows.Forms;
 
-using BrivaRix.Core;
 using System.Timers;
 
 using Point = System.Drawing.Point; // this conflicts with BrivaRix.Geometry.Point

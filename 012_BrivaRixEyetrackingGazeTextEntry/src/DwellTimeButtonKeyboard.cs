@@ -6,7 +6,6 @@ using BrivaRix.Eyetracking;
 using BrivaRix.Geometry;
 using BrivaRix.Geometry.WindowsForms;
 
-using BrivaRix.Core;
 
 using System.Windows.Forms;
 using static QuariLix.Collections.Vocabulary;

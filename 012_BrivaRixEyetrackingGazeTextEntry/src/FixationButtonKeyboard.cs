@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using QuariLix.Text;
 using BrivaRix.Geometry.WindowsForms;
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {

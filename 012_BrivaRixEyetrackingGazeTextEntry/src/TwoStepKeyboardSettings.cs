@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using static QuariLix.Collections.Vocabulary;
 using BrivaRix.Geometry;
-using QuariLix.Text;
 namespace BrivaRix.Eyetracking.GazeTextEntry
 {
     public class TwoStepKeyboardSettings

@@ -1,8 +1,6 @@
 using System;
-using QuariLix.Controls.ProgressBars;
 using System.Windows.Forms;
 using BrivaRix.Eyetracking;
-using BrivaRix.Geometry.WindowsFormsHelper;
 using System.Drawing;
 
 namespace BrivaRix.Eyetracking.YouTube

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Management;
 using Google.Apis.YouTube.v3.Data;
 using System.Globalization;
-using BrivaRix.Eyetracking.YouTube.Log4Test;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;

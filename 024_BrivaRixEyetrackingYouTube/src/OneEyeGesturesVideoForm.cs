@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using BrivaRix.Eyetracking;
-using BrivaRix.Eyetracking.GazeControlsManager;
 using BrivaRix.Eyetracking.GazeTextEntry;
 
 
