@@ -317,7 +317,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         protected void play()
         {
             // The before entry is written even when the early return below skips the after entry.
-            logAdd(Log.AcionType.Play, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.Play, 0, Log.ActionStage.Start, getStateDescription());
             Action<string, Label> changeLabel = changeLabelTemporary;
             int state = playbackManager.GetPlayerState();
             // Playing is skipped when the state is already 1, which isVideoPlayed also counts as
@@ -339,7 +339,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
         protected void pause()
         {
-            logAdd(Log.AcionType.Pause, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.Pause, 0, Log.ActionStage.Start, getStateDescription());
             Action<string, Label> changeLabel = changeLabelTemporary;
             int state = playbackManager.GetPlayerState();
             // Pause is skipped for states 0 and 2. State 0 is what isVideoEnded treats as ended.
@@ -403,7 +403,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         //range: 0-100
         protected void setVolume(int newValue)
         {
-            logAdd(Log.AcionType.SetVolume, newValue, 0, getStateDescription());
+            logAdd(Log.AcionType.SetVolume, newValue, Log.ActionStage.Start, getStateDescription());
 
             Action<double, double, string> _showProgressBarAndLabel = showProgressBarAndLabel;
             // GetVolume is marshalled to the UI thread because this method is also called from the
@@ -458,7 +458,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 currentVolume = playbackManager.GetVolume();
             }
 
-            logAdd(Log.AcionType.VolumeUp, currentVolume + volumeStep, 0, getStateDescription());
+            logAdd(Log.AcionType.VolumeUp, currentVolume + volumeStep, Log.ActionStage.Start, getStateDescription());
             playbackManager.VolumeUpAPI(volumeStep);
 
             if (this.InvokeRequired)
@@ -489,7 +489,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                 currentVolume = playbackManager.GetVolume();
             }
 
-            logAdd(Log.AcionType.VolumeDown, currentVolume - volumeStep, 0, getStateDescription());
+            logAdd(Log.AcionType.VolumeDown, currentVolume - volumeStep, Log.ActionStage.Start, getStateDescription());
             playbackManager.VolumeDownAPI(volumeStep);
 
             if (this.InvokeRequired)
@@ -536,7 +536,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
         protected virtual void rewind(double timePercents = 10) //podaję w % czasu filmu
         {
-            logAdd(Log.AcionType.Rewind, timePercents, 0, getStateDescription());
+            logAdd(Log.AcionType.Rewind, timePercents, Log.ActionStage.Start, getStateDescription());
             double currentTime, duration;
             getCurrentTimeAndDuration(out currentTime, out duration);
 
@@ -567,7 +567,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
         protected virtual void fastforward(double timePercent = 10) //podaję w % czasu filmu
         {
-            logAdd(Log.AcionType.FastForward, timePercent, 0, getStateDescription());
+            logAdd(Log.AcionType.FastForward, timePercent, Log.ActionStage.Start, getStateDescription());
             double currentTime, duration;
             getCurrentTimeAndDuration(out currentTime, out duration);
             Action<double, double, string> _showProgressBarAndLabel = showProgressBarAndLabel;
@@ -591,7 +591,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
         protected void setPlaybackTime(double timePercent)
         {
-            logAdd(Log.AcionType.SetPlaybackTime, timePercent, 0, getStateDescription());
+            logAdd(Log.AcionType.SetPlaybackTime, timePercent, Log.ActionStage.Start, getStateDescription());
             double currentTime, duration;
             getCurrentTimeAndDuration(out currentTime, out duration);
             // The current position is expressed as a percentage so the difference can be passed as
@@ -619,7 +619,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         /// </summary>
         protected bool setBrightnessLevel(int levelIndex)
         {
-            logAdd(Log.AcionType.SetBrightness, levelIndex, 0, getStateDescription());
+            logAdd(Log.AcionType.SetBrightness, levelIndex, Log.ActionStage.Start, getStateDescription());
             if (!brightness.SupportForBrightnessControl) return false;
 
             Action<double, double, string> _showProgressBarAndLabel = showProgressBarAndLabel;
@@ -663,7 +663,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             // The index is clamped at 0 here and used for the bar and the log. The level change itself
             // is left to BrightnessDown.
             currentLevelIndex = currentLevelIndex - 1 >= 0 ? currentLevelIndex - 1 : currentLevelIndex;
-            logAdd(Log.AcionType.BrightnessDown, currentLevelIndex, 0, getStateDescription());
+            logAdd(Log.AcionType.BrightnessDown, currentLevelIndex, Log.ActionStage.Start, getStateDescription());
             brightness.BrightnessDown();
 
             if (this.InvokeRequired)
@@ -689,7 +689,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             int currentLevelIndex = brightness.GetLevelIndexFromBrightness(currentBrightness);
             // The index is clamped at the top level here and used for the bar and the log.
             currentLevelIndex = (currentLevelIndex + 1 <= maximumLevelIndex) ? currentLevelIndex + 1 : currentLevelIndex;
-            logAdd(Log.AcionType.BrightnessUp, currentLevelIndex, 0, getStateDescription());
+            logAdd(Log.AcionType.BrightnessUp, currentLevelIndex, Log.ActionStage.Start, getStateDescription());
 
 
             brightness.BrightnessUp();
@@ -709,7 +709,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         #region Control of related videos
         private void previousRelatedVideosBatch(Action<string, int, int> _updateRelatedVideos)
         {
-            logAdd(Log.AcionType.RelativePanelUp, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.RelativePanelUp, 0, Log.ActionStage.Start, getStateDescription());
             // The batch index stays within 0 to maxRelatedVideosBatch - 1, which is 0 to 2.
             if (presentRelatedVideosBatch - 1 >= 0)
             {
@@ -728,7 +728,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
 
         private void nextRelatedVideosBatch(Action<string, int, int> _updateRelatedVideos)
         {
-            logAdd(Log.AcionType.RelativePanelDown, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.RelativePanelDown, 0, Log.ActionStage.Start, getStateDescription());
             if (presentRelatedVideosBatch + 1 < maxRelatedVideosBatch) //mogę zwiększyć grupę
             {
                 presentRelatedVideosBatch++;
@@ -889,8 +889,8 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         /// </summary>
         private void relatedVideoPanel_Click(int relatedVideoPanelNumber)
         {
-            // Numbers outside 0 to 3 leave the action as the enum's zero value.
-            Log.AcionType action = 0;
+            // Numbers outside 0 to 3 leave the action None.
+            Log.AcionType action = Log.AcionType.None;
             switch (relatedVideoPanelNumber)
             {
                 case 0:
@@ -906,7 +906,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
                     action = Log.AcionType.RelativePanel4;
                     break;
             }
-            logAdd(action, relatedVideoPanelNumber, 0, getStateDescription());
+            logAdd(action, relatedVideoPanelNumber, Log.ActionStage.Start, getStateDescription());
             if (this.InvokeRequired)
             {
                 Action<string> aktTytul = aktualizujTytułFilmu;
@@ -989,7 +989,7 @@ namespace BrivaRix.Eyetracking.YouTube.UI
         private void YouTubeVideoForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // The closing entry is added before saving, so it appears in the saved log.
-            logAdd(Log.AcionType.Close, 0, 0, getStateDescription());
+            logAdd(Log.AcionType.Close, 0, Log.ActionStage.Start, getStateDescription());
             try
             {
                 if (experiment)
