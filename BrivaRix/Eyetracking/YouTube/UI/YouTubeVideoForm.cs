@@ -647,8 +647,8 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             if (!brightness.SupportForBrightnessControl) return false;
 
             // For example, 11 levels give a top index of 10, so the start level is 5.
-            int levelsCount = brightness.GetLevelsCount() - 1;
-            int initialLevel = (levelsCount) / 2;
+            int maximumLevelIndex = brightness.GetLevelsCount() - 1;
+            int initialLevel = maximumLevelIndex / 2;
             return setBrightnessLevel(initialLevel);
         }
 
@@ -1020,11 +1020,11 @@ namespace BrivaRix.Eyetracking.YouTube.UI
             getCurrentTimeAndDuration(out currentTime, out duration);
             int currentBrightness = brightness.GetBrightness();
             // Brightness is reported as current value over level count, not over the top index.
-            int maximumLevelIndex = brightness.GetLevelsCount();
+            int levelsCount = brightness.GetLevelsCount();
             int volume = getVolume();
 
             return "state: " + state + "; current time: " + currentTime.ToString(culture) + "; duration: " + duration.ToString(culture)
-                + "; brightness: " + currentBrightness.ToString(culture) + "/" + maximumLevelIndex.ToString(culture) + "; volume: " + volume.ToString(culture)
+                + "; brightness: " + currentBrightness.ToString(culture) + "/" + levelsCount.ToString(culture) + "; volume: " + volume.ToString(culture)
                 + "; " + VideoId.ToString(culture) + "; related videos: " + presentRelatedVideosBatch.ToString(culture) + "/" + maxRelatedVideosBatch.ToString(culture);
         }
         #endregion
