@@ -145,24 +145,24 @@ namespace BrivaRix.Eyetracking.YouTube
             // are computed in OnShown. Both factors are percentages with integer division; for
             // example, a width of 1385 gives 41*1385/100 = 567 for brightness, and a height of 811
             // gives 55*811/100 = 446 for volume.
-            int heightOfBrightness = (41* (this.Width))/ 100;
+            int widthOfBrightness = (41* (this.Width))/ 100;
             int heightOfVolume = (55 * (this.Height)) / 100;
             int leftOfVolume = this.Left + (45 * this.Width) / 100;
             // Region rectangles are in screen coordinates (Left/Top of the form), not client
             // coordinates. Two thirds of each top region lies above the window's top edge, so it
             // can be reached by looking past the window's edge.
-            regionVolumeUp = new Rectangle(leftOfVolume, Top - (heightOfVolume * 2) / 3, heightOfBrightness * 2, heightOfVolume);
+            regionVolumeUp = new Rectangle(leftOfVolume, Top - (heightOfVolume * 2) / 3, widthOfBrightness * 2, heightOfVolume);
             // One third of each bottom region overlaps the window and the remaining two thirds lie
             // below Bottom.
-            regionVolumeDown = new Rectangle(leftOfVolume, Bottom - heightOfVolume / 3, heightOfBrightness * 2  , heightOfVolume);
-            regionBrightnessUp = new Rectangle(Left - ((2 * heightOfBrightness) / 3), Top - (2 * heightOfVolume) / 3, heightOfBrightness, heightOfVolume);
-            regionBrightnessDown = new Rectangle(Left - (2 * heightOfBrightness)/3, Bottom - heightOfVolume / 3, heightOfBrightness, heightOfVolume);
+            regionVolumeDown = new Rectangle(leftOfVolume, Bottom - heightOfVolume / 3, widthOfBrightness * 2  , heightOfVolume);
+            regionBrightnessUp = new Rectangle(Left - ((2 * widthOfBrightness) / 3), Top - (2 * heightOfVolume) / 3, widthOfBrightness, heightOfVolume);
+            regionBrightnessDown = new Rectangle(Left - (2 * widthOfBrightness)/3, Bottom - heightOfVolume / 3, widthOfBrightness, heightOfVolume);
             // Rewind and fast-forward start half a volume height below Top, so they begin below
             // where the top regions end (Top + heightOfVolume/3) and stay clear of them.
-            regionRewind = new Rectangle(Left - ((2 * heightOfBrightness) / 3), Top + heightOfVolume / 2, heightOfBrightness, 2 * heightOfVolume / 3);
+            regionRewind = new Rectangle(Left - ((2 * widthOfBrightness) / 3), Top + heightOfVolume / 2, widthOfBrightness, 2 * heightOfVolume / 3);
             // Fast-forward is anchored to the browser's right edge rather than the form's, so it
             // follows the SwapWebBrowserWithButtons layout.
-            regionFastForward = new Rectangle(webBrowser.Right + 30, Top + heightOfVolume / 2, heightOfBrightness, 2 * heightOfVolume / 3);
+            regionFastForward = new Rectangle(webBrowser.Right + 30, Top + heightOfVolume / 2, widthOfBrightness, 2 * heightOfVolume / 3);
             // The play/pause region pads btnFeedback by 30 px on each side. Its height is three
             // button heights, measured down from btnFeedback when buttons are at the bottom, or up
             // from btnPlayPause's bottom when they are on top.
