@@ -119,11 +119,11 @@ namespace BrivaRix.Eyetracking.YouTube
             while (!this.requestStopGestureAnalysisBackgroundWorker)
             {
                 //get current
-                var now2 = DateTime.Now;
+                var currentTime = DateTime.Now;
                 GesturesEyeDataSample current = new GesturesEyeDataSample
                 {
                     PositionF = et.LeftEyeData.PositionF,
-                    Time = now2,
+                    Time = currentTime,
                     LeftEyeClosed = this.leftEyeClosed,
                     RightEyeClosed = this.rightEyeClosed
                 };
@@ -161,8 +161,8 @@ namespace BrivaRix.Eyetracking.YouTube
 
                 //analyze requests to perform
                 if (current.LeftEyeClosed && current.RightEyeClosed && // PLAY-PAUSE GESTURE
-                    now2 - stateStart.Time > this.gazeGestureSettings.CharacteristicTimes.PauseDelay &&
-                    now2 - LastUpdatePositionStart.Time > this.gazeGestureSettings.CharacteristicTimes.PauseDelay)
+                    currentTime - stateStart.Time > this.gazeGestureSettings.CharacteristicTimes.PauseDelay &&
+                    currentTime - LastUpdatePositionStart.Time > this.gazeGestureSettings.CharacteristicTimes.PauseDelay)
                     this.pause();
                 else
                 {
@@ -227,29 +227,29 @@ namespace BrivaRix.Eyetracking.YouTube
                         // right eye closed counts.
                         var direction = this.gazeGestureSettings.GetDirectionFromEyeData(stateStart, current);
 
-                        // Despite its name, this holds either the brightness level or the volume
+                        // This holds either the brightness level or the volume
                         // level, depending on direction.
-                        int audioLevel = 0;
+                        int volumeOrBrightnessLevel = 0;
 
                         switch (direction)
                         {
                             case GazeGestureSettings.EyeTranslationDirection.Up:
                             case GazeGestureSettings.EyeTranslationDirection.Down:
                                 {
-                                    audioLevel = this.gazeGestureSettings.GetBrightnessLevelFromEyeData(stateStart, current);
+                                    volumeOrBrightnessLevel = this.gazeGestureSettings.GetBrightnessLevelFromEyeData(stateStart, current);
 
                                     // level also stores the last right-eye step, so each new step
                                     // is compared with the previous one.
-                                    if (audioLevel != level)
+                                    if (volumeOrBrightnessLevel != level)
                                         this.changeGesturesImages(ImageType.Brightness);
                                     break;
                                 }
                             case GazeGestureSettings.EyeTranslationDirection.Left:
                             case GazeGestureSettings.EyeTranslationDirection.Right:
                                 {
-                                    audioLevel = this.gazeGestureSettings.GetSoundVolumeLevelFromEyeData(stateStart, current);
+                                    volumeOrBrightnessLevel = this.gazeGestureSettings.GetSoundVolumeLevelFromEyeData(stateStart, current);
 
-                                    if (audioLevel != level)
+                                    if (volumeOrBrightnessLevel != level)
                                         this.changeGesturesImages(ImageType.Volume);
                                     break;
                                 }
@@ -261,7 +261,7 @@ namespace BrivaRix.Eyetracking.YouTube
                                 {
                                     // One volume step happens each time the level rises, not once
                                     // per sample. Moving back toward the start does nothing.
-                                    if (audioLevel > level)
+                                    if (volumeOrBrightnessLevel > level)
                                     {
                                         this.volumeDown();
                                     }
@@ -269,7 +269,7 @@ namespace BrivaRix.Eyetracking.YouTube
                                 }
                             case GazeGestureSettings.EyeTranslationDirection.Right:
                                 {
-                                    if (audioLevel > level)
+                                    if (volumeOrBrightnessLevel > level)
                                     {
                                         this.volumeUp();
                                     }
@@ -279,7 +279,7 @@ namespace BrivaRix.Eyetracking.YouTube
                                 {
                                     // Brightness changes only if the brightness helper reports
                                     // support; the image may still update without it.
-                                    if (audioLevel > level &&
+                                    if (volumeOrBrightnessLevel > level &&
                                         this.brightness.SupportForBrightnessControl)
                                     {
                                         this.brightnessUp();
@@ -288,7 +288,7 @@ namespace BrivaRix.Eyetracking.YouTube
                                 }
                             case GazeGestureSettings.EyeTranslationDirection.Down:
                                 {
-                                    if (audioLevel > level &&
+                                    if (volumeOrBrightnessLevel > level &&
                                         this.brightness.SupportForBrightnessControl)
                                     {
                                         this.brightnessDown();
@@ -299,7 +299,7 @@ namespace BrivaRix.Eyetracking.YouTube
 
                         // Stores the step reached so the next sample only acts on a further
                         // increase. This shares the variable with rewind and fast-forward levels.
-                        level = audioLevel;
+                        level = volumeOrBrightnessLevel;
                     }
                 }
 
