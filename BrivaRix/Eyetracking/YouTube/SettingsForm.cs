@@ -276,7 +276,7 @@ namespace BrivaRix.Eyetracking.YouTube
 		{
 			// Items keep the order of Screen.AllScreens. btnRun_Click relies on this, because it
 			// uses the selected index directly into that array.
-			var deviceNames = from ekran in Screen.AllScreens.Cast<Screen>()
+			var deviceNames = from ekran in Screen.AllScreens
 							  select ekran.DeviceName + " " + ekran.WorkingArea.ToString();
 
 			this.cbDisplayDevice.Items.Clear();
