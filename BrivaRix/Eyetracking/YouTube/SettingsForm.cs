@@ -300,7 +300,7 @@ namespace BrivaRix.Eyetracking.YouTube
 			form.WindowState = FormWindowState.Maximized;
 		}
 
-		private void exportSettingsToXml()
+		private void exportSettingsToTextFile()
 		{
 			List<string> lines = new List<string>(Properties.Settings.Default.Properties.Count);
 			
@@ -363,7 +363,7 @@ namespace BrivaRix.Eyetracking.YouTube
 
 			if (this.cbExperiment.Checked)
 			{
-				this.exportSettingsToXml();
+				this.exportSettingsToTextFile();
 			}
 
 			if(DateTime.Now > new DateTime(2020, 6, 23))
