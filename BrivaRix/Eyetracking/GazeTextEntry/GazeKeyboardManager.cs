@@ -635,7 +635,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             // keyboard, because the text is cleared below.
             if (keyboard == null) throw new BrivaRixException("No gaze keyboard defined");
 
-            Action a1 = () =>
+            Action announceNextTask = () =>
             {
                 lbExperimentString.ForeColor = Color.Lime;
                 lbExperimentString.Refresh();
@@ -643,9 +643,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             };
 
             if (lbExperimentString.InvokeRequired)
-                lbExperimentString.Invoke(a1);
+                lbExperimentString.Invoke(announceNextTask);
             else
-                a1();
+                announceNextTask();
             Thread.Sleep(sleepTimeMs); // indicate switch to next sentence
 
             // get next task and check if is 0 (no more tasks)
@@ -676,7 +676,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     }
                 }
 
-                Action a2 = () =>
+                Action showNextTask = () =>
                 {
                     lbExperimentString.ForeColor = Color.White;
                     lbExperimentString.Text = experimentSettings.CurrentTaskText;
@@ -684,9 +684,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 };
 
                 if (lbExperimentString.InvokeRequired)
-                    lbExperimentString.Invoke(a2);
+                    lbExperimentString.Invoke(showNextTask);
                 else
-                    a2();
+                    showNextTask();
             }
             else
             {
@@ -694,15 +694,15 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 // recordings in the FormClosed handler.
                 Speaker.Speak("Koniec zadania. Dziękuję!");
                 // close window
-                Action a3 = () =>
+                Action closeWindow = () =>
                 {
                     keyboardWindow.Close();
                 };
 
                 if (keyboardWindow.InvokeRequired)
-                    keyboardWindow.Invoke(a3);
+                    keyboardWindow.Invoke(closeWindow);
                 else
-                    a3();
+                    closeWindow();
             }
         }
 
@@ -756,11 +756,11 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 }
 
                 // The debug label is updated even though it stays hidden.
-                Action a1 = () => { lbDebugString.Text = restManager.DebugInfo; };
+                Action showDebugInfo = () => { lbDebugString.Text = restManager.DebugInfo; };
                 if (lbDebugString.InvokeRequired)
-                    lbDebugString.Invoke(a1);
+                    lbDebugString.Invoke(showDebugInfo);
                 else
-                    a1();
+                    showDebugInfo();
             }
 
             if (experimentSettings != null && experimentSettings.TakeScreenshotsOnTextChanged)
