@@ -93,7 +93,6 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             this.useCornerSpecialRegions = useCornerSpecialRegions;
 
             keyboardWindow = new DrawingForm();
-            var leftScreenX = Screen.AllScreens.Min(s => s.Bounds.Left);
             keyboardWindow.StartPosition = FormStartPosition.Manual;
             keyboardWindow.Left = screen.Bounds.Left + 100;
             keyboardWindow.Top = screen.Bounds.Top + 100;
@@ -126,7 +125,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             this.control.GotFocus += control_GotFocus;
             this.control.LostFocus += control_LostFocus;
             this.keyboard.ClosingRequired += keyboard_ClosingRequired;
-            (this.keyboard as ITextEntry).TextChanged += keyboard_TextChanged;
+            this.keyboard.TextChanged += keyboard_TextChanged;
 
             this.hideSystemCursor = hideSystemCursor;
             if (hideSystemCursor) Cursor.Hide();
@@ -232,7 +231,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                             // elapsed: 100 - 100*15000/60000 = 75. It can go negative on the last
                             // tick. The loop stops once value <= 0, which ends the countdown, or
                             // once the keyboard window has closed.
-                            value = totalValue - (int)((double)totalValue * elapsed.TotalMilliseconds / experimentSettings.TimeLimit.Value.TotalMilliseconds);
+                            value = totalValue - (int)(totalValue * elapsed.TotalMilliseconds / experimentSettings.TimeLimit.Value.TotalMilliseconds);
                             bw.ReportProgress(value);
                             Thread.Sleep(100);
                         } while (value > 0 && this.keyboard != null);
