@@ -109,8 +109,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             foreach (Control c in this.Controls)
                 if (c is _ColorPanel)
                 {
-                    (c as _ColorPanel).Left = margin;
-                    (c as _ColorPanel).Width = this.ClientSize.Width - 2 * margin;
+                    c.Left = margin;
+                    c.Width = this.ClientSize.Width - 2 * margin;
                 }
         }
 

@@ -342,7 +342,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
             //TextEntrySettings
             SettingsManager<BaseGazeTextEntrySettings> mgr = new SettingsManager<BaseGazeTextEntrySettings>(
-                (BaseGazeTextEntrySettings)this, storingMethod, GetSettingsFilePath(TextEntrySettingsName, profileName), converters, false, CultureInfo.InvariantCulture);
+                this, storingMethod, GetSettingsFilePath(TextEntrySettingsName, profileName), converters, false, CultureInfo.InvariantCulture);
             mgr.Save();
 
             //KeyboardSettings

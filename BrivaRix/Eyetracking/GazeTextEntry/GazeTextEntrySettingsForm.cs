@@ -115,8 +115,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         {
             //settings
             cbSearchMethod.SelectedIndex = (int)Settings.VocabularySearchMethod;
-            nudNumberOfFixedLetters.Value = (decimal)Settings.LevenshteinSearchingSettings.NumberOfFixedLetters;
-            nudMaximalLevensteinDistance.Value = (decimal)Settings.LevenshteinSearchingSettings.ThresholdLevensteinDistance;
+            nudNumberOfFixedLetters.Value = Settings.LevenshteinSearchingSettings.NumberOfFixedLetters;
+            nudMaximalLevensteinDistance.Value = Settings.LevenshteinSearchingSettings.ThresholdLevensteinDistance;
             cbUseVoiceFeedback.Checked = Settings.UseVoiceFeedback;
             cbMouseClickingEnabled.Checked = Settings.KeyboardSettings.MouseAndTappingEnabled;
             cbHardwareKeyboardEnabled.Checked = Settings.KeyboardSettings.HardwareKeyboardEnabled;
@@ -244,9 +244,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             object ko = Settings.GetKeyboardAdditionalSettings(Settings.KeyboardType);
             if (ko is ButtonsKeyboardSettings)
             {
-                ((ko as ButtonsKeyboardSettings)).ButtonsLayout = ButtonsLayout.GetButtonsLayout(getButtonsLayoutType(this.cbButtonsLayout.SelectedIndex, Settings.KeyboardSettings.UseSupervowel));
+                (ko as ButtonsKeyboardSettings).ButtonsLayout = ButtonsLayout.GetButtonsLayout(getButtonsLayoutType(this.cbButtonsLayout.SelectedIndex, Settings.KeyboardSettings.UseSupervowel));
                 ButtonsKeyboardSettings bs = ko as ButtonsKeyboardSettings;
-                (ko as ButtonsKeyboardSettings).SuggestionsPosition = cbSuggestionsBelowKeyboard.Checked ? ButtonsKeyboardSettings.SuggestionsPanelPosition.Below : ButtonsKeyboardSettings.SuggestionsPanelPosition.Above;
+                bs.SuggestionsPosition = cbSuggestionsBelowKeyboard.Checked ? ButtonsKeyboardSettings.SuggestionsPanelPosition.Below : ButtonsKeyboardSettings.SuggestionsPanelPosition.Above;
                 bs.ShowButtonProgressBars = cbShowButtonsProgressBars.Checked;
                 bs.RoundButtons = cbRoundButtons.Checked;
             }

@@ -136,7 +136,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             TimeSpan timeWindow = backspaceTimestamps.Last() - backspaceTimestamps.First();
             if (timeWindow < settings.MinimalBackspaceScoreCalculationTimeWindow) return 0;
             // Events per second times 1000; 10 events over 300 s give 33.
-            return (int)Math.Round((double)backspaceTimestamps.Count / timeWindow.TotalSeconds * 1000);
+            return (int)Math.Round(backspaceTimestamps.Count / timeWindow.TotalSeconds * 1000);
         }
 
         private int calculateTextEntryLongPauseSubscore()
