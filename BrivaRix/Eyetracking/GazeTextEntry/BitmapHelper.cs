@@ -5,21 +5,21 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 {
   public static class BitmapHelper
   {
-    static void ChangeBitmapColor2(Bitmap bmp, Color color)
+    static void ChangeBitmapColorPixelByPixel(Bitmap bmp, Color color)
     {
       Color source = Color.Magenta;
 
-      for (int y = 0; y < bmp.Width; y++)
+      for (int x = 0; x < bmp.Width; x++)
       {
-        for (int x = 0; x < bmp.Height; x++)
+        for (int y = 0; y < bmp.Height; y++)
         {
-          Color sourceColor = bmp.GetPixel(y, x);
+          Color sourceColor = bmp.GetPixel(x, y);
           // Alpha is not compared, so magenta at any transparency matches.
           if (sourceColor.R == source.R &&
               sourceColor.G == source.G &&
               sourceColor.B == source.B)
           {
-            bmp.SetPixel(y, x, color);
+            bmp.SetPixel(x, y, color);
           }
         }
       }
