@@ -93,7 +93,6 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             this.useCornerSpecialRegions = useCornerSpecialRegions;
 
             keyboardWindow = new DrawingForm();
-            var leftScreenX = Screen.AllScreens.Min(s => s.Bounds.Left);
             keyboardWindow.StartPosition = FormStartPosition.Manual;
             keyboardWindow.Left = screen.Bounds.Left + 100;
             keyboardWindow.Top = screen.Bounds.Top + 100;
@@ -126,7 +125,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             this.control.GotFocus += control_GotFocus;
             this.control.LostFocus += control_LostFocus;
             this.keyboard.ClosingRequired += keyboard_ClosingRequired;
-            (this.keyboard as ITextEntry).TextChanged += keyboard_TextChanged;
+            this.keyboard.TextChanged += keyboard_TextChanged;
 
             this.hideSystemCursor = hideSystemCursor;
             if (hideSystemCursor) Cursor.Hide();
@@ -232,7 +231,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                             // elapsed: 100 - 100*15000/60000 = 75. It can go negative on the last
                             // tick. The loop stops once value <= 0, which ends the countdown, or
                             // once the keyboard window has closed.
-                            value = totalValue - (int)((double)totalValue * elapsed.TotalMilliseconds / experimentSettings.TimeLimit.Value.TotalMilliseconds);
+                            value = totalValue - (int)(totalValue * elapsed.TotalMilliseconds / experimentSettings.TimeLimit.Value.TotalMilliseconds);
                             bw.ReportProgress(value);
                             Thread.Sleep(100);
                         } while (value > 0 && this.keyboard != null);
@@ -635,7 +634,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             // keyboard, because the text is cleared below.
             if (keyboard == null) throw new BrivaRixException("No gaze keyboard defined");
 
-            Action a1 = () =>
+            Action announceNextTask = () =>
             {
                 lbExperimentString.ForeColor = Color.Lime;
                 lbExperimentString.Refresh();
@@ -643,9 +642,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             };
 
             if (lbExperimentString.InvokeRequired)
-                lbExperimentString.Invoke(a1);
+                lbExperimentString.Invoke(announceNextTask);
             else
-                a1();
+                announceNextTask();
             Thread.Sleep(sleepTimeMs); // indicate switch to next sentence
 
             // get next task and check if is 0 (no more tasks)
@@ -676,7 +675,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     }
                 }
 
-                Action a2 = () =>
+                Action showNextTask = () =>
                 {
                     lbExperimentString.ForeColor = Color.White;
                     lbExperimentString.Text = experimentSettings.CurrentTaskText;
@@ -684,9 +683,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 };
 
                 if (lbExperimentString.InvokeRequired)
-                    lbExperimentString.Invoke(a2);
+                    lbExperimentString.Invoke(showNextTask);
                 else
-                    a2();
+                    showNextTask();
             }
             else
             {
@@ -694,15 +693,15 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 // recordings in the FormClosed handler.
                 Speaker.Speak("Koniec zadania. Dziękuję!");
                 // close window
-                Action a3 = () =>
+                Action closeWindow = () =>
                 {
                     keyboardWindow.Close();
                 };
 
                 if (keyboardWindow.InvokeRequired)
-                    keyboardWindow.Invoke(a3);
+                    keyboardWindow.Invoke(closeWindow);
                 else
-                    a3();
+                    closeWindow();
             }
         }
 
@@ -756,11 +755,11 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 }
 
                 // The debug label is updated even though it stays hidden.
-                Action a1 = () => { lbDebugString.Text = restManager.DebugInfo; };
+                Action showDebugInfo = () => { lbDebugString.Text = restManager.DebugInfo; };
                 if (lbDebugString.InvokeRequired)
-                    lbDebugString.Invoke(a1);
+                    lbDebugString.Invoke(showDebugInfo);
                 else
-                    a1();
+                    showDebugInfo();
             }
 
             if (experimentSettings != null && experimentSettings.TakeScreenshotsOnTextChanged)
