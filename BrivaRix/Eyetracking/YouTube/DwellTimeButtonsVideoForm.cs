@@ -179,7 +179,7 @@ namespace BrivaRix.Eyetracking.YouTube
                     // image.
                     if (e.Percent > darkIconThreshold)
                     {
-                        this.btnRewind.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.doublerewindDARK; ;
+                        this.btnRewind.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.doublerewindDARK;
                     }
                 });
 
@@ -196,7 +196,7 @@ namespace BrivaRix.Eyetracking.YouTube
                 {
                     if (e.Percent > darkIconThreshold)
                     {
-                        this.btnFastForward.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.doublefastforwardDARK; ;
+                        this.btnFastForward.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.doublefastforwardDARK;
                     }
                 });
 
@@ -213,7 +213,7 @@ namespace BrivaRix.Eyetracking.YouTube
                 {
                     if (e.Percent > darkIconThreshold)
                     {
-                        this.btnVolumeDown.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.volumedownDARK; ;
+                        this.btnVolumeDown.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.volumedownDARK;
                     }
                 });
 
@@ -230,7 +230,7 @@ namespace BrivaRix.Eyetracking.YouTube
                 {
                     if (e.Percent > darkIconThreshold)
                     {
-                        this.btnVolumeUp.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.volumeupDARK; ;
+                        this.btnVolumeUp.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.volumeupDARK;
                     }
                 });
 
@@ -249,7 +249,7 @@ namespace BrivaRix.Eyetracking.YouTube
                 {
                     if (e.Percent > darkIconThreshold)
                     {
-                        this.btnPlayPause.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.playpause3DARK; ;
+                        this.btnPlayPause.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.playpause3DARK;
                     }
                 });
 
@@ -271,7 +271,7 @@ namespace BrivaRix.Eyetracking.YouTube
                     {
                         if (e.Percent > darkIconThreshold)
                         {
-                            this.btnBrightnessDown.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.brightnessdownDARK; ;
+                            this.btnBrightnessDown.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.brightnessdownDARK;
                         }
                     });
 
@@ -288,7 +288,7 @@ namespace BrivaRix.Eyetracking.YouTube
                     {
                         if (e.Percent > darkIconThreshold)
                         {
-                            this.btnBrightnessUp.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.brightnessupDARK; ;
+                            this.btnBrightnessUp.Image = BrivaRix.Eyetracking.YouTube.Properties.Resources.brightnessupDARK;
                         }
                     });
             }

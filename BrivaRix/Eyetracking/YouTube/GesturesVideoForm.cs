@@ -265,7 +265,7 @@ namespace BrivaRix.Eyetracking.YouTube
                             GazeGestureSettings.EyeTranslationDirection direction = this.gazeGestureSettings.GetDirectionFromEyeData(this.gestureStartSample, currentSample);
                             // Any direction other than Left, including Up and Down, counts as
                             // forward.
-                            bool leftOrRight = direction == GazeGestureSettings.EyeTranslationDirection.Left ? true : false;
+                            bool leftOrRight = direction == GazeGestureSettings.EyeTranslationDirection.Left;
                             // A level of 0 leaves the icons untouched, and it also blocks the seek
                             // at gesture end because poprzedniPoziom stays 0.
                             if (poziom > 0)
@@ -510,7 +510,7 @@ namespace BrivaRix.Eyetracking.YouTube
                     pbLeftEye.Image = this.getEyeImage(leftEyeClosed);
                     break;
                 case ImageType.RightEye:
-                    pbRightEye.Image = this.getEyeImage(rightEyeClosed); ;
+                    pbRightEye.Image = this.getEyeImage(rightEyeClosed);
                     break;
                 case ImageType.Volume:
                     int volume = this.getVolume();
