@@ -69,7 +69,7 @@ namespace BrivaRix.Eyetracking.Data
         /// <returns></returns>
         public static double MilisecondsToSeconds(double miliseconds)
         {
-            return (double)miliseconds / 1000F;
+            return miliseconds / 1000F;
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace BrivaRix.Eyetracking.Data
         /// <returns></returns>
         public static double SecondsToMiliseconds(double seconds)
         {
-            return (double)seconds * 1000F;
+            return seconds * 1000F;
         }
 
         /// <summary>

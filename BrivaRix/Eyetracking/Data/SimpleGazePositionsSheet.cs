@@ -49,7 +49,7 @@ namespace BrivaRix.Eyetracking.Data
         public SimpleGazePositionsSheet(List<SimpleGazePositionSample> data, List<GazeStimulus> stimuli = null)
         {
             // The list is copied, but the sample objects are shared with the caller's list.
-            this.Samples = new List<IGazeDataSample>((IEnumerable<IGazeDataSample>)data);
+            this.Samples = new List<IGazeDataSample>(data);
             if (stimuli != null)
             {
                 // The stimulus list is copied so that later changes to the caller's list do not
