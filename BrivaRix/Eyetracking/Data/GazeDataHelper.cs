@@ -229,10 +229,8 @@ namespace BrivaRix.Eyetracking.Data
             minGazeInsideCalibrationArea = GazePositionCoordinates.Empty;
             maxGazeInsideCalibrationArea = GazePositionCoordinates.Empty;
 
-            foreach (GazeTimeAndPosition current in leftEyeData)
+            foreach (GazeTimeAndPosition gtp in leftEyeData)
             {
-                GazeTimeAndPosition gtp = current;
-
                 // The first point seeds both min and max. A real point equal to Empty's values is
                 // still not equal to Empty, because the empty flag is part of the comparison.
                 if (minGaze == GazePositionCoordinates.Empty)
@@ -300,10 +298,8 @@ namespace BrivaRix.Eyetracking.Data
 
 
             // Right-eye points extend the same bounds, so the results cover both eyes together.
-            foreach (GazeTimeAndPosition current in rightEyeData)
+            foreach (GazeTimeAndPosition gtp in rightEyeData)
             {
-                GazeTimeAndPosition gtp = current;
-
                 if (minGaze == GazePositionCoordinates.Empty)
                 {
                     minGaze = gtp.Position;

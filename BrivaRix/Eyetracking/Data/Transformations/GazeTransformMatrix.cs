@@ -15,8 +15,7 @@ namespace BrivaRix.Eyetracking.Data.Transformations
         public GazePositionCoordinates Transform(GazePositionCoordinates eyeCoordinates) {
             double x = Mxx * eyeCoordinates.X + Myx * eyeCoordinates.Y + MTx;
             double y = Mxy * eyeCoordinates.X + Myy * eyeCoordinates.Y + MTy;
-            GazePositionCoordinates ret = new GazePositionCoordinates(x, y);
-            return ret;
+            return new GazePositionCoordinates(x, y);
         }
     }
 
@@ -150,8 +149,7 @@ namespace BrivaRix.Eyetracking.Data.Transformations
         //| Mxy Myy Mty |
         //| Mxw Myw Mww | 
         public double Det() {
-            double det = m[0] * (m[4] * m[8] - m[5] * m[7]) - m[1] * (m[3] * m[8] - m[5] * m[6]) + m[2] * (m[3] * m[7] - m[4] * m[6]);
-            return det;
+            return m[0] * (m[4] * m[8] - m[5] * m[7]) - m[1] * (m[3] * m[8] - m[5] * m[6]) + m[2] * (m[3] * m[7] - m[4] * m[6]);
         }
 
         // inverse matrix
@@ -170,8 +168,7 @@ namespace BrivaRix.Eyetracking.Data.Transformations
             double[] inverted = new double[] { (m[4] * m[8] - m[5] * m[7]) * coeff, (m[2] * m[7] - m[1] * m[8]) * coeff, (m[1] * m[5] - m[2] * m[4]) * coeff,
                                                (m[5] * m[6] - m[3] * m[8]) * coeff, (m[0] * m[8] - m[2] * m[6]) * coeff, (m[2] * m[3] - m[0] * m[5]) * coeff,
                                                (m[3] * m[7] - m[4] * m[6]) * coeff, (m[1] * m[6] - m[0] * m[7]) * coeff, (m[0] * m[4] - m[1] * m[3]) * coeff };
-            GazeTransformMatrix ret = new GazeTransformMatrix(inverted);
-            return ret;
+            return new GazeTransformMatrix(inverted);
         }
 
         public static GazeTransformMatrix Inverse(GazeTransformMatrix matrix) {
@@ -203,11 +200,9 @@ namespace BrivaRix.Eyetracking.Data.Transformations
         /// </summary>
         public static GazeTransformMatrix Lerp(double coeff, GazeTransformMatrix matrix1, GazeTransformMatrix matrix2) {
             int arraySize = matrix1.m.Length;
-            double[] arrayOfIdentity1 = matrix1.m;
-            double[] arrayOfIdentity2 = matrix2.m;
             double[] interpolatedTransformMatrix = new double[arraySize];
             for (int i = 0; i < arraySize; i++) {
-                interpolatedTransformMatrix[i] = (1.0 - coeff) * arrayOfIdentity1[i] + coeff * arrayOfIdentity2[i];
+                interpolatedTransformMatrix[i] = (1.0 - coeff) * matrix1.m[i] + coeff * matrix2.m[i];
             }
             return new GazeTransformMatrix(interpolatedTransformMatrix);
         }
