@@ -18,13 +18,13 @@ namespace BrivaRix.Eyetracking
 		{
 			activeFrom = DateTime.Now + initialInactivityTime;
 			var weakConsumer = new WeakReference<IGazeConsumer>(consumer);
-			Timer t = timer = new Timer { Interval = Math.Max(1, intervalMiliseconds) };
+			timer = new Timer { Interval = Math.Max(1, intervalMiliseconds) };
 			timer.Tick += (sender, e) =>
 			{
 				IGazeConsumer target;
 				if (!weakConsumer.TryGetTarget(out target))
 				{
-					t.Dispose();
+					timer.Dispose();
 					return;
 				}
 				if (et == null || !target.Enabled || IsInitiallyInactive)
