@@ -328,10 +328,10 @@ namespace BrivaRix.Eyetracking.Data
             }
 
             lines.Add("#" + columnNames);
-            IGazeDataSample[] enumerator = this.Samples.ToArray();
+            IGazeDataSample[] samples = this.Samples.ToArray();
             for (int i = 0; i < this.SampleCount; i++)
             {
-                SimpleGazePositionSample d = enumerator[i] as SimpleGazePositionSample;
+                SimpleGazePositionSample d = samples[i] as SimpleGazePositionSample;
                 long microseconds = d.Microseconds;
                 if (isTimeInRange(microseconds))
                 {
