@@ -42,11 +42,11 @@ namespace BrivaRix.Eyetracking.Data.Evm
                 }
             }
             //fills the rest of transorms if it is necessary
-            int lastMatrixTranformIndex = gazePositions.Last().Key;
+            int lastGazePositionIndex = gazePositions.Last().Key;
             // Samples past the last key are all set to the last given point.
-            if (lastMatrixTranformIndex < gazeDataSheet.SampleCount - 1) {
+            if (lastGazePositionIndex < gazeDataSheet.SampleCount - 1) {
                 GazePositionCoordinates m = gazePositions.Last().Value;
-                for (int j = lastMatrixTranformIndex + 1; j < gazeDataSheet.SampleCount; j++) {
+                for (int j = lastGazePositionIndex + 1; j < gazeDataSheet.SampleCount; j++) {
                     gazeDataSheet.UpdateGazePosition(j, m, m);
                 }
             }
