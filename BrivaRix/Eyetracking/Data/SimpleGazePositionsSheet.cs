@@ -49,7 +49,7 @@ namespace BrivaRix.Eyetracking.Data
         public SimpleGazePositionsSheet(List<SimpleGazePositionSample> data, List<GazeStimulus> stimuli = null)
         {
             // The list is copied, but the sample objects are shared with the caller's list.
-            this.Samples = new List<IGazeDataSample>((IEnumerable<IGazeDataSample>)data);
+            this.Samples = new List<IGazeDataSample>(data);
             if (stimuli != null)
             {
                 // The stimulus list is copied so that later changes to the caller's list do not
@@ -328,10 +328,10 @@ namespace BrivaRix.Eyetracking.Data
             }
 
             lines.Add("#" + columnNames);
-            IGazeDataSample[] enumerator = this.Samples.ToArray();
+            IGazeDataSample[] samples = this.Samples.ToArray();
             for (int i = 0; i < this.SampleCount; i++)
             {
-                SimpleGazePositionSample d = enumerator[i] as SimpleGazePositionSample;
+                SimpleGazePositionSample d = samples[i] as SimpleGazePositionSample;
                 long microseconds = d.Microseconds;
                 if (isTimeInRange(microseconds))
                 {
