@@ -45,14 +45,14 @@ namespace QuariLix.Controls
             if( TickStyle == TickStyle.BottomRight || TickStyle == TickStyle.Both )
                 y2 -= margin;
 
-            Pen p1, p2;
+            Pen darkPen, lightPen;
             // Dark top and left edges with light bottom and right edges give a sunken look.
-            p1 = SystemPens.ControlDark;
-            p2 = SystemPens.ControlLightLight;
-            e.Graphics.DrawLine( p1, x1, y2, x1, y1 );
-            e.Graphics.DrawLine( p1, x1, y1, x2, y1 );
-            e.Graphics.DrawLine( p2, x2, y1, x2, y2 );
-            e.Graphics.DrawLine( p2, x2, y2, x1, y2 );
+            darkPen = SystemPens.ControlDark;
+            lightPen = SystemPens.ControlLightLight;
+            e.Graphics.DrawLine( darkPen, x1, y2, x1, y1 );
+            e.Graphics.DrawLine( darkPen, x1, y1, x2, y1 );
+            e.Graphics.DrawLine( lightPen, x2, y1, x2, y2 );
+            e.Graphics.DrawLine( lightPen, x2, y2, x1, y2 );
 
             Bitmap bitmap;
             bitmap = new Bitmap( Width, Height );
