@@ -175,27 +175,27 @@ namespace QuariLix.Collections
         /// </summary>
         void find(string pattern, byte[] result)
         {
-            Int32 a, b;
+            Int32 slot, pairCount;
             // One extra slot holds the unused slot 0, and the array never shrinks below 13
             // entries.
             Int32[] Szk = new Int32[Math.Max(13, pattern.Length + 1)];
-            UstalPole(Szk, out b, pattern);
-            a = 1;
+            UstalPole(Szk, out pairCount, pattern);
+            slot = 1;
             ZZapis = ZKopf;
 
-            while (ZZapis != null && a <= b)
+            while (ZZapis != null && slot <= pairCount)
             {
-                while (ZZapis != null && Szk[a] > ZZapis.content)
+                while (ZZapis != null && Szk[slot] > ZZapis.content)
                     ZZapis = ZZapis.next;
                 if (ZZapis == null)
                     break;
-                // Skips pattern codes that no node holds. a can pass b here, and then Szk[a] reads
-                // a zero-filled slot or past the array.
-                while (Szk[a] < ZZapis.content && a <= b)
-                    a++;
-                // After a match a advances, so a duplicated pattern pair counts only once per
+                // Skips pattern codes that no node holds. slot can pass pairCount here, and then
+                // Szk[slot] reads a zero-filled slot or past the array.
+                while (Szk[slot] < ZZapis.content && slot <= pairCount)
+                    slot++;
+                // After a match slot advances, so a duplicated pattern pair counts only once per
                 // node.
-                if (Szk[a] == ZZapis.content)
+                if (Szk[slot] == ZZapis.content)
                 {
                     SZapis = ZZapis.wskaznik;
                     while (SZapis != null)
@@ -203,7 +203,7 @@ namespace QuariLix.Collections
                         IncrAusPole(result, SZapis.content);
                         SZapis = SZapis.next;
                     }
-                    a++;
+                    slot++;
                 }
                 if (ZZapis != null)
                     ZZapis = ZZapis.next;
