@@ -27,14 +27,12 @@ namespace QuariLix
         /// </summary>
         public static void DrawRoundedRectangle(this Graphics g, Pen pen, RoundedRectangle roundedRectangle)
         {
-            var path = roundedRectangle.Path;
-            g.DrawPath(pen, path);
+            g.DrawPath(pen, roundedRectangle.Path);
         }
 
         public static void FillRoundedRectangle(this Graphics g, Brush brush, RoundedRectangle roundedRectangle)
         {
-            var path = roundedRectangle.Path;
-            g.FillPath(brush, path);
+            g.FillPath(brush, roundedRectangle.Path);
         }
 
         /// <summary>

@@ -227,9 +227,7 @@ namespace QuariLix.Collections
 
         private ListKeyValue<VocabularyEntry, int> findLevenstein(string pattern, bool usingSupervowel, LevenshteinSearchingSettings settings)
         {
-            var distanceWordsList = getEntriesByLevensteinDistance(pattern, usingSupervowel, settings);
-
-            return distanceWordsList;
+            return getEntriesByLevensteinDistance(pattern, usingSupervowel, settings);
         }
 
         /// <summary>
