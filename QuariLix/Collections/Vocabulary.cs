@@ -313,8 +313,8 @@ namespace QuariLix.Collections
                 }
 
             }
-            var orderedLettersDictionary = from entry in (from entry in lettersDictionary orderby entry.Value descending select entry) select entry.Key;
-            return orderedLettersDictionary.ToArray();
+            var orderedLetters = from entry in (from entry in lettersDictionary orderby entry.Value descending select entry) select entry.Key;
+            return orderedLetters.ToArray();
         }
 
         /// <summary>
@@ -387,9 +387,9 @@ namespace QuariLix.Collections
         /// </summary>
         public static Vocabulary Load(string filePath, Encoding encoding)
         {
-            string[] array = File.ReadAllLines(filePath, encoding);
+            string[] recordLines = File.ReadAllLines(filePath, encoding);
 
-            return new Vocabulary(from recordLine in array
+            return new Vocabulary(from recordLine in recordLines
                                   select VocabularyEntry.ParseRecordLine(recordLine));
         }
 
@@ -398,12 +398,12 @@ namespace QuariLix.Collections
         /// </summary>
         public void Save(string filePath, Encoding encoding)
         {
-            var set = this.Entries;
+            var entries = this.Entries;
 
-            var array = (from entry in set
-                         select entry.ToRecordLine()).ToArray<string>();
+            var recordLines = (from entry in entries
+                               select entry.ToRecordLine()).ToArray<string>();
 
-            File.WriteAllLines(filePath, array, encoding);
+            File.WriteAllLines(filePath, recordLines, encoding);
         }
 
         #endregion

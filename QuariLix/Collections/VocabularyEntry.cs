@@ -68,20 +68,20 @@ namespace QuariLix.Collections
         /// </summary>
         public static VocabularyEntry ParseRecordLine(string recordLine)
         {
-            string[] array = recordLine.Split(recordLineSeparator);
-            string word = array[0];
+            string[] fields = recordLine.Split(recordLineSeparator);
+            string word = fields[0];
             int slashIndex = word.IndexOf('/');
             // A '/' at position 0 is kept, so the word is not truncated to an empty string.
             if(slashIndex > 0)
             {
                 word = word.Substring(0, slashIndex);
             }
-            int frequency = int.Parse(array[1]);
+            int frequency = int.Parse(fields[1]);
 
             int frequencyUser = 0;
-            if(array.Length > 2)
+            if(fields.Length > 2)
             {
-                frequencyUser = int.Parse(array[2]);
+                frequencyUser = int.Parse(fields[2]);
             }
 
             return new VocabularyEntry(word) { Frequency = frequency, FrequencyUser = frequencyUser };

@@ -96,9 +96,9 @@ namespace QuariLix.Settings
 
         public string ConvertValueToString(object value, IFormatProvider formatProvider)
         {
-            var array = (System.Drawing.Color[])value;
+            var colors = (System.Drawing.Color[])value;
             var s = "";
-            foreach (var c in array)
+            foreach (var c in colors)
             {
                 s += colorConverter.ConvertValueToString(c, formatProvider) + separator;
 
