@@ -86,7 +86,7 @@ namespace QuariLix.Collections
         /// </summary>
         public void WordWasUsedByUser(string word)
         {
-            if(word.Contains('◊'))
+            if(word.Contains(TextHelper.SupervowelSymbol))
             {
                 throw new Exception("Attempt to add word with supervowel to vocabulary");
             }
