@@ -91,9 +91,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             int spacing = (int)(r.Height * additionalSettings.RelativeSpacing);
             int buttonWidth = (r.Width - (additionalSettings.NumberOfSuggestions - 1) * spacing) / additionalSettings.NumberOfSuggestions;
             int buttonHeight = (int)(additionalSettings.SuggestionsBarRelativeSize * r.Height - spacing);
-            // SuggestionsPosition value 0 puts the bar at the top; any other value puts it at the
+            // SuggestionsPosition Above puts the bar at the top; any other value puts it at the
             // bottom.
-            int buttonTop = (int)additionalSettings.SuggestionsPosition == 0 ? r.Top : r.Bottom - buttonHeight;
+            int buttonTop = additionalSettings.SuggestionsPosition == TwoStepKeyboardSettings.SuggestionsPanelPosition.Above ? r.Top : r.Bottom - buttonHeight;
  
             suggestionButtonRegions.Clear();
             suggestionRegionsManager = new GazeDwellTimeControlsManager(Settings.Eyetracker, filter, Settings.DwellTime,
@@ -176,7 +176,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             int buttonTop = r.Top;
 
             // With the suggestion bar on top, the keys start below it.
-            if ((int)additionalSettings.SuggestionsPosition == 0) buttonTop += suggestionHeight;
+            if (additionalSettings.SuggestionsPosition == TwoStepKeyboardSettings.SuggestionsPanelPosition.Above) buttonTop += suggestionHeight;
 
             firstStepButtonRegions.Clear();
             firstStepRegionsManager = new GazeDwellTimeControlsManager(Settings.Eyetracker,
@@ -256,7 +256,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             int buttonHeight = (r.Value.Height - suggestionHeight - spacing) / 2;
             int buttonTop = r.Value.Top;
 
-            if ((int)additionalSettings.SuggestionsPosition == 0) buttonTop += suggestionHeight;
+            if (additionalSettings.SuggestionsPosition == TwoStepKeyboardSettings.SuggestionsPanelPosition.Above) buttonTop += suggestionHeight;
 
             secondStepButtonRegions.Clear();
             secondStepRegionsManager = new GazeDwellTimeControlsManager(Settings.Eyetracker,
