@@ -243,16 +243,14 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             if (secondStepRegionsManager != null) secondStepRegionsManager.Dispose();
             secondStepRegionsManager = null;
             GC.Collect();
-            int numberOfButtonsInRow = 2;
+            int numberOfButtonRows = 2;
             int spacing = (int)(r.Value.Height * additionalSettings.RelativeSpacing);
             int suggestionHeight = Settings.SuggestionsEnabled ? (int)(additionalSettings.SuggestionsBarRelativeSize * r.Value.Height) : 0;
             // One extra cell for the Go back button; e.g. 5 letters plus back = 6 cells in 2 rows
             // gives 3 columns.
-            int buttonRows = (int)Math.Ceiling(1.0 * (lettersSelectedInFirstStep.Length + 1) / numberOfButtonsInRow);
+            int buttonColumns = (int)Math.Ceiling(1.0 * (lettersSelectedInFirstStep.Length + 1) / numberOfButtonRows);
 
-            // Despite its name, buttonRows is the number of columns here, so the width is divided
-            // among the columns.
-            int buttonWidth = (r.Value.Width - (buttonRows - 1) * spacing) / buttonRows;
+            int buttonWidth = (r.Value.Width - (buttonColumns - 1) * spacing) / buttonColumns;
             int buttonHeight = (r.Value.Height - suggestionHeight - spacing) / 2;
             int buttonTop = r.Value.Top;
 
@@ -281,7 +279,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 secondStepButtonRegions.Add(id, buttonRegion);
 
                 ix++;
-                if (ix >= buttonRows)
+                if (ix >= buttonColumns)
                 {
                     iy++;
                     ix = 0;
