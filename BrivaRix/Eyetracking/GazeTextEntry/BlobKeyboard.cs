@@ -95,7 +95,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                         double vectorThumbAccumulationBtnLength = vectorThumbAccumulationBtn.Length;
                         // Example: zone radius 40, disk 200 px to the right, so the vector
                         // (-200,0) becomes (-40,0) and the disk lands 40 px right of centre.
-                        vectorThumbAccumulationBtn *= (float)(1.0 * accumulationButtonRadii / (double)vectorThumbAccumulationBtnLength);
+                        vectorThumbAccumulationBtn *= (float)(1.0 * accumulationButtonRadii / vectorThumbAccumulationBtnLength);
                         int posX = (int)((double)accumulationButtonRegion.Shape.Center.X + vectorThumbAccumulationBtn.X);
                         int posY = (int)((double)accumulationButtonRegion.Shape.Center.Y + vectorThumbAccumulationBtn.Y);
 

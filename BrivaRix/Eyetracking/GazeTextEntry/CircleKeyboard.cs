@@ -253,8 +253,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 					{
 						// Ghost letters sit outside the ring, 6% of the area height beyond its
 						// edge.
-						float ghostX = (float)((arcRadius + (double)area.Size.Height * 0.06) * Math.Sin(angleRad));
-						float ghostY = (float)((arcRadius + (double)area.Size.Height * 0.06) * Math.Cos(angleRad));
+						float ghostX = (float)((arcRadius + area.Size.Height * 0.06) * Math.Sin(angleRad));
+						float ghostY = (float)((arcRadius + area.Size.Height * 0.06) * Math.Cos(angleRad));
 						g.DrawString(capsLockButton.IsPressedOn ? letter.ToUpper() : letter.ToLower(), Settings.BaseFont, Brushes.DimGray, arcCenterX + ghostX - Settings.BaseFont.Size / 2, arcCenterY - ghostY - Settings.BaseFont.Size / 2);
 					}
 					
@@ -746,9 +746,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
 			// Caps lock sits at the left edge. It is 17.5% of the width, 16% of the height, inset
 			// 2.5% and vertically centred. The blank button mirrors it on the right.
-			int capsLockButtonWidth = (int)((double)area.Size.Width * 0.175);
-			int capsLockButtonHeight = (int)((double)area.Size.Height * 0.16);
-			int capsLockButtonX = (int)((double)area.Size.Width * 0.025);
+			int capsLockButtonWidth = (int)(area.Size.Width * 0.175);
+			int capsLockButtonHeight = (int)(area.Size.Height * 0.16);
+			int capsLockButtonX = (int)(area.Size.Width * 0.025);
 			int capsLockButtonY = area.Size.Height / 2 - capsLockButtonHeight / 2;
 
 			BrivaRix.Geometry.Rectangle capsLockButtonRect = new BrivaRix.Geometry.Rectangle(capsLockButtonX, capsLockButtonY, capsLockButtonWidth, capsLockButtonHeight);
@@ -756,9 +756,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			capsLockButton = new SpecialButton {X = capsLockButtonX, Y = capsLockButtonY, Width = capsLockButtonWidth, Height = capsLockButtonHeight, FocusedColor = Color.Yellow, UnFocusedColor = Color.White};
 			regionsManager.AddRegion(capsLockButtonRect, false, regionCapsLockButtonRecation, null);
 
-			int blankButtonWidth = (int)((double)area.Size.Width * 0.175);
-			int blankButtonHeight = (int)((double)area.Size.Height * 0.16);
-			int blankButtonX = area.Size.Width - blankButtonWidth - (int)((double)area.Size.Width * 0.025);
+			int blankButtonWidth = (int)(area.Size.Width * 0.175);
+			int blankButtonHeight = (int)(area.Size.Height * 0.16);
+			int blankButtonX = area.Size.Width - blankButtonWidth - (int)(area.Size.Width * 0.025);
 			int blankButtonY = area.Size.Height / 2 - blankButtonHeight / 2;
 
             Action<int, RegionStateChangedEventArgs> suggestionButtonReaction = null;
@@ -898,7 +898,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			List<Point> points = new List<Point>();
 			// numberOfPoints + 1 points are produced so that both ends of the arc are included.
 			// For example, 0 to 360 with 50 gives a 7.2 degree step.
-			double arleStep = (double)(endAngle - startAngle) / numberOfPoints;
+			double arleStep = (endAngle - startAngle) / numberOfPoints;
 			int arcCenterX = area.Size.Width / 2;
 			int arcCenterY = area.Size.Height / 2;
 

@@ -542,7 +542,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
             for (int fieldIndex = 0; fieldIndex < fields.Length; fieldIndex++)
             {
-                KeyField field = (KeyField)fields[fieldIndex];
+                KeyField field = fields[fieldIndex];
 
                 changePenColor(pen, field, regionsManager.GetRegionState(field.RegionId));
 
