@@ -386,17 +386,17 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     this.suggestionButtons[i].ProgressBarColor = this.Settings.ReactionLetterColor;
                 }
 
-                var tmp = r.Top;
+                var suggestionsTop = r.Top;
 
                 if (this.Settings.SuggestionsEnabled)
                 {
                     // Below places the row at the bottom edge; otherwise it stays at the top,
                     // matching the shift applied above.
                     if (this.AdditionalSettings.SuggestionsPosition == ButtonsKeyboardSettings.SuggestionsPanelPosition.Below)
-                        tmp = r.Bottom - (int)unitHeight;
+                        suggestionsTop = r.Bottom - (int)unitHeight;
                 }
 
-                Rectangle suggestionsRegion = new Rectangle(r.Left, tmp, r.Width, (int)unitHeight);
+                Rectangle suggestionsRegion = new Rectangle(r.Left, suggestionsTop, r.Width, (int)unitHeight);
                 this.defineRowShapes(suggestionsRegion, this.suggestionButtons);
 
                 this.numberOfButtons += this.suggestionButtons.Length;
@@ -451,19 +451,19 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     if (button is KeyButton)
                     {
                         var keyButton = button as KeyButton;
-                        var same = char.ToUpper(keyButton.Letter);
-                        char? altSame = (keyButton.AltLetter.HasValue ? new char?(char.ToUpper(keyButton.AltLetter.Value)) : null);
+                        var upperLetter = char.ToUpper(keyButton.Letter);
+                        char? upperAltLetter = (keyButton.AltLetter.HasValue ? new char?(char.ToUpper(keyButton.AltLetter.Value)) : null);
                         // Only the first NumberOfSuggestedLetters entries are compared,
                         // case-insensitively, with both letter and alt letter.
                         for (int i = 0; i < Math.Min(this.SuggestedLetters.Length, Settings.NumberOfSuggestedLetters); i++)
                         {
-                            var a = same == char.ToUpper(this.SuggestedLetters[i]);
-                            var b = altSame == char.ToUpper(this.SuggestedLetters[i]);
-                            if (a || b)
+                            var letterMatches = upperLetter == char.ToUpper(this.SuggestedLetters[i]);
+                            var altLetterMatches = upperAltLetter == char.ToUpper(this.SuggestedLetters[i]);
+                            if (letterMatches || altLetterMatches)
                                 brush.Color = this.Settings.ReactionLetterColor;
                             // A match only on the alt letter flags the Alt key for highlighting;
                             // this flag is reset at the start of each full redraw.
-                            if (b)
+                            if (altLetterMatches)
                                 this.altSpecialButtonSuggested = true;
                         }
                     }
@@ -492,8 +492,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 string label = button.Description; ;
                 if (button is KeyButton)
                     label = state.Shift || state.CapsLock ? label.ToUpper() : label.ToLower();
-                SizeF height = g.MeasureString(label, font);
-                g.DrawString(label, font, brush, region.Left + region.Width / 2 - (height.Width / 2), region.Top + region.Height / 2 - (height.Height/2));
+                SizeF labelSize = g.MeasureString(label, font);
+                g.DrawString(label, font, brush, region.Left + region.Width / 2 - (labelSize.Width / 2), region.Top + region.Height / 2 - (labelSize.Height/2));
 
                 // The alt label is inset from the top right corner, twice as far on ellipses to
                 // stay inside the curve.
@@ -507,8 +507,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 if (button is KeyButton)
                     if (!string.IsNullOrWhiteSpace(label))
                         label = state.Shift || state.CapsLock ? label.ToUpper() : label.ToLower();
-                height = g.MeasureString(label, font);
-                g.DrawString(label, font, brush, region.Right - height.Width - offset, region.Top + offset);
+                labelSize = g.MeasureString(label, font);
+                g.DrawString(label, font, brush, region.Right - labelSize.Width - offset, region.Top + offset);
                 font.Dispose();
             }
 
