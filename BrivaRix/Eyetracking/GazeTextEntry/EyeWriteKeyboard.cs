@@ -183,27 +183,27 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
       }
 
       //illuminate target regions
-      foreach (var area2 in gazeAreas)
+      foreach (var cornerArea in gazeAreas)
       {
-        var gazeArea = area2.Area;
-        var pen = new Pen((state.Inactive) ? Settings.InactiveLetterColor : area2.Color, penWidth);
+        var gazeArea = cornerArea.Area;
+        var pen = new Pen((state.Inactive) ? Settings.InactiveLetterColor : cornerArea.Color, penWidth);
         // Alpha 30 lets the corner fill stay faint while the outline uses the full colour.
-        var br = new SolidBrush((state.Inactive) ? Settings.InactiveLetterColor : Color.FromArgb(30, area2.Color));
+        var br = new SolidBrush((state.Inactive) ? Settings.InactiveLetterColor : Color.FromArgb(30, cornerArea.Color));
         if (AdditionalSettings.DrawCornerAreas)
         {
           g.FillRectangle(br, gazeArea);
           g.DrawRectangle(pen, gazeArea);
         }
-        var brush = new SolidBrush((state.Inactive) ? Settings.InactiveLetterColor : area2.Color);
-        g.FillEllipse(brush, area2.DotPosition.X - dotDiameter/2, area2.DotPosition.Y - dotDiameter/2, dotDiameter, dotDiameter);
+        var brush = new SolidBrush((state.Inactive) ? Settings.InactiveLetterColor : cornerArea.Color);
+        g.FillEllipse(brush, cornerArea.DotPosition.X - dotDiameter/2, cornerArea.DotPosition.Y - dotDiameter/2, dotDiameter, dotDiameter);
         pen.Dispose();
         br.Dispose();
         brush.Dispose();
       }
 
-      var brush2 = new SolidBrush(Settings.DefaultLetterColor);
+      var textBrush = new SolidBrush(Settings.DefaultLetterColor);
       var font = new Font(FontFamily.GenericSansSerif, 20);
-      g.DrawString(Text + "_", font, brush2, 500,200);
+      g.DrawString(Text + "_", font, textBrush, 500,200);
 
       g.DrawString(debugText, new Font(FontFamily.GenericSansSerif, 10), Brushes.Purple, 500,230);
     }
@@ -272,10 +272,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
     {
       var bitmapStandardColor = Color.Magenta;
 
-			Bitmap task_image = bmp;
-
 			// Lock the bitmap's bits.  
-			Rectangle rect = new Rectangle(0, 0, task_image.Width, task_image.Height);
+			Rectangle rect = new Rectangle(0, 0, bmp.Width, bmp.Height);
 			// Locking as 32bpp ARGB fixes the byte order to B, G, R, A in each 4-byte step, which
 			// the loop below depends on.
 			BitmapData bmpData = bmp.LockBits(rect,
