@@ -197,7 +197,6 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                             value -= contactForceCoefficientChanged * e;
                             break;
                         case Coordinate.Y:
-                            var xCelYY = y[4 * (type) + 2]; //położenie typu Y;
                             e = lunetaPuncktDocelowyrK * lunetaPuncktDocelowyrK * (xCelY - xY);
                             value -= contactForceCoefficientChanged * e;
                             break;

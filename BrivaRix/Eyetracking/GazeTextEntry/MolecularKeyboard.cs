@@ -200,7 +200,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     double angle = Math.Atan2(vectorOdchylLiter.Y, vectorOdchylLiter.X);
                     // Rest distance between two centres is the initial gap plus both current radii
                     // plus the margin, so the springs stretch as disks grow.
-                    double springLengthInDebensityNoise = springLengths[type, j] + buttonsDistance;
+                    double restCentersDistance = springLengths[type, j] + buttonsDistance;
                     double contactForceCoefficientChanged = 1.0;
                     if (distance < buttonsDistance)
                     {
@@ -211,16 +211,16 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     switch (coordinate)
                     {
                         case Coordinate.X:
-                            var r = springLengthInDebensityNoise * Math.Cos(angle);
-                            var xYY = y[4 * j];
+                            var r = restCentersDistance * Math.Cos(angle);
+                            var neighbourPosition = y[4 * j];
                             // Stiffness enters as force² (0.05² = 0.0025).
-                            double e = force * force * (xYY - xX - r);
+                            double e = force * force * (neighbourPosition - xX - r);
                             value += contactForceCoefficientChanged * e;
                             break;
                         case Coordinate.Y:
-                            r = springLengthInDebensityNoise * Math.Sin(angle);
-                            xYY = y[4 * j + 2];
-                            e = force * force * (xYY - xY - r);
+                            r = restCentersDistance * Math.Sin(angle);
+                            neighbourPosition = y[4 * j + 2];
+                            e = force * force * (neighbourPosition - xY - r);
                             value += contactForceCoefficientChanged * e;
                             break;
                     }
