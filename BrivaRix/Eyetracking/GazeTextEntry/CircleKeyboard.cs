@@ -664,15 +664,15 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			for (int i = 0; i < _letterColors.Count; i++)
 			{
                 _letterColors_enumerator.MoveNext();
-				float buttonAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
+				float endAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
 				// Inner arc points, then outer arc points running back, 51 each, form the outline of
 				// the sector.
-				List<Point> points1 = generatePointsOnArc(buttonAngle + 90, startAngle + 90, 50, arcRadius, area);
-				List<Point> points2 = generatePointsOnArc(startAngle + 90, buttonAngle + 90, 50, arcInnerRadius, area);
+				List<Point> outerArcPoints = generatePointsOnArc(endAngle + 90, startAngle + 90, 50, arcRadius, area);
+				List<Point> innerArcPoints = generatePointsOnArc(startAngle + 90, endAngle + 90, 50, arcInnerRadius, area);
 
 				List<Point> polygonPoints = new List<Point>();
-				polygonPoints.AddRange(points2);
-				polygonPoints.AddRange(points1);
+				polygonPoints.AddRange(innerArcPoints);
+				polygonPoints.AddRange(outerArcPoints);
 
 				Polygon polygon = new Polygon(polygonPoints.ToArray());
 				int letterRegionId = regionsManager.AddRegion(polygon, false, regionReaction, regionActivate, regionReturnToNormal);
@@ -870,20 +870,20 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			for (int i = 0; i < _letterColors.Count; i++)
 			{
                 _letterColors_enumerator.MoveNext();
-				float buttonAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
-				List<Point> points1 = generatePointsOnArc(buttonAngle + this.initialAngle + 90, startAngle + this.initialAngle + 90, 50, arcRadius, area);
-				List<Point> points2 = generatePointsOnArc(startAngle + this.initialAngle + 90, buttonAngle + this.initialAngle + 90, 20, arcInnerRadius, area);
+				float endAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
+				List<Point> outerArcPoints = generatePointsOnArc(endAngle + this.initialAngle + 90, startAngle + this.initialAngle + 90, 50, arcRadius, area);
+				List<Point> innerArcPoints = generatePointsOnArc(startAngle + this.initialAngle + 90, endAngle + this.initialAngle + 90, 20, arcInnerRadius, area);
 				
 				// Points along both straight edges of the sector, each between the arc ends it
 				// joins: outwards at the end, inwards at the start.
-				List<Point> points3 = generatePointsOnRadius(startAngle + this.initialAngle + 90, 10, arcRadius, arcInnerRadius, area);
-				List<Point> points4 = generatePointsOnRadius(buttonAngle + this.initialAngle + 90, 10, arcInnerRadius, arcRadius, area);
+				List<Point> startEdgePoints = generatePointsOnRadius(startAngle + this.initialAngle + 90, 10, arcRadius, arcInnerRadius, area);
+				List<Point> endEdgePoints = generatePointsOnRadius(endAngle + this.initialAngle + 90, 10, arcInnerRadius, arcRadius, area);
 
 				List<Point> polygonPoints = new List<Point>();
-				polygonPoints.AddRange(points2);
-				polygonPoints.AddRange(points4);
-				polygonPoints.AddRange(points1);
-				polygonPoints.AddRange(points3);
+				polygonPoints.AddRange(innerArcPoints);
+				polygonPoints.AddRange(endEdgePoints);
+				polygonPoints.AddRange(outerArcPoints);
+				polygonPoints.AddRange(startEdgePoints);
 				Polygon polygon = new Polygon(polygonPoints.ToArray());
 				regionsManager.UpdateRegion(i, polygon);
 
@@ -1260,10 +1260,10 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			{
 				// With the outside backspace, 2 and 3 are backspace and space, so the blank button
 				// after them shows the third word.
-				int word = this.AdditionalSettings.BackspaceOutsideOfCircle && i > 3 ? i - 2 : i;
-				if(this.SuggestedWords != null && SuggestedWords.Count() > word)
+				int wordIndex = this.AdditionalSettings.BackspaceOutsideOfCircle && i > 3 ? i - 2 : i;
+				if(this.SuggestedWords != null && SuggestedWords.Count() > wordIndex)
 				{
-					cornerButtons[i].Word = SuggestedWords[word];
+					cornerButtons[i].Word = SuggestedWords[wordIndex];
 				}
 				else
 				{
