@@ -275,7 +275,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 // wide CrossLeft cell at x=50 becomes x=-550, 900 wide. The center is never
                 // enlarged.
                 int outsideEnlargementFactor = 3;
-                int other = 3;
+                int verticalEnlargementFactor = 3;
                 switch (contentPosition)
                 {
                     case ContentPosition.None:
@@ -285,17 +285,17 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                     case ContentPosition.CrossRight:
                         return new BrivaRix.Geometry.Rectangle(CrossRightRect.Left, CrossRightRect.Top, outsideEnlargementFactor * CrossRightRect.Width, CrossRightRect.Height);
                     case ContentPosition.CrossUpper:
-                        return new BrivaRix.Geometry.Rectangle(CrossUpperRect.Left, CrossUpperRect.Top - (other - 1) * CrossUpperRect.Height, CrossUpperRect.Width, other * CrossUpperRect.Height);
+                        return new BrivaRix.Geometry.Rectangle(CrossUpperRect.Left, CrossUpperRect.Top - (verticalEnlargementFactor - 1) * CrossUpperRect.Height, CrossUpperRect.Width, verticalEnlargementFactor * CrossUpperRect.Height);
                     case ContentPosition.CrossLower:
-                        return new BrivaRix.Geometry.Rectangle(CrossLowerRect.Left, CrossLowerRect.Top, CrossLowerRect.Width, other * CrossLowerRect.Height);
+                        return new BrivaRix.Geometry.Rectangle(CrossLowerRect.Left, CrossLowerRect.Top, CrossLowerRect.Width, verticalEnlargementFactor * CrossLowerRect.Height);
                     case ContentPosition.Back:
-                        return new BrivaRix.Geometry.Rectangle(BackRect.Left - (outsideEnlargementFactor - 1) * BackRect.Width, BackRect.Top - (other - 1) * BackRect.Height, outsideEnlargementFactor * BackRect.Width, other * BackRect.Height);
+                        return new BrivaRix.Geometry.Rectangle(BackRect.Left - (outsideEnlargementFactor - 1) * BackRect.Width, BackRect.Top - (verticalEnlargementFactor - 1) * BackRect.Height, outsideEnlargementFactor * BackRect.Width, verticalEnlargementFactor * BackRect.Height);
                     case ContentPosition.Cancel:
-                        return new BrivaRix.Geometry.Rectangle(CancelRect.Left, CancelRect.Top - (other - 1) * CancelRect.Height, outsideEnlargementFactor * CancelRect.Width, other * CancelRect.Height);
+                        return new BrivaRix.Geometry.Rectangle(CancelRect.Left, CancelRect.Top - (verticalEnlargementFactor - 1) * CancelRect.Height, outsideEnlargementFactor * CancelRect.Width, verticalEnlargementFactor * CancelRect.Height);
                     case ContentPosition.PreviousPageOrReset:
-                        return new BrivaRix.Geometry.Rectangle(PreviousPageOrResetRect.Left - (outsideEnlargementFactor - 1) * PreviousPageOrResetRect.Width, PreviousPageOrResetRect.Top, outsideEnlargementFactor * PreviousPageOrResetRect.Width, other * PreviousPageOrResetRect.Height);
+                        return new BrivaRix.Geometry.Rectangle(PreviousPageOrResetRect.Left - (outsideEnlargementFactor - 1) * PreviousPageOrResetRect.Width, PreviousPageOrResetRect.Top, outsideEnlargementFactor * PreviousPageOrResetRect.Width, verticalEnlargementFactor * PreviousPageOrResetRect.Height);
                     case ContentPosition.NextPageOrClose:
-                        return new BrivaRix.Geometry.Rectangle(NextPageOrCloseRect.Left, NextPageOrCloseRect.Top, outsideEnlargementFactor * NextPageOrCloseRect.Width, other * NextPageOrCloseRect.Height);
+                        return new BrivaRix.Geometry.Rectangle(NextPageOrCloseRect.Left, NextPageOrCloseRect.Top, outsideEnlargementFactor * NextPageOrCloseRect.Width, verticalEnlargementFactor * NextPageOrCloseRect.Height);
                     default:
                         return BrivaRix.Geometry.WindowsForms.Conversions.ToBrivaRixRectangle(GetVisibleRegionArea(contentPosition));
                 }
