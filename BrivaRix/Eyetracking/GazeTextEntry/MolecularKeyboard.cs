@@ -393,7 +393,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         }
 
 
-        #region rysowanie i na³adowanie button kanpek
+        #region rysowanie i naładowanie button kanpek
 
         #region rysowanie regionow
 
