@@ -63,11 +63,11 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         protected override void defineShapes(System.Drawing.Rectangle r, Button[][] keyButtons, bool dontClear = false)
         {
             double spacingBetweenUpperAndBottomButtons = 0.1;
-            int upperButtonsWidth = (int)(r.Height * (1 - spacingBetweenUpperAndBottomButtons) / 2);
-            System.Drawing.Rectangle upperButtonsArea = new System.Drawing.Rectangle(r.Left, r.Top, r.Width, upperButtonsWidth);
+            int upperButtonsHeight = (int)(r.Height * (1 - spacingBetweenUpperAndBottomButtons) / 2);
+            System.Drawing.Rectangle upperButtonsArea = new System.Drawing.Rectangle(r.Left, r.Top, r.Width, upperButtonsHeight);
 
-            int bottomButtonsWidth = upperButtonsWidth;
-            System.Drawing.Rectangle bottomButtonsArea = new System.Drawing.Rectangle(r.Left, r.Top + upperButtonsWidth + (int)(spacingBetweenUpperAndBottomButtons * r.Height), r.Width, bottomButtonsWidth);
+            int bottomButtonsHeight = upperButtonsHeight;
+            System.Drawing.Rectangle bottomButtonsArea = new System.Drawing.Rectangle(r.Left, r.Top + upperButtonsHeight + (int)(spacingBetweenUpperAndBottomButtons * r.Height), r.Width, bottomButtonsHeight);
 
 
             // The bottom band is laid out first with suggestions below it. The upper band then
@@ -128,8 +128,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
         /// </summary>
         public override void MouseClicked(System.Drawing.Point cursorLocation)
         {
-            var toButtonsCursor = cursorLocation;
-            var pointOnScreen = Conversions.ToBrivaRixPoint(toButtonsCursor);
+            var pointOnScreen = Conversions.ToBrivaRixPoint(cursorLocation);
 
             foreach (var item in _buttonRegions)
             {
@@ -140,7 +139,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 {
                     // The button's centre is passed as the second point to mimic a gaze leave
                     // event.
-                    buttonAction(regionId, new RegionStateChangedEventArgs(regionId, regionsManager.GetControl(regionId), toButtonsCursor, Conversions.ToSystemDrawingPoint(buttonRegion.Shape.Center.ToPoint())));
+                    buttonAction(regionId, new RegionStateChangedEventArgs(regionId, regionsManager.GetControl(regionId), cursorLocation, Conversions.ToSystemDrawingPoint(buttonRegion.Shape.Center.ToPoint())));
                 }
             }
         }
