@@ -253,8 +253,8 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 					{
 						// Ghost letters sit outside the ring, 6% of the area height beyond its
 						// edge.
-						float ghostX = (float)((arcRadius + (double)area.Size.Height * 0.06) * Math.Sin(angleRad));
-						float ghostY = (float)((arcRadius + (double)area.Size.Height * 0.06) * Math.Cos(angleRad));
+						float ghostX = (float)((arcRadius + area.Size.Height * 0.06) * Math.Sin(angleRad));
+						float ghostY = (float)((arcRadius + area.Size.Height * 0.06) * Math.Cos(angleRad));
 						g.DrawString(capsLockButton.IsPressedOn ? letter.ToUpper() : letter.ToLower(), Settings.BaseFont, Brushes.DimGray, arcCenterX + ghostX - Settings.BaseFont.Size / 2, arcCenterY - ghostY - Settings.BaseFont.Size / 2);
 					}
 					
@@ -664,15 +664,15 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			for (int i = 0; i < _letterColors.Count; i++)
 			{
                 _letterColors_enumerator.MoveNext();
-				float buttonAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
+				float endAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
 				// Inner arc points, then outer arc points running back, 51 each, form the outline of
 				// the sector.
-				List<Point> points1 = generatePointsOnArc(buttonAngle + 90, startAngle + 90, 50, arcRadius, area);
-				List<Point> points2 = generatePointsOnArc(startAngle + 90, buttonAngle + 90, 50, arcInnerRadius, area);
+				List<Point> outerArcPoints = generatePointsOnArc(endAngle + 90, startAngle + 90, 50, arcRadius, area);
+				List<Point> innerArcPoints = generatePointsOnArc(startAngle + 90, endAngle + 90, 50, arcInnerRadius, area);
 
 				List<Point> polygonPoints = new List<Point>();
-				polygonPoints.AddRange(points2);
-				polygonPoints.AddRange(points1);
+				polygonPoints.AddRange(innerArcPoints);
+				polygonPoints.AddRange(outerArcPoints);
 
 				Polygon polygon = new Polygon(polygonPoints.ToArray());
 				int letterRegionId = regionsManager.AddRegion(polygon, false, regionReaction, regionActivate, regionReturnToNormal);
@@ -746,9 +746,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 
 			// Caps lock sits at the left edge. It is 17.5% of the width, 16% of the height, inset
 			// 2.5% and vertically centred. The blank button mirrors it on the right.
-			int capsLockButtonWidth = (int)((double)area.Size.Width * 0.175);
-			int capsLockButtonHeight = (int)((double)area.Size.Height * 0.16);
-			int capsLockButtonX = (int)((double)area.Size.Width * 0.025);
+			int capsLockButtonWidth = (int)(area.Size.Width * 0.175);
+			int capsLockButtonHeight = (int)(area.Size.Height * 0.16);
+			int capsLockButtonX = (int)(area.Size.Width * 0.025);
 			int capsLockButtonY = area.Size.Height / 2 - capsLockButtonHeight / 2;
 
 			BrivaRix.Geometry.Rectangle capsLockButtonRect = new BrivaRix.Geometry.Rectangle(capsLockButtonX, capsLockButtonY, capsLockButtonWidth, capsLockButtonHeight);
@@ -756,9 +756,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			capsLockButton = new SpecialButton {X = capsLockButtonX, Y = capsLockButtonY, Width = capsLockButtonWidth, Height = capsLockButtonHeight, FocusedColor = Color.Yellow, UnFocusedColor = Color.White};
 			regionsManager.AddRegion(capsLockButtonRect, false, regionCapsLockButtonRecation, null);
 
-			int blankButtonWidth = (int)((double)area.Size.Width * 0.175);
-			int blankButtonHeight = (int)((double)area.Size.Height * 0.16);
-			int blankButtonX = area.Size.Width - blankButtonWidth - (int)((double)area.Size.Width * 0.025);
+			int blankButtonWidth = (int)(area.Size.Width * 0.175);
+			int blankButtonHeight = (int)(area.Size.Height * 0.16);
+			int blankButtonX = area.Size.Width - blankButtonWidth - (int)(area.Size.Width * 0.025);
 			int blankButtonY = area.Size.Height / 2 - blankButtonHeight / 2;
 
             Action<int, RegionStateChangedEventArgs> suggestionButtonReaction = null;
@@ -870,20 +870,20 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			for (int i = 0; i < _letterColors.Count; i++)
 			{
                 _letterColors_enumerator.MoveNext();
-				float buttonAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
-				List<Point> points1 = generatePointsOnArc(buttonAngle + this.initialAngle + 90, startAngle + this.initialAngle + 90, 50, arcRadius, area);
-				List<Point> points2 = generatePointsOnArc(startAngle + this.initialAngle + 90, buttonAngle + this.initialAngle + 90, 20, arcInnerRadius, area);
+				float endAngle = startAngle + buttonCurrentSizeWeights[i] * angle;
+				List<Point> outerArcPoints = generatePointsOnArc(endAngle + this.initialAngle + 90, startAngle + this.initialAngle + 90, 50, arcRadius, area);
+				List<Point> innerArcPoints = generatePointsOnArc(startAngle + this.initialAngle + 90, endAngle + this.initialAngle + 90, 20, arcInnerRadius, area);
 				
 				// Points along both straight edges of the sector, each between the arc ends it
 				// joins: outwards at the end, inwards at the start.
-				List<Point> points3 = generatePointsOnRadius(startAngle + this.initialAngle + 90, 10, arcRadius, arcInnerRadius, area);
-				List<Point> points4 = generatePointsOnRadius(buttonAngle + this.initialAngle + 90, 10, arcInnerRadius, arcRadius, area);
+				List<Point> startEdgePoints = generatePointsOnRadius(startAngle + this.initialAngle + 90, 10, arcRadius, arcInnerRadius, area);
+				List<Point> endEdgePoints = generatePointsOnRadius(endAngle + this.initialAngle + 90, 10, arcInnerRadius, arcRadius, area);
 
 				List<Point> polygonPoints = new List<Point>();
-				polygonPoints.AddRange(points2);
-				polygonPoints.AddRange(points4);
-				polygonPoints.AddRange(points1);
-				polygonPoints.AddRange(points3);
+				polygonPoints.AddRange(innerArcPoints);
+				polygonPoints.AddRange(endEdgePoints);
+				polygonPoints.AddRange(outerArcPoints);
+				polygonPoints.AddRange(startEdgePoints);
 				Polygon polygon = new Polygon(polygonPoints.ToArray());
 				regionsManager.UpdateRegion(i, polygon);
 
@@ -898,7 +898,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			List<Point> points = new List<Point>();
 			// numberOfPoints + 1 points are produced so that both ends of the arc are included.
 			// For example, 0 to 360 with 50 gives a 7.2 degree step.
-			double arleStep = (double)(endAngle - startAngle) / numberOfPoints;
+			double arleStep = (endAngle - startAngle) / numberOfPoints;
 			int arcCenterX = area.Size.Width / 2;
 			int arcCenterY = area.Size.Height / 2;
 
@@ -1260,10 +1260,10 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
 			{
 				// With the outside backspace, 2 and 3 are backspace and space, so the blank button
 				// after them shows the third word.
-				int word = this.AdditionalSettings.BackspaceOutsideOfCircle && i > 3 ? i - 2 : i;
-				if(this.SuggestedWords != null && SuggestedWords.Count() > word)
+				int wordIndex = this.AdditionalSettings.BackspaceOutsideOfCircle && i > 3 ? i - 2 : i;
+				if(this.SuggestedWords != null && SuggestedWords.Count() > wordIndex)
 				{
-					cornerButtons[i].Word = SuggestedWords[word];
+					cornerButtons[i].Word = SuggestedWords[wordIndex];
 				}
 				else
 				{

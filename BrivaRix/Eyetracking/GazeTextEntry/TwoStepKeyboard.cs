@@ -91,9 +91,9 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             int spacing = (int)(r.Height * additionalSettings.RelativeSpacing);
             int buttonWidth = (r.Width - (additionalSettings.NumberOfSuggestions - 1) * spacing) / additionalSettings.NumberOfSuggestions;
             int buttonHeight = (int)(additionalSettings.SuggestionsBarRelativeSize * r.Height - spacing);
-            // SuggestionsPosition value 0 puts the bar at the top; any other value puts it at the
+            // SuggestionsPosition Above puts the bar at the top; any other value puts it at the
             // bottom.
-            int buttonTop = (int)additionalSettings.SuggestionsPosition == 0 ? r.Top : r.Bottom - buttonHeight;
+            int buttonTop = additionalSettings.SuggestionsPosition == TwoStepKeyboardSettings.SuggestionsPanelPosition.Above ? r.Top : r.Bottom - buttonHeight;
  
             suggestionButtonRegions.Clear();
             suggestionRegionsManager = new GazeDwellTimeControlsManager(Settings.Eyetracker, filter, Settings.DwellTime,
@@ -176,7 +176,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             int buttonTop = r.Top;
 
             // With the suggestion bar on top, the keys start below it.
-            if ((int)additionalSettings.SuggestionsPosition == 0) buttonTop += suggestionHeight;
+            if (additionalSettings.SuggestionsPosition == TwoStepKeyboardSettings.SuggestionsPanelPosition.Above) buttonTop += suggestionHeight;
 
             firstStepButtonRegions.Clear();
             firstStepRegionsManager = new GazeDwellTimeControlsManager(Settings.Eyetracker,
@@ -243,20 +243,18 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             if (secondStepRegionsManager != null) secondStepRegionsManager.Dispose();
             secondStepRegionsManager = null;
             GC.Collect();
-            int numberOfButtonsInRow = 2;
+            int numberOfButtonRows = 2;
             int spacing = (int)(r.Value.Height * additionalSettings.RelativeSpacing);
             int suggestionHeight = Settings.SuggestionsEnabled ? (int)(additionalSettings.SuggestionsBarRelativeSize * r.Value.Height) : 0;
             // One extra cell for the Go back button; e.g. 5 letters plus back = 6 cells in 2 rows
             // gives 3 columns.
-            int buttonRows = (int)Math.Ceiling(1.0 * (lettersSelectedInFirstStep.Length + 1) / numberOfButtonsInRow);
+            int buttonColumns = (int)Math.Ceiling(1.0 * (lettersSelectedInFirstStep.Length + 1) / numberOfButtonRows);
 
-            // Despite its name, buttonRows is the number of columns here, so the width is divided
-            // among the columns.
-            int buttonWidth = (r.Value.Width - (buttonRows - 1) * spacing) / buttonRows;
+            int buttonWidth = (r.Value.Width - (buttonColumns - 1) * spacing) / buttonColumns;
             int buttonHeight = (r.Value.Height - suggestionHeight - spacing) / 2;
             int buttonTop = r.Value.Top;
 
-            if ((int)additionalSettings.SuggestionsPosition == 0) buttonTop += suggestionHeight;
+            if (additionalSettings.SuggestionsPosition == TwoStepKeyboardSettings.SuggestionsPanelPosition.Above) buttonTop += suggestionHeight;
 
             secondStepButtonRegions.Clear();
             secondStepRegionsManager = new GazeDwellTimeControlsManager(Settings.Eyetracker,
@@ -281,7 +279,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
                 secondStepButtonRegions.Add(id, buttonRegion);
 
                 ix++;
-                if (ix >= buttonRows)
+                if (ix >= buttonColumns)
                 {
                     iy++;
                     ix = 0;
