@@ -489,7 +489,7 @@ namespace BrivaRix.Eyetracking.GazeTextEntry
             if (fontSize > 0)
             {
                 Font font = new Font(this.Settings.BaseFont.FontFamily, fontSize);
-                string label = button.Description; ;
+                string label = button.Description;
                 if (button is KeyButton)
                     label = state.Shift || state.CapsLock ? label.ToUpper() : label.ToLower();
                 SizeF labelSize = g.MeasureString(label, font);
