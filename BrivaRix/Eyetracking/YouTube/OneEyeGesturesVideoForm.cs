@@ -227,8 +227,7 @@ namespace BrivaRix.Eyetracking.YouTube
                         // right eye closed counts.
                         var direction = this.gazeGestureSettings.GetDirectionFromEyeData(stateStart, current);
 
-                        // This holds either the brightness level or the volume
-                        // level, depending on direction.
+                        // Holds either the brightness level or the volume level, depending on direction.
                         int volumeOrBrightnessLevel = 0;
 
                         switch (direction)
